@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class FullRageSound : MonoBehaviour {
+
+	public RageHolder rageHolder;
+	public AudioSource audioSource;
+
+	private float _lastValue;
+	
+	public void Awake()
+	{
+		rageHolder.onRageChanged.AddListener(OnRageChanged);
+	}
+
+	private void OnRageChanged(float newValue)
+	{
+		// Plays when rage reaches the maximum, unless the previous value was exactly 100.
+		if (rageHolder.maxRage == newValue && _lastValue != 100)
+		{
+			audioSource.Play();
+		}
+
+		_lastValue = newValue;
+	}
+}

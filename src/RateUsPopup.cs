@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class RateUsPopup : MonoBehaviour
+{
+    public Animator animator;
+
+    /// <summary>
+    /// Saving the disabled flag keeps the popup from being shown again after a restart.
+    /// </summary>
+    public void OnRateButton()
+    {
+        Application.OpenURL("market://details?id=com.example.gr");
+        DataManager.SetRateUsPopupDisabled(true);
+        DataManager.Save();
+        gameObject.SetActive(false);
+
+    }
+
+    /// <summary>
+    /// Closing the popup resumes the victory flow that it interrupted.
+    /// </summary>
+    public void OnBackButton()
+    {
+        gameObject.SetActive(false);
+        MainMenu.LevelManager.Instance.ExecuteContinueVictory();
+    }
+}
