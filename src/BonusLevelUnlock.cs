@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.DeInspektor.Attributes;
 using MainMenu;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataManager;
 
 /// <summary>
 /// Health pickup that appears only after enough attempts at the level.

@@ -1,4 +1,3 @@
-using DG.DeInspektor.Attributes;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DG.DeInspektor.Attributes;
 using UnityEngine;
 
 /// <summary>

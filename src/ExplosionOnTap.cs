@@ -1,5 +1,4 @@
 using System;
-using DG.DeInspektor.Attributes;
 using UnityEngine;
 
 /// <summary>

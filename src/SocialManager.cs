@@ -3,7 +3,6 @@ using UnityEngine;
 
 #if UNITY_ANDROID
 using GooglePlayGames;
-using UnityEngine.SocialPlatforms.GameCenter;
 #elif UNITY_IOS
 using UnityEngine.Apple;
 #else

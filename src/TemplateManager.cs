@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CustomMenu;
 
 public class TemplateManager : Singleton<TemplateManager>
 {

@@ -1,4 +1,3 @@
-using Mg;
 using UnityEngine;
 
 /// <summary>

@@ -194,7 +194,7 @@ namespace MainMenu
             DataManager.Save();
             
             // Sends the resume event before time is restored, as OnResumeGame does.
-            GameEvents.onGameResumed();
+            GameEvents.onGameResumed.Invoke();
 
             Time.timeScale = 1f;
             var levelSceneName = _currentLevel.name;
@@ -454,7 +454,7 @@ namespace MainMenu
         public void OnContinueGameOver()
         {
             DataManager.Save();
-            GameEvents.onGameResumed();
+            GameEvents.onGameResumed.Invoke();
 
             Time.timeScale = 1f;
             UnloadCurrentLevel();
@@ -486,7 +486,7 @@ namespace MainMenu
 
         public void ShowPausePanel()
         {
-            GameEvents.onGamePaused();
+            GameEvents.onGamePaused.Invoke();
 
             pausePanel.SetActive(true);
             _TimeScaleBeforePause = Time.timeScale;
@@ -496,7 +496,7 @@ namespace MainMenu
 
         public void OnResumeGame()
         {
-            GameEvents.onGameResumed();
+            GameEvents.onGameResumed.Invoke();
 
             pausePanel.SetActive(false);
             Time.timeScale = _TimeScaleBeforePause;

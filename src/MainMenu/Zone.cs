@@ -8,6 +8,7 @@ namespace MainMenu
 		public int levelRequired;
 
 		public int zoneId;
+		public enum ZoneID { SummerBonus = 8, HalloweenBonus = 9 } // bonus zones after the main zones 1-7; christmas is zone 10
 
 		/// <summary>
 		/// Separate positions for 16:9 and 4:3 screen ratios, with an extra offset for 4:3.

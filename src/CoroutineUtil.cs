@@ -1,0 +1,18 @@
+using System.Collections;
+using UnityEngine;
+
+public static class CoroutineUtil
+{
+    /// <summary>
+    /// Waits the given seconds of real time, so it is not stretched by a slowed or paused
+    /// timeScale.
+    /// </summary>
+    public static IEnumerator WaitForRealSeconds(float aSeconds)
+    {
+        float endTime = Time.realtimeSinceStartup + aSeconds;
+        while (Time.realtimeSinceStartup < endTime)
+        {
+            yield return null;
+        }
+    }
+}

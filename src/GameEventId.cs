@@ -1,0 +1,8 @@
+/// <summary>
+/// Events sent through EventManager.
+/// </summary>
+public enum GameEventId
+{
+    HideHealthBar,
+    HideEquippedTrinket
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Kind of a shop item, as reported by its ItemSO.
+/// </summary>
+public enum ItemType
+{
+    None,
+    Trinket
+}

@@ -1,0 +1,58 @@
+// Stand-in for Unity's Application, SystemLanguage and Resources (UnityEngine): data folder from GAME_PERSISTENT_DATA_PATH, logged OpenURL and Quit.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum SystemLanguage
+    {
+        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English,
+        Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian,
+        Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian,
+        Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified,
+        ChineseTraditional, Unknown
+    }
+
+    public static class Application
+    {
+        internal const string PersistentDataPathVariable = "GAME_PERSISTENT_DATA_PATH";
+        internal static SystemLanguage s_SystemLanguage = SystemLanguage.English;
+
+        /// <summary>The folder named by GAME_PERSISTENT_DATA_PATH (default: the user's local data folder, "Game"); created if missing.</summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable(PersistentDataPathVariable);
+                if (string.IsNullOrEmpty(path))
+                {
+                    path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game");
+                }
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+
+        public static SystemLanguage systemLanguage { get { return s_SystemLanguage; } }
+
+        public static void OpenURL(string url)
+        {
+            EngineHost.OpenedUrls.Add(url);
+            Debug.Log("Application.OpenURL: " + url);
+        }
+
+        public static void Quit()
+        {
+            Debug.Log("Application.Quit");
+            EngineHost.QuitRequested = true;
+        }
+    }
+
+    public static class Resources
+    {
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            return new AsyncOperation().Complete();
+        }
+    }
+}
