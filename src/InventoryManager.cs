@@ -123,6 +123,7 @@ public class InventoryManager : Singleton<InventoryManager>
         }
         OnItemUnequipped(m_EquippedItem);
         m_EquippedItem = null;
+        m_InventoryData.EquippedItemId = string.Empty;
         DataManager.Save();
     }
 }

@@ -55,10 +55,8 @@ namespace UnityEngine
         private static readonly List<Event> s_Pending = new List<Event>();
         private static readonly List<Touch> s_Touches = new List<Touch>();
         private static readonly HashSet<int> s_TouchesOverUi = new HashSet<int>();
-        private static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> s_KeysUp = new HashSet<KeyCode>();
-        private static readonly HashSet<string> s_ButtonsHeld = new HashSet<string>();
         private static readonly HashSet<string> s_ButtonsDown = new HashSet<string>();
         private static readonly HashSet<string> s_ButtonsUp = new HashSet<string>();
         private static Vector3 s_MousePosition;
@@ -141,10 +139,8 @@ namespace UnityEngine
             s_Pending.Clear();
             s_Touches.Clear();
             s_TouchesOverUi.Clear();
-            s_Keys.Clear();
             s_KeysDown.Clear();
             s_KeysUp.Clear();
-            s_ButtonsHeld.Clear();
             s_ButtonsDown.Clear();
             s_ButtonsUp.Clear();
             s_Buttons.Clear();
@@ -189,26 +185,10 @@ namespace UnityEngine
                 else if (e.Button != null)
                 {
                     (e.Kind == 'd' ? s_ButtonsDown : s_ButtonsUp).Add(e.Button);
-                    if (e.Kind == 'd')
-                    {
-                        s_ButtonsHeld.Add(e.Button);
-                    }
-                    else
-                    {
-                        s_ButtonsHeld.Remove(e.Button);
-                    }
                 }
                 else
                 {
                     (e.Kind == 'd' ? s_KeysDown : s_KeysUp).Add(e.Key);
-                    if (e.Kind == 'd')
-                    {
-                        s_Keys.Add(e.Key);
-                    }
-                    else
-                    {
-                        s_Keys.Remove(e.Key);
-                    }
                 }
             }
             s_Pending.RemoveRange(0, applied);

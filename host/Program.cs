@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
+
+namespace Host
+{
+    /// <summary>
+    /// The start: does Unity's part for the game's scripts. Registers the scenes they load by name,
+    /// loads "Loader", runs the loop at 60 frames a second and reads commands from standard input,
+    /// one a line (see README). End of input quits.
+    /// </summary>
+    public static class Program
+    {
+        #region Start
+        public static void Main(string[] args)
+        {
+            Start();
+            Console.WriteLine("Started. Commands: wait S, click NAME, touch X Y, move X Y, up, press NAME, release NAME, key NAME, screen, quit");
+            string line;
+            while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                if (!Execute(line))
+                {
+                    break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Registers every scene and loads the first one, as the player does when the game starts.
+        /// </summary>
+        public static void Start()
+        {
+            RegisterScenes();
+            EngineHost.LoadScene("Loader");
+        }
+
+        public static void RegisterScenes()
+        {
+            MenuScenes.Register();
+            LevelScenes.Register();
+        }
+        #endregion
+
+        #region Commands
+        /// <summary>
+        /// Runs one command line; returns false for quit.
+        /// </summary>
+        public static bool Execute(string line)
+        {
+            string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                return true;
+            }
+            string argument = string.Join(" ", words.Skip(1));
+            switch (words[0])
+            {
+                case "wait":
+                    EngineHost.Run(Number(words[1]));
+                    break;
+                case "click":
+                    Click(argument);
+                    break;
+                case "touch":
+                    EngineHost.TouchBegin(new Vector2(Number(words[1]), Number(words[2])));
+                    EngineHost.Frame();
+                    break;
+                case "move":
+                    EngineHost.TouchMove(new Vector2(Number(words[1]), Number(words[2])));
+                    EngineHost.Frame();
+                    break;
+                case "up":
+                    EngineHost.TouchEnd();
+                    EngineHost.Frame();
+                    break;
+                case "press":
+                    CrossPlatformInputManager.SetButtonDown(argument);
+                    EngineHost.Frame();
+                    break;
+                case "release":
+                    CrossPlatformInputManager.SetButtonUp(argument);
+                    EngineHost.Frame();
+                    break;
+                case "key":
+                    KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), argument, true);
+                    EngineHost.KeyDown(key);
+                    EngineHost.Frame();
+                    EngineHost.KeyUp(key);
+                    EngineHost.Frame();
+                    break;
+                case "screen":
+                    Console.Write(Describe());
+                    break;
+                case "quit":
+                    return false;
+                default:
+                    Console.WriteLine("unknown command: " + words[0]);
+                    break;
+            }
+            return true;
+        }
+
+        private static float Number(string text)
+        {
+            return float.Parse(text, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Clicks the active Button on the object of that name, as a tap on it would.
+        /// </summary>
+        public static bool Click(string name)
+        {
+            Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.isActiveAndEnabled);
+            bool clicked = button != null && button.Press();
+            if (!clicked)
+            {
+                Console.WriteLine("nothing to click: " + name);
+            }
+            EngineHost.Frame();
+            return clicked;
+        }
+
+        /// <summary>
+        /// What the player sees: the loaded scenes, the active panels, the buttons and the visible texts.
+        /// </summary>
+        public static string Describe()
+        {
+            List<string> lines = new List<string>();
+            lines.Add("scene: " + SceneManager.GetActiveScene().name);
+            IEnumerable<GameObject> objects = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject);
+            lines.Add("panels: " + string.Join(", ", objects.Where(IsPanel).Select(o => o.name).Distinct()));
+            lines.Add("buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.isActiveAndEnabled && b.interactable).Select(b => b.name).Distinct()));
+            foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+            {
+                if (text.isActiveAndEnabled && !string.IsNullOrEmpty(text.text))
+                {
+                    lines.Add("  " + text.name + ": " + text.text.Replace("\n", " "));
+                }
+            }
+            return string.Join(Environment.NewLine, lines) + Environment.NewLine;
+        }
+
+        private static bool IsPanel(GameObject go)
+        {
+            return go.name.EndsWith("Panel") || go.name.EndsWith("Popup") || go.name.EndsWith("Screen");
+        }
+        #endregion
+    }
+}
