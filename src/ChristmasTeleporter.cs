@@ -38,7 +38,7 @@ public class ChristmasTeleporter : MonoBehaviour
 
     private void OnLevelUnlocked(Level currentLevel, Level unlockedLevel, bool betterMedal)
     {
-        if (levelIdForUnlock != unlockedLevel.levelId)
+        if (levelIdForUnlock != currentLevel.levelId)
         {
             return;
         }

@@ -95,6 +95,8 @@ public class ControllableCharacter : MonoBehaviour
 	/// </summary>
 	public void Move(Vector3 move, bool jump)
 	{
+		CheckGroundStatus();
+
 		// check whether conditions are right to allow sticking
 		if (m_Grounded && m_StickToGround)
 		{

@@ -339,7 +339,6 @@ public static class DataManager
     {
         if (!complete)
         {
-            _data.StatsData.DeathCount++;
             levelData.Attempts++;
         }
         else

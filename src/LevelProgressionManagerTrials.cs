@@ -99,6 +99,12 @@ public class LevelProgressionManagerTrials : LevelProgressionManager
         if (Level == null)
             return;
 
+        // Update best time
+        if (time < LevelData.BestTime)
+        {
+            LevelData.BestTime = time;
+        }
+
         // Update leaderboards
         StatsTracker.OnLevelCompleted(Level.levelId);
         StatsTracker.OnTrialCompleted();

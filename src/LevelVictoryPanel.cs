@@ -50,9 +50,7 @@ public class LevelVictoryPanel : MonoBehaviour
 
         bestTimeText.text = data.BestTime.ToString("0.00") + " s";
         
-        // Uses <= where the menu medal check uses <, so a time exactly on a threshold earns the
-        // medal here but not on the level button.
-        if(time <= level.timeThreeStar)
+        if(time < level.timeThreeStar)
         {
             goldMedalParticles.gameObject.SetActive(true);
             goldBurstSound.enabled = true;
@@ -63,7 +61,7 @@ public class LevelVictoryPanel : MonoBehaviour
             timeGold.gameObject.SetActive(true);
             timeSilver.gameObject.SetActive(false);
         }
-        else if(time <= level.timeTwoStar)
+        else if(time < level.timeTwoStar)
         {
             goldMedalParticles.gameObject.SetActive(false);
             goldBurstSound.enabled = false;
@@ -76,7 +74,7 @@ public class LevelVictoryPanel : MonoBehaviour
             timeGold.gameObject.SetActive(true);
             timeSilver.gameObject.SetActive(false);
         }
-        else if(time <= level.timeOneStar)
+        else if(time < level.timeOneStar)
         {
             goldMedalParticles.gameObject.SetActive(false);
             goldBurstSound.enabled = false;

@@ -12,15 +12,15 @@ public class QuitPanel : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            // Escape hides this object when the quit panel is showing; otherwise it shows it only
-            // when no other panel is open.
+            // Escape hides the quit panel when it is showing; otherwise it shows it only when no
+            // other panel is open.
             if (quitPanel.activeInHierarchy)
             {
-                gameObject.SetActive(false);
+                quitPanel.SetActive(false);
             }
             else if (!settingsPanel.activeInHierarchy && !levelPanel.activeInHierarchy && !bonusLevelPanel.activeInHierarchy && !statsPanel.activeInHierarchy)
             {
-                gameObject.SetActive(true);
+                quitPanel.SetActive(true);
             }
         }
     }

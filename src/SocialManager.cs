@@ -112,24 +112,28 @@ public class SocialManager : MonoBehaviour
         incrementalBurningBuffer.RegisterAchievements("grp.Burn100", 100);
         incrementalBurningBuffer.RegisterAchievements("grp.Burn250", 250);
         incrementalBurningBuffer.RegisterAchievements("grp.Burn500", 500);
+        _incrementalAchievements.Add(incrementalBurningBuffer);
 
         IncrementalAchievementsBuffer incrementalPunchedBuffer = new IncrementalAchievementsBuffer(this);
         StatsTracker.OnPunched3 += incrementalPunchedBuffer.ReceiveIncrement;
         incrementalPunchedBuffer.RegisterAchievements("grp.Punch150", 150);
         incrementalPunchedBuffer.RegisterAchievements("grp.Punch500", 500);
         incrementalPunchedBuffer.RegisterAchievements("grp.Punch1000", 1000);
+        _incrementalAchievements.Add(incrementalPunchedBuffer);
 
         IncrementalAchievementsBuffer incrementalStunnedBuffer = new IncrementalAchievementsBuffer(this);
         StatsTracker.OnStunnedEvent += incrementalStunnedBuffer.ReceiveIncrement;
         incrementalStunnedBuffer.RegisterAchievements("grp.Stun50", 50);
         incrementalStunnedBuffer.RegisterAchievements("grp.Stun100", 100);
         incrementalStunnedBuffer.RegisterAchievements("grp.Stun200", 200);
+        _incrementalAchievements.Add(incrementalStunnedBuffer);
 
         IncrementalAchievementsBuffer incrementalHoldPunchedBuffer = new IncrementalAchievementsBuffer(this);
         StatsTracker.OnHoldPunched += incrementalHoldPunchedBuffer.ReceiveIncrement;
         incrementalHoldPunchedBuffer.RegisterAchievements("grp.HoldPunch50", 50);
         incrementalHoldPunchedBuffer.RegisterAchievements("grp.HoldPunch200", 200);
         incrementalHoldPunchedBuffer.RegisterAchievements("grp.HoldPunch500", 500);
+        _incrementalAchievements.Add(incrementalHoldPunchedBuffer);
 
         IncrementalAchievements incrementalDeathBuffer = new IncrementalAchievements(this);
         StatsTracker.OnPlayerDiedEvent += incrementalDeathBuffer.ReceiveIncrement;
@@ -241,24 +245,28 @@ public class SocialManager : MonoBehaviour
         incrementalBurningBuffer.RegisterAchievements("CgkI9rHonpUfEAIQCQ", 100);
         incrementalBurningBuffer.RegisterAchievements("CgkI9rHonpUfEAIQCg", 250);
         incrementalBurningBuffer.RegisterAchievements("CgkI9rHonpUfEAIQCw", 500);
+        _incrementalAchievements.Add(incrementalBurningBuffer);
 
         IncrementalAchievementsBuffer incrementalPunchedBuffer = new IncrementalAchievementsBuffer(this);
         StatsTracker.OnPunched3 += incrementalPunchedBuffer.ReceiveIncrement;
         incrementalPunchedBuffer.RegisterAchievements("CgkI9rHonpUfEAIQDA", 150);
         incrementalPunchedBuffer.RegisterAchievements("CgkI9rHonpUfEAIQDQ", 500);
         incrementalPunchedBuffer.RegisterAchievements("CgkI9rHonpUfEAIQDg", 1000);
+        _incrementalAchievements.Add(incrementalPunchedBuffer);
 
         IncrementalAchievementsBuffer incrementalStunnedBuffer = new IncrementalAchievementsBuffer(this);
         StatsTracker.OnStunnedEvent += incrementalStunnedBuffer.ReceiveIncrement;
         incrementalStunnedBuffer.RegisterAchievements("CgkI9rHonpUfEAIQDw", 50);
         incrementalStunnedBuffer.RegisterAchievements("CgkI9rHonpUfEAIQEA", 100);
         incrementalStunnedBuffer.RegisterAchievements("CgkI9rHonpUfEAIQEQ", 200);
+        _incrementalAchievements.Add(incrementalStunnedBuffer);
 
         IncrementalAchievementsBuffer incrementalHoldPunchedBuffer = new IncrementalAchievementsBuffer(this);
         StatsTracker.OnHoldPunched += incrementalHoldPunchedBuffer.ReceiveIncrement;
         incrementalHoldPunchedBuffer.RegisterAchievements("CgkI9rHonpUfEAIQEg", 50);
         incrementalHoldPunchedBuffer.RegisterAchievements("CgkI9rHonpUfEAIQEw", 200);
         incrementalHoldPunchedBuffer.RegisterAchievements("CgkI9rHonpUfEAIQFA", 500);
+        _incrementalAchievements.Add(incrementalHoldPunchedBuffer);
 
         IncrementalAchievements incrementalDeathBuffer = new IncrementalAchievements(this);
         StatsTracker.OnPlayerDiedEvent += incrementalDeathBuffer.ReceiveIncrement;

@@ -96,6 +96,13 @@ public class StatsPanel : MonoBehaviour
 		float globalProgress = DataManager.GetGlobalProgress(unlockedLevels, goldMedals, completedTrialLevelCount);
 		// The progress is a fraction, e.g. 0.4567 shows as "45.7".
 		m_TotalCompletion.text = $"{globalProgress * 100f:0.0}";
+		deathText.text = statsData.DeathCount.ToString();
+		stunnedText.text = statsData.Stunned.ToString();
+		burnedText.text = statsData.Burned.ToString();
+		punched1.text = statsData.Punched1.ToString();
+		punched2.text = statsData.Punched2.ToString();
+		punched3.text = statsData.Punched3.ToString();
+		holdPunched.text = statsData.HoldPunched.ToString();
 	}
 
 	public void Update()

@@ -89,9 +89,9 @@ public class TriggerZoneManager : MonoBehaviour, ColliderNotifier.ITriggerListen
 			enabled = false;
 			return;
 		}
-		// Times are compared with Time.time, so they are absolute seconds of play. For example, 30
-		// fires on the first frame after Time.time passes 30.
-		if (nextTriggerActivationTime < Time.time)
+		// Times count from the level start or the previous zone. For example, 30 fires on the
+		// first frame more than 30 seconds after that.
+		if (started && lastSetNextTriggerActivationTime + nextTriggerActivationTime < Time.time)
 		{
 			var trigger = sortedTriggers.Values[0];
 			ToggleGameObjects(trigger, true);

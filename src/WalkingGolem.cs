@@ -149,7 +149,7 @@ public class WalkingGolem : MonoBehaviour
         Level unlockedLevel = levelManager.levels[levelMax + 1];
 
         var medalCount = levelManager.Medals[2];
-        if (medalCount < unlockedLevel.requiredGoldMedalCount)
+        if (medalCount >= unlockedLevel.requiredGoldMedalCount)
         {
             StartCoroutine(Process(levelManager.levels[levelMax], unlockedLevel, false));
         }

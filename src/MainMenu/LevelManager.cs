@@ -245,7 +245,7 @@ namespace MainMenu
             if(_lastLevel.rateUs && !DataManager.IsRateUsPopupDisabled() && !DataManager.GetLevelData(_lastLevel.levelId).RateUsAsked)
             {
                 DataManager.GetLevelData(_lastLevel.levelId).RateUsAsked = true;
-                if(DataManager.IsRateUsPopupFirstTimeAsked())
+                if(!DataManager.IsRateUsPopupFirstTimeAsked())
                 {
                     DataManager.SetRateUsPopupFirstTimeAsked();
                     DataManager.Save();

@@ -123,12 +123,7 @@ namespace MainMenu
             {
                 if (touch.fingerId == m_CurrentFingerId)
                 {
-                    // The tracked id is cleared only on Canceled, so after an Ended touch later
-                    // Began touches keep the old start position.
-                    if (touch.phase == TouchPhase.Canceled)
-                    {
-                        m_CurrentFingerId = -1;
-                    }
+                    m_CurrentFingerId = -1;
 
                     Vector3 currentPosition = CalculateZonePosition(_currentZonePoint);
 
