@@ -58,9 +58,9 @@ namespace Host
                     {
                         continue;
                     }
-                    foreach (JsonProperty asset in assets.EnumerateObject())
+                    foreach (JsonProperty entry in assets.EnumerateObject())
                     {
-                        s_Definitions[asset.Name] = asset.Value;
+                        s_Definitions[entry.Name] = entry.Value;
                     }
                 }
             }

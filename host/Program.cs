@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -29,6 +31,7 @@ namespace Host
                     break;
                 }
             }
+            WaitForSaves();
         }
 
         /// <summary>
@@ -44,6 +47,22 @@ namespace Host
         {
             MenuScenes.Register();
             LevelScenes.Register();
+        }
+
+        /// <summary>
+        /// Lets the game's background saves finish writing, as the player does before it exits.
+        /// </summary>
+        public static void WaitForSaves()
+        {
+            object saveLock = typeof(DataManager).GetField("_saveLock", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            while (ThreadPool.PendingWorkItemCount > 0)
+            {
+                Thread.Sleep(1);
+            }
+            Thread.Sleep(10);
+            lock (saveLock)
+            {
+            }
         }
         #endregion
 

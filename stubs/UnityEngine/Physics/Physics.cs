@@ -213,9 +213,10 @@ namespace UnityEngine
 
             List<Contact> previous = s_Contacts;
             s_Contacts = current;
+            // As in Unity, a collider disabled, deactivated or destroyed inside another reports no exit.
             foreach (Contact contact in previous)
             {
-                if (!current.Exists(c => c.Same(contact)))
+                if (!current.Exists(c => c.Same(contact)) && live.Contains(contact.a) && live.Contains(contact.b))
                 {
                     Report(contact, false);
                 }
@@ -239,15 +240,10 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sends to the collider's object and, if it is elsewhere, to its body's object. A
-        /// destroyed collider gets nothing but is still named to the other side on exit.
+        /// Sends to the collider's object and, if it is elsewhere, to its body's object.
         /// </summary>
         private static void Send(Collider self, Collider other, string message, bool trigger)
         {
-            if (self == null)
-            {
-                return;
-            }
             object argument = trigger ? (object)other : new Collision(other);
             GameObject target = self.gameObject;
             target.SendMessage(message, argument, SendMessageOptions.DontRequireReceiver);

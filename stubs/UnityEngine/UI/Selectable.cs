@@ -46,6 +46,7 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
+        [System.Serializable]
         public class ButtonClickedEvent : UnityEvent
         {
         }
@@ -71,6 +72,7 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
+        [System.Serializable]
         public class SliderEvent : UnityEvent<float>
         {
         }

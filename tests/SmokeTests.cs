@@ -1,0 +1,21 @@
+using Xunit;
+
+namespace Tests
+{
+    public class SmokeTests : GameTest
+    {
+        [Fact]
+        public void Launches()
+        {
+            Launch();
+            NoErrors();
+        }
+
+        [Fact]
+        public void LaunchesAgain()
+        {
+            Launch();
+            NoErrors();
+        }
+    }
+}
