@@ -66,7 +66,7 @@ namespace Host
 
         public static float Knight(LevelRig rig, float x)
         {
-            Knight(rig, new Vector3(x + 10f, 0f, 0f));
+            Knight(rig, new Vector3(x + 10f, 0f, 4f));
             return x + 20f;
         }
 
@@ -150,6 +150,7 @@ namespace Host
         {
             GameObject tank = At("WaterTank", rig.Root, new Vector3(x + 10f, 0f, 3f));
             tank.layer = LevelRig.EnemyLayer;
+            Add<Rigidbody>(tank).isKinematic = true;
             Box(tank, new Vector3(0f, 1.5f, 0f), new Vector3(2f, 3f, 2f), false);
             AiHealth health = Add<AiHealth>(tank);
             Set(health, "m_MaxHealth", 60f);

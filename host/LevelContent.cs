@@ -49,7 +49,7 @@ namespace Host
         /// </summary>
         private static readonly string[] s_Hazards = { "Reinforcements", "FireRain", "BossProjectiles", "Catapult" };
         private static readonly string[] s_Groups = { "Soldiers", "Knight", "Archers", "Bombers", "Scouts", "Formation", "WaterTank" };
-        private const string TrialContent = "Knight Soldiers Knight Archers";
+        private const string TrialContent = "Soldiers Archers Bombers Knight";
         private const string BonusContent = "Soldiers Bombers Bonus Soldiers FireRain Knight Scouts Archers Bombers Soldiers";
 
         private static readonly Dictionary<string, Func<LevelRig, float, float>> s_Pieces = new Dictionary<string, Func<LevelRig, float, float>>

@@ -21,6 +21,8 @@ namespace Host
         #region Map panels
         private static void BuildMapPanels(LevelManager lm, GameObject canvas, JsonElement mapData)
         {
+            // First, so the back key is read before the panels that close themselves on it.
+            QuitPanel quit = Ui("QuitKey", canvas).AddComponent<QuitPanel>();
             MedalCountDisplay medals = Ui("MedalCount", canvas).AddComponent<MedalCountDisplay>();
             medals.levelManager = lm;
             medals.halo = Anim(Img("MedalCountHalo", medals.gameObject).gameObject);
@@ -67,7 +69,6 @@ namespace Host
             GameObject statsPanel = BuildStats(canvas);
 
             GameObject quitObject = Ui("QuitPanel", canvas, false);
-            QuitPanel quit = Ui("QuitKey", canvas).AddComponent<QuitPanel>();
             quit.quitPanel = quitObject;
             quit.settingsPanel = settingsPanel;
             quit.levelPanel = levelPanel.gameObject;

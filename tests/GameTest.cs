@@ -75,6 +75,19 @@ namespace Tests
 
         #region State
         /// <summary>
+        /// Ends this session as quitting the game would (pending saves written) and starts a fresh
+        /// process on the same save folder; call Launch() (or Program.Start()) for the next launch.
+        /// </summary>
+        protected static void Restart()
+        {
+            Program.WaitForSaves();
+            EngineHost.Reset();
+            ResetStatics(typeof(DataManager).Assembly);
+            ResetStatics(typeof(Program).Assembly);
+            Localization.Reset();
+        }
+
+        /// <summary>
         /// Puts every static field of the assembly back as at start-up: cleared, then each static
         /// constructor run again, DataManager's first (it reads the save folder, others read it).
         /// </summary>
