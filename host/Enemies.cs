@@ -66,7 +66,7 @@ namespace Host
 
         public static float Knight(LevelRig rig, float x)
         {
-            Knight(rig, new Vector3(x + 10f, 0f, 4f));
+            Knight(rig, new Vector3(x + 10f, 0f, 0f));
             return x + 20f;
         }
 

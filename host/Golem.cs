@@ -50,7 +50,7 @@ namespace Host
             Set(Add<ThemedFlame>(flame.gameObject), "m_SpriteRenderer", flame);
 
             GameObject hitBoxObject = Go("HitBox", golem);
-            hitBoxObject.layer = LevelRig.PlayerLayer;
+            hitBoxObject.layer = LevelRig.PlayerHitBoxLayer;
             BoxCollider hitBox = Box(hitBoxObject, new Vector3(0f, 1.25f, 0f), new Vector3(1.2f, 2.3f, 1f), true);
             ReactToAttack reactToAttack = Add<ReactToAttack>(hitBoxObject);
             reactToAttack.entity = golem;

@@ -133,7 +133,7 @@ namespace Host
             Ballistics ballistics = Add<Ballistics>(go);
             ballistics.gunObj = At("Gun", go, go.transform.position + new Vector3(0f, 1.5f, 0f)).transform;
             ballistics.targetObj = rig.Golem.transform;
-            ballistics.trajectoryHeight = 12f;
+            ballistics.trajectoryHeight = 20f;
             ballistics.deltaImpact = new Vector2(1f, 1f);
             Shot(Go("CatapultStone", go, false), 20f, StatusEffect.Stun);
             return x + 20f;

@@ -49,7 +49,7 @@ namespace Host
         /// </summary>
         private static readonly string[] s_Hazards = { "Reinforcements", "FireRain", "BossProjectiles", "Catapult" };
         private static readonly string[] s_Groups = { "Soldiers", "Knight", "Archers", "Bombers", "Scouts", "Formation", "WaterTank" };
-        private const string TrialContent = "Soldiers Archers Bombers Knight";
+        private const string TrialContent = "Soldiers Archers Bombers Scouts";
         private const string BonusContent = "Soldiers Bombers Bonus Soldiers FireRain Knight Scouts Archers Bombers Soldiers";
 
         private static readonly Dictionary<string, Func<LevelRig, float, float>> s_Pieces = new Dictionary<string, Func<LevelRig, float, float>>
@@ -161,7 +161,7 @@ namespace Host
         /// </summary>
         public static BoxCollider Gate(string name, LevelRig rig, float x)
         {
-            return Box(At(name, rig.Root, new Vector3(x, 0f, 0f)), new Vector3(0f, 2f, 0f), new Vector3(1f, 6f, 40f), true);
+            return Box(At(name, rig.Root, new Vector3(x, 0f, 0f)), new Vector3(0f, 2f, 0f), new Vector3(1f, 6f, 100f), true);
         }
 
         public static GameObject Ui(string name, GameObject parent, bool active = true)

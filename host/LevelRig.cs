@@ -23,6 +23,8 @@ namespace Host
         public const int EnemyLayer = 9;
         public const int InvulnerableLayer = 10;
         public const int GroundLayer = 11;
+        /// <summary>The golem's hit box, apart from its body so layer-masked zones meet the golem once.</summary>
+        public const int PlayerHitBoxLayer = 12;
         #endregion
 
         #region Level
