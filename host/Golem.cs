@@ -22,7 +22,7 @@ namespace Host
 
             Player player = Add<Player>(golem);
             Rigidbody body = Add<Rigidbody>(golem);
-            BoxCollider bodyCollider = Box(golem, new Vector3(0f, 1.25f, 0f), new Vector3(1.5f, 2.5f, 1f), false);
+            BoxCollider bodyCollider = LevelContent.Box(golem, new Vector3(0f, 1.25f, 0f), new Vector3(1.5f, 2.5f, 1f), false);
             Health health = Add<Health>(golem);
             Set(health, "m_RegenerationPerSecond", 2f);
             RageHolder rage = Add<RageHolder>(golem);
@@ -51,7 +51,7 @@ namespace Host
 
             GameObject hitBoxObject = Go("HitBox", golem);
             hitBoxObject.layer = LevelRig.PlayerHitBoxLayer;
-            BoxCollider hitBox = Box(hitBoxObject, new Vector3(0f, 1.25f, 0f), new Vector3(1.2f, 2.3f, 1f), true);
+            BoxCollider hitBox = LevelContent.Box(hitBoxObject, new Vector3(0f, 1.25f, 0f), new Vector3(1.2f, 2.3f, 1f), true);
             ReactToAttack reactToAttack = Add<ReactToAttack>(hitBoxObject);
             reactToAttack.entity = golem;
             Add<UpdateHealthOnAttacked>(hitBoxObject).health = health;
@@ -177,7 +177,7 @@ namespace Host
         private static void BuildAttacks(LevelRig rig, GameObject body, CharacterAttackUserControl attackControl, GolemConfigSO config)
         {
             GameObject targetsObject = Go("Targets", body);
-            Box(targetsObject, new Vector3(6f, 1f, 0f), new Vector3(12f, 4f, 12f), true);
+            LevelContent.Box(targetsObject, new Vector3(6f, 1f, 0f), new Vector3(12f, 4f, 12f), true);
             StoreTargetsInTrigger targets = Add<StoreTargetsInTrigger>(targetsObject);
             Set(targets, "targetsLayerMask", (LayerMask)(1 << LevelRig.EnemyLayer));
             MagnetBehavior magnet = Add<MagnetBehavior>("Magnet", body);
@@ -223,15 +223,6 @@ namespace Host
         #endregion
 
         #region Parts
-        private static BoxCollider Box(GameObject go, Vector3 center, Vector3 size, bool trigger)
-        {
-            BoxCollider box = Add<BoxCollider>(go);
-            box.center = center;
-            box.size = size;
-            box.isTrigger = trigger;
-            return box;
-        }
-
         private static Transform Point(string name, GameObject parent, Vector3 localPosition)
         {
             Transform point = Go(name, parent).transform;
@@ -247,7 +238,7 @@ namespace Host
         {
             GameObject go = Go(name, body);
             go.layer = LevelRig.PlayerLayer;
-            Box(go, center, Vector3.one * size, true).enabled = false;
+            LevelContent.Box(go, center, Vector3.one * size, true).enabled = false;
             T attack = Add<T>(go);
             AttackId id = Add<AttackId>(go);
             Set(id, "_name", name);

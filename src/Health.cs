@@ -35,8 +35,6 @@ public class Health : MonoBehaviour
         }
     }
 
-    public float Amount { get { return m_Amount; } }
-
     // ========================================================================== //
     #endregion Vars
 

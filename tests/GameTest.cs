@@ -67,6 +67,14 @@ namespace Tests
             return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => name == null || c.name == name);
         }
 
+        /// <summary>
+        /// The hit points a Health holds now (the game keeps them to itself).
+        /// </summary>
+        protected static float Hp(Health health)
+        {
+            return SceneKit.Get<float>(health, "m_Amount");
+        }
+
         protected static void NoErrors()
         {
             Assert.Empty(EngineHost.Errors);

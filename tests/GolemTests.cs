@@ -273,7 +273,7 @@ namespace Tests
             Vector3 aim = soldiers[1].position - soldiers[0].position;
             Assert.True(Vector3.Angle(new Vector3(flight.x, 0f, flight.z), new Vector3(aim.x, 0f, aim.z)) < 15f, "thrown at the target");
             Assert.True(soldiers[0].GetComponent<Grabbable>().projectedAttack.gameObject.activeSelf);
-            Until(() => soldiers[1].GetComponent<AiHealth>().Amount < 30f, 2f);
+            Until(() => Hp(soldiers[1].GetComponent<AiHealth>()) < 30f, 2f);
             NoErrors();
         }
 
@@ -313,7 +313,7 @@ namespace Tests
             Vector3 destination = Find<Transform>("FireballDestination").position;
             Transform[] aimed = Targets;
             Assert.Contains(aimed, t => Vector3.Distance(t.position, destination) < 0.1f);
-            Until(() => aimed.Any(t => !t.gameObject.activeSelf || t.GetComponent<AiHealth>().Amount < 30f), 2f);
+            Until(() => aimed.Any(t => !t.gameObject.activeSelf || Hp(t.GetComponent<AiHealth>()) < 30f), 2f);
             NoErrors();
         }
 
@@ -369,15 +369,15 @@ namespace Tests
             // Level 8: the knight (x 84) hits the golem.
             Play(8);
             Health health = P.health;
-            Until(() => health.Amount < 100f, 8f);
-            float hit = health.Amount;
+            Until(() => Hp(health) < 100f, 8f);
+            float hit = Hp(health);
             Wait(1.5f);
-            Assert.Equal(hit, health.Amount);
+            Assert.Equal(hit, Hp(health));
             Wait(1f);
-            Assert.True(health.Amount > hit, "regenerates after the delay");
+            Assert.True(Hp(health) > hit, "regenerates after the delay");
 
             // No enemy of this level deals 100: the lethal hit is dealt as a hit's handler deals it.
-            health.AddAmount(-health.Amount);
+            health.AddAmount(-Hp(health));
             float x = X;
             Wait(3f);
             Assert.Equal(x, X);
@@ -391,9 +391,9 @@ namespace Tests
             health = P.health;
             Transform bonus = Find<BonusPV>().transform;
             Until(() => X > bonus.position.x - 2f, 15f);
-            Assert.True(health.Amount < 99f);
+            Assert.True(Hp(health) < 99f);
             Until(() => X > bonus.position.x + 2f, 1f);
-            Assert.Equal(100f, health.Amount);
+            Assert.Equal(100f, Hp(health));
             Assert.True(P.bonusPVparticleSystem.isPlaying);
             NoErrors();
         }

@@ -394,7 +394,7 @@ namespace Tests
             WaitUntil(() => Player.Current != null && GameAnalytics.SentEvents.Count > 0, 5f);
             Assert.Equal("Start:Classic:Level 1", GameAnalytics.SentEvents.Single());
             // Enemies' blows taking all its health, as UpdateHealthOnAttacked lowers it per hit.
-            Player.Current.health.AddAmount(-Player.Current.health.Amount);
+            Player.Current.health.AddAmount(-Hp(Player.Current.health));
             Assert.Equal("Fail:Classic:Level 1", GameAnalytics.SentEvents.Last());
             WaitUntil(() => Shown("GameOverPanel"), 5f);
             Click("GameOverRestartButton");
