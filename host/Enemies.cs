@@ -5,6 +5,7 @@ using BehaviorDesigner.Runtime.Tasks.GolemRage.UnityCharacterController;
 using UnityEngine;
 using UnityEngine.AI;
 using static Host.LevelContent;
+using static Host.MenuKit;
 using static Host.SceneKit;
 
 namespace Host

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Spine.Unity;
 using UnityEngine;
+using static Host.MenuKit;
 using static Host.SceneKit;
 
 namespace Host
@@ -46,7 +47,7 @@ namespace Host
             skeleton.initialSkinName = "normal";
             Set(Add<ThemedSkin>(bodyObject), "m_SkeletonAnimator", skeleton);
             SpriteRenderer flame = Add<SpriteRenderer>("Flame", bodyObject);
-            flame.sprite = (Sprite)GameData.Art(typeof(Sprite), "golem_flame");
+            flame.sprite = Sprite("golem_flame");
             Set(Add<ThemedFlame>(flame.gameObject), "m_SpriteRenderer", flame);
 
             GameObject hitBoxObject = Go("HitBox", golem);
@@ -163,8 +164,6 @@ namespace Host
             }
 
             rig.Golem = golem;
-            rig.Player = player;
-            rig.Animator = animator;
             rig.UserControl = userControl;
             rig.AttackControl = attackControl;
             rig.ControlAnimatorSettings = settings;
@@ -298,10 +297,7 @@ namespace Host
 
         public static AudioSource Sound(string name, GameObject parent, float length)
         {
-            AudioSource source = Add<AudioSource>(name, parent);
-            source.playOnAwake = false;
-            source.clip = new AudioClip { name = name, length = length };
-            return source;
+            return Audio(Go(name, parent), Clip(name, length));
         }
         #endregion
 
@@ -330,17 +326,12 @@ namespace Host
             }
             controller.animationClips = new AnimationClip[]
             {
-                Clip(config.punch1StateName, 0.4f), Clip(config.punch2StateName, 0.4f), Clip(config.punch3StateName, 0.6f),
-                Clip(config.punchHoldStateName, 0.8f), Clip(config.grabStateName, 0.6f), Clip(config.grabHoldStateName, 1.2f),
-                Clip(config.explosionStateName, 0.8f), Clip(config.explosionHoldStateName, 2.5f), Clip("Roll", 0.6f),
-                Clip("take heavyHit", 0.8f), Clip("GetUp", 0.6f)
+                AnimClip(config.punch1StateName, 0.4f), AnimClip(config.punch2StateName, 0.4f), AnimClip(config.punch3StateName, 0.6f),
+                AnimClip(config.punchHoldStateName, 0.8f), AnimClip(config.grabStateName, 0.6f), AnimClip(config.grabHoldStateName, 1.2f),
+                AnimClip(config.explosionStateName, 0.8f), AnimClip(config.explosionHoldStateName, 2.5f), AnimClip("Roll", 0.6f),
+                AnimClip("take heavyHit", 0.8f), AnimClip("GetUp", 0.6f)
             };
             return controller;
-        }
-
-        private static AnimationClip Clip(string name, float length)
-        {
-            return new AnimationClip { name = name, length = length };
         }
         #endregion
     }

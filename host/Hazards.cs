@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using static Host.LevelContent;
+using static Host.MenuKit;
 using static Host.SceneKit;
 
 namespace Host
@@ -54,7 +55,7 @@ namespace Host
             GameObject bar = Ui("ReinforcementsBar", hud);
             Add<Slider>(bar);
             RenfortsDisplayer displayer = Add<RenfortsDisplayer>(bar);
-            displayer.handle = Picture("ReinforcementsHandle", bar, "reinforcements_handle").gameObject;
+            displayer.handle = Img("ReinforcementsHandle", bar, "reinforcements_handle").gameObject;
             displayer.triggerZoneManager = manager;
             displayer.playerProgression = Add<Slider>(Ui("LevelProgressBar", hud));
             return x + 55f;
@@ -112,7 +113,7 @@ namespace Host
             Box(prefab, Vector3.zero, new Vector3(1f, 1f, 1f), true);
             BossProjectile projectile = Add<BossProjectile>(prefab);
             projectile.m_RendererObj = Go("Renderer", prefab);
-            Add<SpriteRenderer>(projectile.m_RendererObj).sprite = (Sprite)GameData.Art(typeof(Sprite), "boss_projectile");
+            Add<SpriteRenderer>(projectile.m_RendererObj).sprite = Sprite("boss_projectile");
             projectile.m_MoveSpeed = 6f;
             ProjectileAttack attack = Add<ProjectileAttack>(prefab);
             attack.attackDamage = 15f;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text.Json;
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.MenuKit;
 using static Host.SceneKit;
 
 namespace Host
@@ -149,9 +150,9 @@ namespace Host
             return sphere;
         }
 
-        public static GameObject At(string name, GameObject parent, Vector3 position, bool active = true)
+        public static GameObject At(string name, GameObject parent, Vector3 position)
         {
-            GameObject go = Go(name, parent, active);
+            GameObject go = Go(name, parent);
             go.transform.position = position;
             return go;
         }
@@ -164,34 +165,12 @@ namespace Host
             return Box(At(name, rig.Root, new Vector3(x, 0f, 0f)), new Vector3(0f, 2f, 0f), new Vector3(1f, 6f, 100f), true);
         }
 
-        public static GameObject Ui(string name, GameObject parent, bool active = true)
-        {
-            GameObject go = Go(name, parent, active);
-            go.AddComponent<RectTransform>();
-            return go;
-        }
-
-        public static Image Picture(string name, GameObject parent, string sprite, bool active = true)
-        {
-            Image image = Add<Image>(Ui(name, parent, active));
-            image.sprite = (Sprite)GameData.Art(typeof(Sprite), sprite);
-            return image;
-        }
-
         /// <summary>
-        /// A text showing the string of that key (Localization.tsv).
+        /// A button showing the string of that key (Localization.tsv).
         /// </summary>
-        public static Text Label(string name, GameObject parent, string key)
-        {
-            GameObject go = Ui(name, parent);
-            Text text = Add<Text>(go);
-            Set(Add<LocalizedText>(go), "m_Key", key);
-            return text;
-        }
-
         public static Button Button(string name, GameObject parent, string key, bool active = true)
         {
-            Image image = Picture(name, parent, "button", active);
+            Image image = Img(name, parent, "button", active);
             Label(name + "Label", image.gameObject, key);
             return Add<Button>(image.gameObject);
         }

@@ -39,15 +39,12 @@ namespace Host
 
         #region Golem
         public GameObject Golem;
-        public Player Player;
-        public Animator Animator;
         public CharacterUserControl UserControl;
         public CharacterAttackUserControl AttackControl;
         public CharacterControlAnimatorSettings ControlAnimatorSettings;
         #endregion
 
         #region Input and HUD
-        public PlayerMovementGesture MovementGesture;
         public SwipeGesture SwipeGesture;
         public TapGesture TapGesture;
         public DoubleTapGesture DoubleTapGesture;
@@ -61,7 +58,6 @@ namespace Host
         #region World
         public LevelProgressionManager Progression;
         public CameraManager CameraManager;
-        public Camera Camera;
         #endregion
     }
 }

@@ -4,6 +4,7 @@ using MainMenu;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
+using static Host.MenuKit;
 using static Host.SceneKit;
 
 namespace Host
@@ -95,7 +96,7 @@ namespace Host
         {
             GameObject go = Go("LevelCamera", rig.Root);
             go.tag = "MainCamera";
-            rig.Camera = Add<Camera>(go);
+            Add<Camera>(go);
             CameraFollow follow = Add<CameraFollow>(go);
             follow.target = rig.Golem.transform;
             follow.offset = new Vector3(4f, 6f, -15f);
@@ -114,7 +115,7 @@ namespace Host
         private static void BuildInput(LevelRig rig)
         {
             GameObject go = Go("TouchInput", rig.Root);
-            rig.MovementGesture = Add<PlayerMovementGesture>(go);
+            Add<PlayerMovementGesture>(go);
             rig.SwipeGesture = Add<SwipeGesture>(go);
             RollOnSwipe roll = Add<RollOnSwipe>(go);
             Set(roll, "m_SwipeGesture", rig.SwipeGesture);
@@ -136,8 +137,8 @@ namespace Host
             rage.rageItems = new PlayerRageDisplayer.RageItem[4];
             for (int i = 0; i < rage.rageItems.Length; i++)
             {
-                Image sphere = Picture("RageSphere" + (i + 1), rage.gameObject, "rage_sphere");
-                Image flame = Picture("RageFlame" + (i + 1), sphere.gameObject, "rage_flame");
+                Image sphere = Img("RageSphere" + (i + 1), rage.gameObject, "rage_sphere");
+                Image flame = Img("RageFlame" + (i + 1), sphere.gameObject, "rage_flame");
                 Set(Add<ThemedFlameUI>(flame.gameObject), "m_Image", flame);
                 rage.rageItems[i] = new PlayerRageDisplayer.RageItem { rageSphere = sphere, animator = Add<Animator>(sphere.gameObject), flame = flame };
             }
@@ -147,7 +148,7 @@ namespace Host
             Set(combo, "m_ComboBarSlider", Add<Slider>(comboBar));
             Set(combo, "m_ComboBarAnimator", Add<Animator>(comboBar));
 
-            Image reloadImage = Picture("RollReload", hud, "roll_reload");
+            Image reloadImage = Img("RollReload", hud, "roll_reload");
             RollReloadProgressBar reload = Add<RollReloadProgressBar>(reloadImage.gameObject);
             Set(reload, "m_CharacterUserControl", rig.UserControl);
             Set(reload, "m_ReloadProgressImage", reloadImage);
@@ -157,11 +158,11 @@ namespace Host
             Set(reload, "m_Gradient", fade);
 
             GolemConfigSO config = GameData.Asset<GolemConfigSO>("GolemConfig");
-            rig.PunchButton = Add<ButtonHandler>(Picture("PunchButton", hud, "button_punch").gameObject);
+            rig.PunchButton = Add<ButtonHandler>(Img("PunchButton", hud, "button_punch").gameObject);
             rig.PunchButton.Name = config.punchAttack.inputName;
-            rig.GrabButton = Add<ButtonHandler>(Picture("GrabButton", hud, "button_grab").gameObject);
+            rig.GrabButton = Add<ButtonHandler>(Img("GrabButton", hud, "button_grab").gameObject);
             rig.GrabButton.Name = config.grabAttack.inputName;
-            Image pause = Picture("PauseButton", hud, "button_pause");
+            Image pause = Img("PauseButton", hud, "button_pause");
             rig.PauseButton = pause.gameObject;
             if (LevelManager.Instance != null)
             {
@@ -171,20 +172,20 @@ namespace Host
             rig.FilterDisplayer = Add<FilterDisplayer>(Ui("Filter", hud, false));
             foreach (string mask in new[] { "Golem", "Target", "Roll", "Punch", "Grab", "Explo", "Joystick" })
             {
-                Set(rig.FilterDisplayer, "m_" + mask + "ReverseMask", Picture(mask + "Mask", rig.FilterDisplayer.gameObject, "reverse_mask", false));
+                Set(rig.FilterDisplayer, "m_" + mask + "ReverseMask", Img(mask + "Mask", rig.FilterDisplayer.gameObject, "reverse_mask", false));
             }
 
             if (rig.Kind == LevelRig.Layout.Trial)
             {
                 LevelProgressionManagerTrials trials = (LevelProgressionManagerTrials)rig.Progression;
-                trials.blackScreenAnimator = Add<Animator>(Picture("BlackFade", hud, "black").gameObject);
-                trials.blackFadeIn = new AnimationClip { name = "FadeIn", length = 0.5f };
+                trials.blackScreenAnimator = Add<Animator>(Img("BlackFade", hud, "black").gameObject);
+                trials.blackFadeIn = AnimClip("FadeIn", 0.5f);
                 trials.blackScreenAnimator.runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { trials.blackFadeIn } };
                 GameObject trinketPanel = Ui("TrialTrinketPanel", hud);
                 TrialsEquippedTrinketDisplayer trinket = Add<TrialsEquippedTrinketDisplayer>(trinketPanel);
                 Set(trinket, "m_TrinketPanel", trinketPanel);
-                Set(trinket, "m_TrinketSlot", Picture("TrinketSlot", trinketPanel, "trinket_slot"));
-                Set(trinket, "m_TrinketIcon", Picture("TrinketIcon", trinketPanel, "trinket_none"));
+                Set(trinket, "m_TrinketSlot", Img("TrinketSlot", trinketPanel, "trinket_slot"));
+                Set(trinket, "m_TrinketIcon", Img("TrinketIcon", trinketPanel, "trinket_none"));
                 Set(trinket, "m_Animator", Add<Animator>(trinketPanel));
             }
         }
@@ -204,28 +205,12 @@ namespace Host
             SpriteRenderer backdrop = Add<SpriteRenderer>("Backdrop", rig.Root);
             ThemedSprite themed = Add<ThemedSprite>(backdrop.gameObject);
             Set(themed, "m_SpriteRenderer", backdrop);
-            Set(themed, "m_DefaultSprite", GameData.Art(typeof(Sprite), "backdrop_normal"));
+            Set(themed, "m_DefaultSprite", Sprite("backdrop_normal"));
             Set(themed, "m_ThemedSprites", new List<ThemedSprite.ThemedSpriteItem>
             {
-                new ThemedSprite.ThemedSpriteItem { LevelTheme = LevelTheme.Halloween, Sprite = (Sprite)GameData.Art(typeof(Sprite), "backdrop_halloween") },
-                new ThemedSprite.ThemedSpriteItem { LevelTheme = LevelTheme.Christmas, Sprite = (Sprite)GameData.Art(typeof(Sprite), "backdrop_christmas") }
+                new ThemedSprite.ThemedSpriteItem { LevelTheme = LevelTheme.Halloween, Sprite = Sprite("backdrop_halloween") },
+                new ThemedSprite.ThemedSpriteItem { LevelTheme = LevelTheme.Christmas, Sprite = Sprite("backdrop_christmas") }
             });
-        }
-        #endregion
-
-        #region UI
-        private static GameObject Ui(string name, GameObject parent, bool active = true)
-        {
-            GameObject go = Go(name, parent, active);
-            go.AddComponent<RectTransform>();
-            return go;
-        }
-
-        private static Image Picture(string name, GameObject parent, string sprite, bool active = true)
-        {
-            Image image = Add<Image>(Ui(name, parent, active));
-            image.sprite = (Sprite)GameData.Art(typeof(Sprite), sprite);
-            return image;
         }
         #endregion
     }

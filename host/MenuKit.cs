@@ -6,8 +6,8 @@ using UnityEngine.UI;
 namespace Host
 {
     /// <summary>
-    /// The shapes the menu scenes repeat: UI objects, labels, buttons, images, sounds and clips.
-    /// Art is a blank placeholder of the given name.
+    /// The shapes the menu and level scenes repeat: UI objects, labels, buttons, images, sounds and
+    /// clips. Art is a blank placeholder of the given name.
     /// </summary>
     public static class MenuKit
     {

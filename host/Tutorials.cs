@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using static Host.LevelContent;
+using static Host.MenuKit;
 using static Host.SceneKit;
 
 namespace Host
@@ -25,7 +26,7 @@ namespace Host
             tutorial.joytickInstruction = Prompt(rig, "JoystickInstruction", "tuto_joystick");
             Button skip = Button("SkipJoystickButton", tutorial.joytickInstruction, "tuto_skip");
             skip.onClick.AddListener(tutorial.OnSkipJoystickClicked);
-            tutorial.joytickLineAfter = Picture("JoystickLine", rig.Hud.gameObject, "joystick_line", false).gameObject;
+            tutorial.joytickLineAfter = Img("JoystickLine", rig.Hud.gameObject, "joystick_line", false).gameObject;
             tutorial.joystickUnderGolem = Add<SpriteRenderer>("JoystickUnderGolem", rig.Golem);
             tutorial.joystickUnderGolem.enabled = false;
             tutorial.colliderMoveInstruction = Trigger(rig, "MoveGate", x);
@@ -115,8 +116,8 @@ namespace Host
             TutorialTrigger tutorial = Add<TutorialTrigger>(go);
             tutorial.tutorialCanvas = Ui("TimedTutorialPrompt", go, false);
             Label("TimedTutorialText", tutorial.tutorialCanvas, "tuto_bombers");
-            tutorial.enemyReverseMask = Picture("EnemyMask", tutorial.tutorialCanvas, "reverse_mask", false);
-            tutorial.buttonReverseMask = Picture("ButtonMask", tutorial.tutorialCanvas, "reverse_mask", false);
+            tutorial.enemyReverseMask = Img("EnemyMask", tutorial.tutorialCanvas, "reverse_mask", false);
+            tutorial.buttonReverseMask = Img("ButtonMask", tutorial.tutorialCanvas, "reverse_mask", false);
             tutorial.skipButton = Button("SkipTutorialButton", tutorial.tutorialCanvas, "tuto_skip", false);
             tutorial.colliderTrigger = Trigger(rig, "TimedTutorialGate", x);
             tutorial.controlAnimatorSettings = rig.ControlAnimatorSettings;
@@ -174,11 +175,11 @@ namespace Host
         {
             SceneStartLevel10 intro = Add<SceneStartLevel10>(Go("LevelIntro", rig.Root));
             intro.newAttack = Go("NewAttack", rig.Root, false);
-            Add<SpriteRenderer>(intro.newAttack).sprite = (Sprite)GameData.Art(typeof(Sprite), "new_attack_hold_punch");
+            Add<SpriteRenderer>(intro.newAttack).sprite = Sprite("new_attack_hold_punch");
             Label("NewAttackText", intro.newAttack, "new_attack_hold_punch");
             Animator animator = Add<Animator>(intro.newAttack);
             animator.updateMode = AnimatorUpdateMode.UnscaledTime;
-            AnimationClip clip = new AnimationClip { name = "NewAttack", length = 2.5f };
+            AnimationClip clip = AnimClip("NewAttack", 2.5f);
             animator.runtimeAnimatorController = new RuntimeAnimatorController { name = "NewAttack", defaultState = clip.name, animationClips = new[] { clip } };
             intro.endAnimationEvent = Add<EndAnimationEvent>(intro.newAttack);
             intro.endAnimationEvent.OnEnd = new UnityEvent();
@@ -201,7 +202,7 @@ namespace Host
         /// </summary>
         private static a321GO Go321(LevelRig rig, bool active)
         {
-            Image backdrop = Picture("TapToStart", rig.Hud.gameObject, "black", active);
+            Image backdrop = Img("TapToStart", rig.Hud.gameObject, "black", active);
             a321GO overlay = Add<a321GO>(backdrop.gameObject);
             overlay.OnEnd = new UnityEvent();
             overlay.background = backdrop;
@@ -225,7 +226,7 @@ namespace Host
             planche.pages = new List<GameObject>();
             for (int i = 1; i <= 3; i++)
             {
-                Image page = Picture("ComicPage" + i, planche.gameObject, "comic_" + rig.LevelId + "_" + i);
+                Image page = Img("ComicPage" + i, planche.gameObject, "comic_" + rig.LevelId + "_" + i);
                 Label("ComicPageText", page.gameObject, "comic_page_" + i);
                 planche.pages.Add(page.gameObject);
             }

@@ -8,13 +8,11 @@ public struct BubbleSettings
     public Transform target;
     public Vector3 offset;
     public float delay;
-    public BubbleEnemyType enemyType;
 
     public BubbleSettings(Transform target, Vector3 offset, float delay, BubbleEnemyType enemyType)
     {
         this.target = target;
         this.offset = offset;
         this.delay = delay;
-        this.enemyType = enemyType;
     }
 }

@@ -6,11 +6,11 @@ using UnityEngine;
 /// </summary>
 public class InputGesture : MonoBehaviour
 {
-    [Header("Input Gesture config")]
     /// <summary>
     /// Part of the screen the gesture listens to, in fractions of the screen size (x from the
     /// left, y from the bottom); e.g. (0, 0, 0.5, 1) is the left half.
     /// </summary>
+    [Header("Input Gesture config")]
     [SerializeField] private Rect m_TouchArea = new Rect(0, 0, 1, 1);
 
     /// <summary>

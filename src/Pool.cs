@@ -33,25 +33,16 @@ public class Pool
 
         GameObject newObject = Object.Instantiate(m_Prefab);
         newObject.SetActive(true);
-        Pooled pooled = newObject.GetComponent<Pooled>();
-        if (pooled == null)
-        {
-            pooled = newObject.AddComponent<Pooled>();
-        }
-        pooled.Pool = this;
+        newObject.AddComponent<Pooled>().Pool = this;
         return newObject;
     }
 
     /// <summary>
-    /// Deactivates the object and keeps it for the next GetObject; an object already idle is not
-    /// kept twice.
+    /// Deactivates the object and keeps it for the next GetObject.
     /// </summary>
     public void PutObject(GameObject aObject)
     {
         aObject.SetActive(false);
-        if (!m_IdleObjects.Contains(aObject))
-        {
-            m_IdleObjects.Add(aObject);
-        }
+        m_IdleObjects.Add(aObject);
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public static class Pools
 {
-    private static Dictionary<GameObject, Pool> s_Pools = new Dictionary<GameObject, Pool>();
+    private static Dictionary<GameObject, Pool> m_Pools = new Dictionary<GameObject, Pool>();
 
     /// <summary>
     /// The pool of prefab; when it has none yet, one is made if createIfMissing, otherwise null
@@ -15,10 +15,10 @@ public static class Pools
     public static Pool GetPool(GameObject aPrefab, bool aCreateIfMissing)
     {
         Pool pool;
-        if (!s_Pools.TryGetValue(aPrefab, out pool) && aCreateIfMissing)
+        if (!m_Pools.TryGetValue(aPrefab, out pool) && aCreateIfMissing)
         {
             pool = new Pool(aPrefab);
-            s_Pools.Add(aPrefab, pool);
+            m_Pools.Add(aPrefab, pool);
         }
         return pool;
     }

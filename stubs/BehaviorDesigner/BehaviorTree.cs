@@ -97,8 +97,8 @@ namespace BehaviorDesigner.Runtime
         }
 
         /// <summary>
-        /// Once, before the first pass: gives each task its owner, binds its shared variables to the
-        /// tree's by name (an unset one gets a fresh variable), then calls OnAwake.
+        /// Once, before the first pass: binds each task's shared variables to the tree's by name (an
+        /// unset one gets a fresh variable), then calls OnAwake.
         /// </summary>
         private void Initialize()
         {
@@ -107,7 +107,6 @@ namespace BehaviorDesigner.Runtime
             m_Initialized = true;
             foreach (Task task in tasks)
             {
-                task.SetOwner(gameObject);
                 for (Type type = task.GetType(); type != typeof(Task); type = type.BaseType)
                 {
                     foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

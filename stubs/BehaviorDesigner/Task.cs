@@ -6,32 +6,17 @@ namespace BehaviorDesigner.Runtime.Tasks
 {
     public enum TaskStatus
     {
-        Inactive,
         Failure,
         Success,
         Running
     }
 
     /// <summary>
-    /// A step of a BehaviorTree. The tree sets gameObject and transform to its own before OnAwake.
+    /// A step of a BehaviorTree.
     /// </summary>
     [Serializable]
     public abstract class Task
     {
-        protected GameObject gameObject;
-        protected Transform transform;
-
-        internal void SetOwner(GameObject owner)
-        {
-            gameObject = owner;
-            transform = owner.transform;
-        }
-
-        protected T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
-
         public virtual void OnAwake()
         {
         }
@@ -86,22 +71,16 @@ namespace BehaviorDesigner.Runtime.Tasks
     [AttributeUsage(AttributeTargets.Class)]
     public class TaskCategoryAttribute : Attribute
     {
-        public readonly string Category;
-
         public TaskCategoryAttribute(string category)
         {
-            Category = category;
         }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class TaskDescriptionAttribute : Attribute
     {
-        public readonly string Description;
-
         public TaskDescriptionAttribute(string description)
         {
-            Description = description;
         }
     }
 }

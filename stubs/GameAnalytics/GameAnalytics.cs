@@ -7,7 +7,6 @@ namespace GameAnalyticsSDK
 {
     public enum GAProgressionStatus
     {
-        Undefined = 0,
         Start = 1,
         Complete = 2,
         Fail = 3

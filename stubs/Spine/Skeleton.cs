@@ -1,6 +1,5 @@
-// Stand-in for the Spine runtime's Skeleton, Slot and AnimationState (Spine): the skin and attachments a skeleton instance shows, and each track's current animation.
+// Stand-in for the Spine runtime's Skeleton, Slot and AnimationState (Spine): the skin and attachments a skeleton instance shows, and the animations set on its tracks.
 using System;
-using System.Collections.Generic;
 
 namespace Spine
 {
@@ -90,7 +89,6 @@ namespace Spine
     public class AnimationState
     {
         private readonly SkeletonData m_Data;
-        private readonly Dictionary<int, TrackEntry> m_Tracks = new Dictionary<int, TrackEntry>();
 
         public AnimationState(SkeletonData data)
         {
@@ -98,24 +96,14 @@ namespace Spine
         }
 
         /// <summary>
-        /// Replaces the track's current animation; it stays current (a one-shot holds its last pose)
-        /// until the next call.
+        /// Replaces the track's current animation (a one-shot holds its last pose until the next call).
         /// </summary>
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
             Animation animation = m_Data.FindAnimation(animationName);
             if (animation == null)
                 throw new ArgumentException("Animation not found: " + animationName, "animationName");
-            TrackEntry entry = new TrackEntry(trackIndex, animation, loop);
-            m_Tracks[trackIndex] = entry;
-            return entry;
-        }
-
-        public TrackEntry GetCurrent(int trackIndex)
-        {
-            TrackEntry entry;
-            m_Tracks.TryGetValue(trackIndex, out entry);
-            return entry;
+            return new TrackEntry(trackIndex, animation, loop);
         }
     }
 

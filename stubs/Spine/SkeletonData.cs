@@ -65,13 +65,7 @@ namespace Spine
     /// </summary>
     public class BoneData
     {
-        public readonly string Name;
         public float x, y, rotation, shearX;
-
-        public BoneData(string name)
-        {
-            Name = name;
-        }
     }
 
     public class SlotData
@@ -125,8 +119,6 @@ namespace Spine
 
     public class RegionAttachment : Attachment
     {
-        public float Rotation;
-
         public RegionAttachment(string name) : base(name)
         {
         }

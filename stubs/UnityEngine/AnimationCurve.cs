@@ -1,4 +1,4 @@
-// Stand-in for Unity's AnimationCurve and Keyframe (UnityEngine): Hermite curve through keys with tangents.
+// Stand-in for Unity's AnimationCurve and Keyframe (UnityEngine): a Hermite curve through keys with flat tangents.
 using System;
 
 namespace UnityEngine
@@ -8,20 +8,11 @@ namespace UnityEngine
     {
         public float time;
         public float value;
-        public float inTangent;
-        public float outTangent;
 
         public Keyframe(float time, float value)
-            : this(time, value, 0f, 0f)
-        {
-        }
-
-        public Keyframe(float time, float value, float inTangent, float outTangent)
         {
             this.time = time;
             this.value = value;
-            this.inTangent = inTangent;
-            this.outTangent = outTangent;
         }
     }
 
@@ -34,8 +25,6 @@ namespace UnityEngine
         {
             this.keys = keys;
         }
-
-        public int length { get { return keys.Length; } }
 
         /// <summary>Value at time: clamped to the end keys outside them, Hermite between two keys.</summary>
         public float Evaluate(float time)
@@ -60,15 +49,9 @@ namespace UnityEngine
             }
             Keyframe k0 = keys[i];
             Keyframe k1 = keys[i + 1];
-            float dt = k1.time - k0.time;
-            float t = (time - k0.time) / dt;
-            float t2 = t * t;
-            float t3 = t2 * t;
-            float h00 = 2f * t3 - 3f * t2 + 1f;
-            float h10 = t3 - 2f * t2 + t;
-            float h01 = -2f * t3 + 3f * t2;
-            float h11 = t3 - t2;
-            return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
+            float t = (time - k0.time) / (k1.time - k0.time);
+            float h01 = t * t * (3f - 2f * t);
+            return k0.value + (k1.value - k0.value) * h01;
         }
     }
 }

@@ -3,15 +3,8 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        [field: SerializeField]
-        public bool orthographic { get; set; }
-
-        [field: SerializeField]
-        public float orthographicSize { get; set; } = 5f;
-
-        /// <summary>The vertical field of view in degrees.</summary>
-        [field: SerializeField]
-        public float fieldOfView { get; set; } = 60f;
+        /// <summary>The vertical field of view in degrees (Unity's default perspective camera).</summary>
+        private const float FieldOfView = 60f;
 
         /// <summary>The first enabled camera tagged "MainCamera" on an active object, or null.</summary>
         public static Camera main
@@ -37,7 +30,7 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float halfHeight = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * local.z;
+            float halfHeight = Mathf.Tan(FieldOfView * 0.5f * Mathf.Deg2Rad) * local.z;
             float halfWidth = halfHeight * aspect;
             return new Vector3(
                 (local.x / halfWidth + 1f) * 0.5f * Screen.width,

@@ -1,6 +1,4 @@
 // Stand-in for Unity's Component and Behaviour (UnityEngine): parts attached to a GameObject, with the engine-side lifecycle hooks.
-using System;
-
 namespace UnityEngine
 {
     public enum SendMessageOptions
@@ -73,19 +71,9 @@ namespace UnityEngine
             return m_GameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
+        public T GetComponentInChildren<T>()
         {
-            return m_GameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_GameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return m_GameObject.GetComponentInChildren<T>(includeInactive);
+            return m_GameObject.GetComponentInChildren<T>();
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -98,9 +86,9 @@ namespace UnityEngine
             return m_GameObject.GetComponentInParent<T>();
         }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string methodName, object value = null)
         {
-            m_GameObject.SendMessage(methodName, value, options);
+            m_GameObject.SendMessage(methodName, value);
         }
         #endregion
     }

@@ -26,10 +26,9 @@ namespace UnityEngine
     /// void KeyDown(KeyCode key), KeyUp(KeyCode key)   // Input.GetKeyDown/GetKeyUp
     /// void DefineButton(string name)                  // an Input Manager button besides Unity's defaults (Fire1..3, Jump, Submit, Cancel)
     /// void ButtonDown(string name), ButtonUp(string name)  // Input.GetButtonDown/Up (an undefined name throws there)
-    /// // Device and project settings
+    /// // Device settings
     /// void SetScreen(int width, int height, float dpi)     // default 1920 x 1080, 400 dpi
     /// SystemLanguage SystemLanguage { get; set; }     // Application.systemLanguage, default English
-    /// void SetLayerName(int layer, string name)       // LayerMask.NameToLayer/GetMask (Unity's built-in layers are named)
     /// // What the game did
     /// List&lt;string&gt; Errors       // Debug.LogError/LogException since Reset (exceptions in scripts are logged, as in Unity)
     /// List&lt;string&gt; OpenedUrls   // Application.OpenURL calls since Reset
@@ -109,11 +108,8 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             EventSystem.current = null;
-            Screen.s_Width = Screen.DefaultWidth;
-            Screen.s_Height = Screen.DefaultHeight;
-            Screen.s_Dpi = Screen.DefaultDpi;
+            SetScreen(Screen.DefaultWidth, Screen.DefaultHeight, Screen.DefaultDpi);
             Application.s_SystemLanguage = SystemLanguage.English;
-            LayerMask.s_Names = LayerMask.NewTable();
             Random.InitState(0);
             PlayerPrefs.Load();
             QuitRequested = false;
@@ -170,7 +166,7 @@ namespace UnityEngine
         }
         #endregion
 
-        #region Device and project settings
+        #region Device settings
         public static void SetScreen(int width, int height, float dpi)
         {
             Screen.s_Width = width;
@@ -182,11 +178,6 @@ namespace UnityEngine
         {
             get { return Application.s_SystemLanguage; }
             set { Application.s_SystemLanguage = value; }
-        }
-
-        public static void SetLayerName(int layer, string name)
-        {
-            LayerMask.s_Names[layer] = name;
         }
         #endregion
     }

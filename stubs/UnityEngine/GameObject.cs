@@ -19,23 +19,9 @@ namespace UnityEngine
         private string m_Tag = "Untagged";
         private int m_Layer;
 
-        public GameObject()
-            : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
             : this(name, true)
         {
-        }
-
-        public GameObject(string name, params Type[] components)
-            : this(name, true)
-        {
-            foreach (Type type in components)
-            {
-                AddComponent(type);
-            }
         }
 
         /// <summary>A new root object in the scene new objects go to; inactive for the caller to fill when !active.</summary>
@@ -67,8 +53,6 @@ namespace UnityEngine
             get { return m_Layer; }
             set { m_Layer = value; }
         }
-
-        public Scene scene { get { return new Scene(Root.m_Scene); } }
 
         internal GameObject Root { get { return m_Transform.root.m_GameObject; } }
 
@@ -167,13 +151,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            List<T> found = new List<T>();
-            Collect(found);
-            return found.ToArray();
-        }
-
         private void Collect<T>(List<T> found)
         {
             foreach (Component c in m_Components)
@@ -185,9 +162,9 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>()
         {
-            T[] found = GetComponentsInChildren<T>(includeInactive);
+            T[] found = GetComponentsInChildren<T>();
             return found.Length > 0 ? found[0] : default(T);
         }
 

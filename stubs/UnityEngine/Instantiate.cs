@@ -21,7 +21,7 @@ namespace UnityEngine
         private static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
         private static readonly Dictionary<Type, FieldInfo[]> s_StructReferenceFields = new Dictionary<Type, FieldInfo[]>();
 
-        internal static Object Clone(Object original, Transform parent, bool setPose, Vector3 position, Quaternion rotation)
+        internal static Object Clone(Object original, Transform parent)
         {
             if (original == null)
             {
@@ -50,11 +50,6 @@ namespace UnityEngine
             if (parent != null)
             {
                 root.m_Transform.SetParent(parent, false);
-            }
-            if (setPose)
-            {
-                root.m_Transform.position = position;
-                root.m_Transform.rotation = rotation;
             }
             root.m_ActiveSelf = source.m_ActiveSelf;
             PlayerLoop.RefreshActive(root);

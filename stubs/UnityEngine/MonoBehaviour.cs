@@ -53,19 +53,9 @@ namespace UnityEngine
             PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
         }
 
-        public void CancelInvoke()
-        {
-            PlayerLoop.CancelInvoke(this, null);
-        }
-
         public void CancelInvoke(string methodName)
         {
             PlayerLoop.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return PlayerLoop.IsInvoking(this, methodName);
         }
         #endregion
     }

@@ -96,11 +96,6 @@ namespace UnityEngine
             }
         }
 
-        internal virtual void DestroyObject()
-        {
-            m_Destroyed = true;
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;
@@ -125,22 +120,12 @@ namespace UnityEngine
         #region Instantiate
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Clone(original, null, false, Vector3.zero, Quaternion.identity);
+            return (T)Cloner.Clone(original, null);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Cloner.Clone(original, parent, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Cloner.Clone(original, null, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, true, position, rotation);
+            return (T)Cloner.Clone(original, parent);
         }
         #endregion
 

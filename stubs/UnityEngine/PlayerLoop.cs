@@ -252,16 +252,11 @@ namespace UnityEngine
         {
             foreach (InvokeCall call in s_Invokes)
             {
-                if (call.Target == target && (method == null || call.Method == method))
+                if (call.Target == target && call.Method == method)
                 {
                     call.Cancelled = true;
                 }
             }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return s_Invokes.Exists(call => !call.Cancelled && call.Target == target && call.Method == method);
         }
 
         /// <summary>Calls the invokes that are due (they keep going on a deactivated object, as in Unity).</summary>

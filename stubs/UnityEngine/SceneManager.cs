@@ -60,7 +60,7 @@ namespace UnityEngine.SceneManagement
         Additive
     }
 
-    public struct Scene : IEquatable<Scene>
+    public struct Scene
     {
         internal readonly SceneData m_Data;
 
@@ -71,12 +71,6 @@ namespace UnityEngine.SceneManagement
 
         public string name { get { return m_Data != null ? m_Data.m_Name : null; } }
         public bool isLoaded { get { return m_Data != null && m_Data.m_Loaded; } }
-
-        public static bool operator ==(Scene a, Scene b) { return a.m_Data == b.m_Data; }
-        public static bool operator !=(Scene a, Scene b) { return a.m_Data != b.m_Data; }
-        public bool Equals(Scene other) { return m_Data == other.m_Data; }
-        public override bool Equals(object other) { return other is Scene && Equals((Scene)other); }
-        public override int GetHashCode() { return m_Data != null ? m_Data.GetHashCode() : 0; }
     }
 
     public static class SceneManager

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Screen (UnityEngine): the device's size and dpi, set by the host (EngineHost.SetScreen).
+// Stand-in for Unity's Screen (UnityEngine): the size and dpi of the device, set by the host (EngineHost.SetScreen).
 namespace UnityEngine
 {
     public static class Screen

@@ -5,12 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World,
-        Self
-    }
-
     public class Transform : Component, IEnumerable
     {
         [SerializeField]
@@ -40,13 +34,6 @@ namespace UnityEngine
                 }
                 return t;
             }
-        }
-
-        public int childCount { get { return m_Children.Count; } }
-
-        public Transform GetChild(int index)
-        {
-            return m_Children[index];
         }
 
         public IEnumerator GetEnumerator()
@@ -164,23 +151,9 @@ namespace UnityEngine
             get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-            set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-            set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        }
-
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.LookRotation(value); }
-        }
+        public Vector3 right { get { return rotation * Vector3.right; } }
+        public Vector3 up { get { return rotation * Vector3.up; } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
         #endregion
 
         #region Conversions
@@ -212,40 +185,16 @@ namespace UnityEngine
         #endregion
 
         #region Moving
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+        /// <summary>Moves along the transform's own axes.</summary>
+        public void Translate(Vector3 translation)
         {
-            position += relativeTo == Space.World ? translation : TransformDirection(translation);
+            position += TransformDirection(translation);
         }
 
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+        /// <summary>Turns about an axis of the transform's own space.</summary>
+        public void Rotate(Vector3 axis, float angle)
         {
-            Quaternion delta = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self)
-            {
-                m_LocalRotation = m_LocalRotation * delta;
-            }
-            else
-            {
-                rotation = delta * rotation;
-            }
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-        }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            Quaternion delta = Quaternion.AngleAxis(angle, axis);
-            if (relativeTo == Space.Self)
-            {
-                m_LocalRotation = m_LocalRotation * delta;
-            }
-            else
-            {
-                rotation = delta * rotation;
-            }
+            m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
         }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -255,22 +204,12 @@ namespace UnityEngine
             rotation = delta * rotation;
         }
 
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position, Vector3.up);
-        }
-
         public void LookAt(Vector3 worldPosition)
-        {
-            LookAt(worldPosition, Vector3.up);
-        }
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 direction = worldPosition - position;
             if (direction.sqrMagnitude > 0f)
             {
-                rotation = Quaternion.LookRotation(direction, worldUp);
+                rotation = Quaternion.LookRotation(direction);
             }
         }
         #endregion

@@ -6,11 +6,11 @@ namespace Spine.Unity.Modules.AttachmentTools
     public static class AttachmentRegionExtensions
     {
         /// <summary>
-        /// An attachment named after the sprite, drawn with the given material.
+        /// An attachment named after the sprite (the material and rotation only change how it is drawn).
         /// </summary>
         public static RegionAttachment ToRegionAttachment(this Sprite sprite, Material material, float rotation = 0f)
         {
-            return new RegionAttachment(sprite.name) { Rotation = rotation };
+            return new RegionAttachment(sprite.name);
         }
 
         /// <summary>
@@ -18,7 +18,7 @@ namespace Spine.Unity.Modules.AttachmentTools
         /// </summary>
         public static RegionAttachment ToRegionAttachmentPMAClone(this Sprite sprite, Shader shader, float rotation = 0f)
         {
-            return new RegionAttachment(sprite.name) { Rotation = rotation };
+            return new RegionAttachment(sprite.name);
         }
     }
 }

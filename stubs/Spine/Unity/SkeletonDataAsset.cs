@@ -31,7 +31,7 @@ namespace Spine.Unity
         {
             SkeletonData data = new SkeletonData();
             foreach (string boneName in boneNames)
-                data.Bones.Add(new BoneData(boneName));
+                data.Bones.Add(new BoneData());
             for (int i = 0; i < slotNames.Length; i++)
                 data.Slots.Add(new SlotData(i, slotNames[i]) { AttachmentName = slotNames[i] });
             data.DefaultSkin = AddSkin(data, "default");

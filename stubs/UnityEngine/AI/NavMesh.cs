@@ -3,9 +3,6 @@ namespace UnityEngine.AI
 {
     public struct NavMeshHit
     {
-        public Vector3 position;
-        public float distance;
-        public bool hit;
     }
 
     public static class NavMesh
@@ -13,20 +10,12 @@ namespace UnityEngine.AI
         public const int AllAreas = -1;
 
         /// <summary>
-        /// The point straight below or above on the plane y = 0, found if it lies within maxDistance.
+        /// Whether the plane y = 0 lies within maxDistance of the point (straight below or above).
         /// </summary>
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
             hit = new NavMeshHit();
-            float distance = Mathf.Abs(sourcePosition.y);
-            if (distance > maxDistance)
-            {
-                return false;
-            }
-            hit.position = new Vector3(sourcePosition.x, 0f, sourcePosition.z);
-            hit.distance = distance;
-            hit.hit = true;
-            return true;
+            return Mathf.Abs(sourcePosition.y) <= maxDistance;
         }
     }
 
@@ -75,8 +64,6 @@ namespace UnityEngine.AI
         public bool Raycast(Vector3 targetPosition, out NavMeshHit hit)
         {
             hit = new NavMeshHit();
-            hit.position = targetPosition;
-            hit.distance = Vector3.Distance(transform.position, targetPosition);
             return false;
         }
 

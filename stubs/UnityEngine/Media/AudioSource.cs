@@ -47,7 +47,7 @@ namespace UnityEngine
             m_Remaining = loop ? float.PositiveInfinity : clip.length + delay;
         }
 
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
+        public void PlayOneShot(AudioClip clip)
         {
             if (clip != null)
             {

@@ -70,15 +70,7 @@ namespace UnityEngine
             m_Floats = new Dictionary<string, float>(source.m_Floats);
         }
 
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-
         public void SetColor(string name, Color value) { m_Colors[name] = value; }
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
-
-        /// <summary>
-        /// An unset colour reads white, an unset float 0.
-        /// </summary>
-        public Color GetColor(string name) { Color value; return m_Colors.TryGetValue(name, out value) ? value : Color.white; }
-        public float GetFloat(string name) { float value; m_Floats.TryGetValue(name, out value); return value; }
     }
 }

@@ -4,9 +4,6 @@ namespace UnityEngine
     public enum ParticleSystemGradientMode
     {
         Color,
-        Gradient,
-        TwoColors,
-        TwoGradients,
         RandomColor
     }
 
@@ -36,8 +33,6 @@ namespace UnityEngine
 
             internal MainModule(ParticleSystem system) { m_System = system; }
 
-            public float duration { get { return m_System.duration; } set { m_System.duration = value; } }
-            public bool loop { get { return m_System.loop; } set { m_System.loop = value; } }
             public MinMaxGradient startColor { get { return m_System.startColor; } set { m_System.startColor = value; } }
         }
 

@@ -66,7 +66,6 @@ namespace UnityEngine
 
         public void SetVertexCount(int count) { positionCount = count; }
         public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-        public Vector3 GetPosition(int index) { return m_Positions[index]; }
 
         public void SetWidth(float start, float end)
         {

@@ -5,12 +5,8 @@ namespace UnityEngine
 {
     public struct RaycastHit
     {
-        public Vector3 point;
-        public Vector3 normal;
         public float distance;
         public Collider collider;
-
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public class Collision
@@ -295,10 +291,9 @@ namespace UnityEngine
         /// <summary>
         /// Distance along the ray to where it enters the shape; false if it misses or starts inside.
         /// </summary>
-        private static bool RayEnters(Collider collider, Vector3 origin, Vector3 direction, out float distance, out Vector3 normal)
+        private static bool RayEnters(Collider collider, Vector3 origin, Vector3 direction, out float distance)
         {
             distance = 0f;
-            normal = Vector3.zero;
             SphereCollider sphere = collider as SphereCollider;
             if (sphere != null)
             {
@@ -311,14 +306,12 @@ namespace UnityEngine
                     return false;
                 }
                 distance = along - Mathf.Sqrt(radius * radius - d2);
-                normal = (origin + direction * distance - sphere.WorldCenter).normalized;
                 return true;
             }
 
             Bounds box = collider.bounds;
             float near = float.NegativeInfinity;
             float far = float.PositiveInfinity;
-            int nearAxis = 0;
             for (int axis = 0; axis < 3; axis++)
             {
                 float o = origin[axis];
@@ -341,11 +334,7 @@ namespace UnityEngine
                     t1 = t2;
                     t2 = swap;
                 }
-                if (t1 > near)
-                {
-                    near = t1;
-                    nearAxis = axis;
-                }
+                near = Mathf.Max(near, t1);
                 far = Mathf.Min(far, t2);
             }
             if (near > far || near < 0f)
@@ -353,7 +342,6 @@ namespace UnityEngine
                 return false;
             }
             distance = near;
-            normal[nearAxis] = direction[nearAxis] > 0f ? -1f : 1f;
             return true;
         }
 
@@ -378,15 +366,12 @@ namespace UnityEngine
             foreach (Collider collider in LiveColliders())
             {
                 float distance;
-                Vector3 normal;
-                if (InMask(collider, layerMask) && RayEnters(collider, origin, dir, out distance, out normal)
+                if (InMask(collider, layerMask) && RayEnters(collider, origin, dir, out distance)
                     && distance <= maxDistance && (!hit || distance < hitInfo.distance))
                 {
                     hit = true;
                     hitInfo.collider = collider;
                     hitInfo.distance = distance;
-                    hitInfo.point = origin + dir * distance;
-                    hitInfo.normal = normal;
                 }
             }
             return hit;

@@ -7,30 +7,18 @@ namespace UnityEngine
     {
         Force = 0,
         Impulse = 1,
-        VelocityChange = 2,
-        Acceleration = 5
+        VelocityChange = 2
     }
 
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
-        FreezePositionX = 2,
-        FreezePositionY = 4,
-        FreezePositionZ = 8,
-        FreezeRotationX = 16,
-        FreezeRotationY = 32,
-        FreezeRotationZ = 64,
-        FreezePosition = 14,
-        FreezeRotation = 112,
-        FreezeAll = 126
+        FreezeRotation = 112
     }
 
     public enum RigidbodyInterpolation
     {
-        None,
-        Interpolate,
-        Extrapolate
+        None
     }
 
     public class Rigidbody : Component
@@ -51,7 +39,6 @@ namespace UnityEngine
             switch (mode)
             {
                 case ForceMode.Force: m_PendingAcceleration += force / mass; break;
-                case ForceMode.Acceleration: m_PendingAcceleration += force; break;
                 case ForceMode.Impulse: m_PendingVelocityChange += force / mass; break;
                 case ForceMode.VelocityChange: m_PendingVelocityChange += force; break;
             }
@@ -66,8 +53,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One physics step: gravity and the gathered forces change the velocity (frozen axes stay
-        /// still), and returns how far the body moves during the step.
+        /// One physics step: gravity and the gathered forces change the velocity, and returns how
+        /// far the body moves during the step.
         /// </summary>
         internal Vector3 Integrate(float step)
         {
@@ -80,9 +67,6 @@ namespace UnityEngine
                 return Vector3.zero;
             }
             velocity += acceleration * step + change;
-            if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0f;
-            if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0f;
-            if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0f;
             return velocity * step;
         }
     }

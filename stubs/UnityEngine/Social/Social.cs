@@ -7,14 +7,11 @@ namespace UnityEngine.SocialPlatforms
 {
     public enum UserScope
     {
-        Global,
-        FriendsOnly
+        Global
     }
 
     public enum TimeScope
     {
-        Today,
-        Week,
         AllTime
     }
 
@@ -47,7 +44,6 @@ namespace UnityEngine.SocialPlatforms
 
     public interface IScore
     {
-        string leaderboardID { get; }
         long value { get; }
         string formattedValue { get; }
         string userID { get; }

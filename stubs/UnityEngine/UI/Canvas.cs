@@ -1,4 +1,4 @@
-// Stand-in for Unity's Canvas and CanvasGroup (UnityEngine): a UI root, and a group whose settings its controls obey.
+// Stand-in for Unity's Canvas and CanvasGroup (UnityEngine): a UI root, and a group's alpha; nothing is drawn.
 namespace UnityEngine
 {
     public class Canvas : Behaviour
@@ -8,7 +8,5 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 }
