@@ -9,7 +9,7 @@ namespace Host
 {
     /// <summary>
     /// The level hazards and pickups: reinforcement zones with their HUD bar, fire rain, boss
-    /// projectiles, the catapult, a forced grab, the health bonus, and the level's pools made
+    /// projectiles, a forced grab, the health bonus, and the level's pools made
     /// ready from the prefabs they use.
     /// </summary>
     public static class Hazards
@@ -122,22 +122,6 @@ namespace Host
             trigger.ProjectilePrefab = prefab;
             s_PooledPrefabs.Add(prefab);
             return x + 25f;
-        }
-
-        /// <summary>
-        /// A catapult beside the course aimed at the golem, with the stone it throws.
-        /// </summary>
-        public static float Catapult(LevelRig rig, float x)
-        {
-            GameObject go = At("Catapult", rig.Root, new Vector3(x + 16f, 0f, 8f));
-            Add<LineRenderer>(go);
-            Ballistics ballistics = Add<Ballistics>(go);
-            ballistics.gunObj = At("Gun", go, go.transform.position + new Vector3(0f, 1.5f, 0f)).transform;
-            ballistics.targetObj = rig.Golem.transform;
-            ballistics.trajectoryHeight = 20f;
-            ballistics.deltaImpact = new Vector2(1f, 1f);
-            Shot(Go("CatapultStone", go, false), 20f, StatusEffect.Stun);
-            return x + 20f;
         }
 
         /// <summary>

@@ -48,7 +48,7 @@ namespace Host
         /// Other main levels take one hazard and three enemy groups in turn, so each kind shows up
         /// in several levels; trials and bonus levels have their own mix.
         /// </summary>
-        private static readonly string[] s_Hazards = { "Reinforcements", "FireRain", "BossProjectiles", "Catapult" };
+        private static readonly string[] s_Hazards = { "Reinforcements", "FireRain", "BossProjectiles" };
         private static readonly string[] s_Groups = { "Soldiers", "Knight", "Archers", "Bombers", "Scouts", "Formation", "WaterTank" };
         private const string TrialContent = "Soldiers Archers Bombers Scouts";
         private const string BonusContent = "Soldiers Bombers Bonus Soldiers FireRain Knight Scouts Archers Bombers Soldiers";
@@ -75,7 +75,6 @@ namespace Host
             { "Reinforcements", Hazards.Reinforcements },
             { "FireRain", Hazards.FireRain },
             { "BossProjectiles", Hazards.BossProjectiles },
-            { "Catapult", Hazards.Catapult },
             { "AutoGrab", Hazards.AutoGrab },
             { "Bonus", Hazards.Bonus }
         };

@@ -98,11 +98,11 @@ namespace Host
             go.tag = "MainCamera";
             Add<Camera>(go);
             CameraFollow follow = Add<CameraFollow>(go);
-            follow.target = rig.Golem.transform;
+            follow.targetTransform = rig.Golem.transform;
             follow.offset = new Vector3(4f, 6f, -15f);
             go.transform.position = rig.Golem.transform.position + follow.offset;
             ActivationZone zone = Add<ActivationZone>("ActivationZone", go);
-            zone.transform.localPosition = new Vector3(0f, -6f, 15f);
+            zone.transform.localPosition = new Vector3(-4f, -6f, 15f);
             rig.CameraManager = Add<CameraManager>("CameraManager", rig.Root);
             Set(rig.CameraManager, "m_CameraFollow", follow);
             Set(rig.CameraManager, "m_ActivationZone", zone);

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// A Text showing the selected language's string for a key (or its fallback when the key is
-/// missing), with that language's font and formatter; it follows language changes.
+/// missing), set when it is enabled and on Set.
 /// </summary>
 [RequireComponent(typeof(Text))]
 public class LocalizedText : MonoBehaviour
@@ -12,7 +12,6 @@ public class LocalizedText : MonoBehaviour
     [SerializeField] private string m_Fallback;
 
     private Text m_Text;
-    private AbsLanguageFormatter m_CurrentFormatter;
 
     /// <summary>
     /// The Text shown, available before this object is first enabled.
@@ -31,13 +30,7 @@ public class LocalizedText : MonoBehaviour
 
     private void OnEnable()
     {
-        Localization.onSelectedLanguageChange.AddListener(Refresh);
         Refresh();
-    }
-
-    private void OnDisable()
-    {
-        Localization.onSelectedLanguageChange.RemoveListener(Refresh);
     }
 
     public void Set(string aKey, string aFallback)
@@ -56,19 +49,5 @@ public class LocalizedText : MonoBehaviour
         }
 
         Text.text = Localization.Get(m_Key, m_Fallback);
-        var language = Localization.SelectedLanguage;
-        Text.font = language.config.info.font;
-
-        // As in RandomLocalizedText: a new formatter first undoes the previous one's changes.
-        var formatter = language.config.info.formatter;
-        if (formatter != null && formatter != m_CurrentFormatter)
-        {
-            if (m_CurrentFormatter != null)
-            {
-                m_CurrentFormatter.ResetTextFormat(Text);
-            }
-            formatter.FormatText(Text);
-            m_CurrentFormatter = formatter;
-        }
     }
 }

@@ -72,7 +72,7 @@ namespace Tests
         /// </summary>
         protected static float Hp(Health health)
         {
-            return SceneKit.Get<float>(health, "m_Amount");
+            return (float)typeof(Health).GetField("m_Amount", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(health);
         }
 
         protected static void NoErrors()

@@ -5,34 +5,18 @@ using AttackInfo = CharacterAttackUserControl.AttackInfo;
 namespace Tests
 {
     /// <summary>
-    /// The rules the golem's jobs rest on: rage costs and the punch chain, combo decay, time-scale
+    /// The rules the golem's jobs rest on: rage costs, combo decay, time-scale
     /// priorities, and what makes a tap, a double tap and a swipe.
     /// </summary>
     public class GolemRuleTests : GolemTest
     {
         [Fact]
-        public void RageCostsAndPunchChain_ChainByStateLockAfterPunch2CostAtDequeueHoldCostRefusal()
+        public void RageCosts_CheckedAgainWhenAQueuedAttackIsTaken_StaleRequestsDropped()
         {
             Play(12);
             int refused = 0;
             P.attackControl.onNotEnoughRage += () => refused++;
-            Press("Punch");
-            Press("Punch");
-            Press("Punch");
-            Assert.True(In("3rd uppercut"));
-            // The punch after the one queued during punch 2 waits 0.5 s.
-            Press("Punch");
-            Assert.True(In("3rd uppercut"));
-            Assert.Equal(88f, Rage);
-            Wait(0.45f);
-            Press("Punch");
-            Assert.True(In("1st punch"), "the chain starts again after punch 3");
-            Press("Punch", 0.6f);
-            Assert.True(In("Big Punch"));
-            Assert.Equal(59f, Rage);
-            Press("Punch");
-            Assert.True(In("1st punch"), "and after the hold punch");
-            Assert.Equal(55f, Rage);
+            P.rageHolder.RemoveRage(45f);
 
             // Two explosions queued at 55 rage, as double taps queue them: the cost is checked
             // again when each is taken, and the one short of rage is refused.

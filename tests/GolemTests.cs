@@ -220,22 +220,29 @@ namespace Tests
             Press("Punch");
             Assert.True(In("3rd uppercut"));
             Assert.Equal(88f, Rage);
+            // The punch after the one queued during punch 2 waits 0.5 s; then the chain starts again.
+            Press("Punch");
+            Assert.True(In("3rd uppercut"));
+            Wait(0.45f);
+            Press("Punch");
+            Assert.True(In("1st punch"));
 
-            Wait(1f);
             Press("Punch", 0.6f);
             Assert.True(In("Big Punch"));
-            Assert.Equal(63f, Rage);
+            Assert.Equal(59f, Rage);
+            Press("Punch");
+            Assert.True(In("1st punch"), "and after the hold punch");
             Wait(1f);
             Press("Punch", 0.6f);
-            Wait(1f);
-            Press("Punch", 0.6f);
-            Assert.Equal(13f, Rage);
+            Assert.Equal(30f, Rage);
 
             int refused = 0;
             P.attackControl.onNotEnoughRage += () => refused++;
             Wait(1f);
             Press("Punch", 0.6f);
-            Assert.Equal(13f, Rage);
+            Wait(1f);
+            Press("Punch", 0.6f);
+            Assert.Equal(5f, Rage);
             Assert.True(refused > 0 && In("Run"));
             NoErrors();
         }
@@ -366,10 +373,10 @@ namespace Tests
         [Fact]
         public void Job16_GolemHealth_HitsRegenerationBonusPickupDeathAndGameOverProgress()
         {
-            // Level 8: the knight (x 84) hits the golem.
+            // Level 8: a boss projectile (15), then the knight (x 74) hit the golem.
             Play(8);
             Health health = P.health;
-            Until(() => Hp(health) < 100f, 8f);
+            Until(() => Hp(health) < 80f, 8f);
             float hit = Hp(health);
             Wait(1.5f);
             Assert.Equal(hit, Hp(health));

@@ -319,14 +319,19 @@ namespace Tests
             Until(() => Hp(P.health) < 100f, 3f);
             Assert.Equal(85f, Hp(P.health));
 
-            // Level 15: nothing in src calls Ballistics.Init; called as its missing caller would,
-            // the catapult's stone flies onto the golem's spot.
-            Restart();
-            Play(15);
+            // Nothing in src calls Ballistics.Init; called as its caller would, a catapult beside
+            // the course throws its stone onto the golem's spot.
             Until(() => X > 20f, 3f);
-            Ballistics catapult = Find<Ballistics>();
-            GameObject stone = Piece("CatapultStone");
-            stone.SetActive(true);
+            GameObject go = new GameObject("Catapult");
+            go.SetActive(false);
+            go.transform.position = P.transform.position + new Vector3(16f, 0f, 8f);
+            Ballistics catapult = go.AddComponent<Ballistics>();
+            catapult.gunObj = new GameObject("Gun").transform;
+            catapult.gunObj.position = go.transform.position + new Vector3(0f, 1.5f, 0f);
+            catapult.trajectoryHeight = 20f;
+            catapult.deltaImpact = new Vector2(1f, 1f);
+            go.SetActive(true);
+            GameObject stone = new GameObject("CatapultStone");
             Vector3 spot = P.transform.position;
             catapult.Init(stone, P.transform, 2f);
             Wait(1f);
@@ -405,10 +410,9 @@ namespace Tests
             // The camera follows the golem, and stays where the level ends.
             Transform camera = Find<Camera>("LevelCamera").transform;
             Wait(1f);
-            // Smoothed: it trails the running golem by its speed times the 0.2 s smoothing.
             Vector3 offset = camera.position - P.transform.position;
-            Assert.InRange(offset.x, 0f, 4f);
-            Assert.Equal(-15f, offset.z, 1);
+            Assert.Equal(4f, offset.x, 2);
+            Assert.Equal(-15f, offset.z, 2);
             Until(() => Shown("VictoryPanel"), 30f);
             Vector3 end = camera.position;
             Wait(0.5f);

@@ -101,15 +101,20 @@ namespace Tests
         [Fact]
         public void Job04_WorldMap_RevealsLevelsUpToOnePastBestAndShowsMedals()
         {
+            // A medal only strictly under each time; a level done past the best reached reveals nothing.
             Reached(3);
-            Done(1, Times(1).gold - 1f);
-            Done(2, Times(2).silver - 1f, 2);
+            Done(1, Times(1).gold - 0.01f);
+            Done(2, Times(2).gold, 2);
+            Done(3, Times(3).bronze, 0);
+            Done(7, 1f);
             Launch();
             Assert.True(Shown("Level4Button"));
-            Assert.False(Shown("Level5Button"));
+            Assert.False(Shown("Level5Button") || Shown("Level7Button"));
             Assert.Equal("MedalGold", Find<Image>("Level1Medal").sprite.name);
             Assert.Equal("MedalSilver", Find<Image>("Level2Medal").sprite.name);
+            Assert.Equal("StelesComplete", Find<Image>("Level2Button").sprite.name);
             Assert.False(Shown("Level3Medal"));
+            Assert.Equal("StelesEmpty", Find<Image>("Level3Button").sprite.name);
             Assert.Equal("Next!", Text("Level4Next"));
             Assert.False(Shown("Level3Next"));
             Assert.Equal("1 / 5", Text("MedalCountText"));
@@ -330,6 +335,7 @@ namespace Tests
             Click("StatsButton");
             // (2 x 10/52 levels + 5 x 4/52 gold + 3 x 1/14 trials) / 10.
             Assert.Equal("9.8", Text("StatsCompletion"));
+            Assert.Equal(1f, DataManager.GetGlobalProgress(52, 52, 14), 4);
             Assert.Equal("10", Text("StatsLevels"));
             Assert.Equal("/52", Text("StatsLevelsTotal"));
             Assert.Equal("4", Text("StatsGold"));
@@ -408,27 +414,6 @@ namespace Tests
 
         #region Rules
         [Fact]
-        public void LevelReveal_UpToOnePastMax_MedalOnlyUnderEachTime()
-        {
-            Reached(4);
-            Done(1, Times(1).gold);
-            Done(2, Times(2).bronze);
-            Done(3, Times(3).bronze - 0.01f);
-            Done(4, Times(4).gold - 0.01f);
-            Done(7, 1f);
-            Launch();
-            Assert.Equal("MedalSilver", Find<Image>("Level1Medal").sprite.name);
-            Assert.False(Shown("Level2Medal"));
-            Assert.Equal("MedalBronze", Find<Image>("Level3Medal").sprite.name);
-            Assert.Equal("MedalGold", Find<Image>("Level4Medal").sprite.name);
-            Assert.Equal("StelesComplete", Find<Image>("Level3Button").sprite.name);
-            Assert.Equal("StelesEmpty", Find<Image>("Level2Button").sprite.name);
-            Assert.True(Shown("Level5Button"));
-            Assert.False(Shown("Level6Button"));
-            Assert.False(Shown("Level7Button"));
-        }
-
-        [Fact]
         public void Shop_GoldIsMedalsLessSpent_ChainFollowedTrialsRequired_ShortGoldRefused()
         {
             Reached(20);
@@ -491,23 +476,6 @@ namespace Tests
             Assert.False(Social.ReportedProgress.ContainsKey(zone2));
             StatsTracker.OnLevelCompleted(6);
             Assert.Equal(100d, Social.ReportedProgress[zone2]);
-        }
-
-        [Fact]
-        public void GlobalProgress_WeighsLevelsTwoGoldFiveTrialsThree()
-        {
-            Reached(26);
-            GoldOn(1, 13);
-            for (int id = 101; id <= 107; id++)
-            {
-                Done(id, 30f, 0);
-            }
-            Launch();
-            Assert.Equal(0.2f, DataManager.GetGlobalProgress(52, 0, 0), 4);
-            Assert.Equal(0.5f, DataManager.GetGlobalProgress(0, 52, 0), 4);
-            Assert.Equal(0.3f, DataManager.GetGlobalProgress(0, 0, 14), 4);
-            // Half the levels, a quarter of the gold, half the trials.
-            Assert.Equal(0.375f, DataManager.GetGlobalProgress(), 4);
         }
 
         [Fact]

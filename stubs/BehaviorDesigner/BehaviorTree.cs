@@ -98,7 +98,7 @@ namespace BehaviorDesigner.Runtime
 
         /// <summary>
         /// Once, before the first pass: binds each task's shared variables to the tree's by name (an
-        /// unset one gets a fresh variable), then calls OnAwake.
+        /// unset one gets a fresh variable).
         /// </summary>
         private void Initialize()
         {
@@ -121,8 +121,6 @@ namespace BehaviorDesigner.Runtime
                     }
                 }
             }
-            foreach (Task task in tasks)
-                task.OnAwake();
         }
 
         private Task RunningTask

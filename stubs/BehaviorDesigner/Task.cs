@@ -17,10 +17,6 @@ namespace BehaviorDesigner.Runtime.Tasks
     [Serializable]
     public abstract class Task
     {
-        public virtual void OnAwake()
-        {
-        }
-
         public virtual void OnStart()
         {
         }

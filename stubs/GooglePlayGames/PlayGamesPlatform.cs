@@ -36,8 +36,18 @@ namespace GooglePlayGames
             return Instance;
         }
 
+        /// <summary>
+        /// Counts the steps for the signed-in player; answers whether one is signed in.
+        /// </summary>
         public void IncrementAchievement(string achievementID, int steps, Action<bool> callback)
         {
+            bool signedIn = Social.localUser.authenticated;
+            if (!signedIn)
+            {
+                if (callback != null)
+                    callback(false);
+                return;
+            }
             int total;
             AchievementSteps.TryGetValue(achievementID, out total);
             AchievementSteps[achievementID] = total + steps;

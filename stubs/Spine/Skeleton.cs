@@ -103,19 +103,17 @@ namespace Spine
             Animation animation = m_Data.FindAnimation(animationName);
             if (animation == null)
                 throw new ArgumentException("Animation not found: " + animationName, "animationName");
-            return new TrackEntry(trackIndex, animation, loop);
+            return new TrackEntry(animation, loop);
         }
     }
 
     public class TrackEntry
     {
-        public readonly int TrackIndex;
         public readonly Animation Animation;
         public readonly bool Loop;
 
-        public TrackEntry(int trackIndex, Animation animation, bool loop)
+        public TrackEntry(Animation animation, bool loop)
         {
-            TrackIndex = trackIndex;
             Animation = animation;
             Loop = loop;
         }

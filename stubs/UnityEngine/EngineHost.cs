@@ -19,13 +19,11 @@ namespace UnityEngine
     /// void Run(float seconds)                         // frames for that long (stops early once QuitRequested)
     /// bool QuitRequested                              // set by Application.Quit
     /// void Reset()                                    // fresh engine (see Reset)
-    /// // Input, seen from the next frame on, one change per finger/key/button per frame, in order
+    /// // Input, seen from the next frame on, one change per finger/key per frame, in order
     /// void TouchBegin(Vector2 position, bool overUi = false)  // finger 0; overUi: EventSystem.IsPointerOverGameObject is true for it
     /// void TouchMove(Vector2 position)
     /// void TouchEnd()                                 // the mouse (position, button 0) follows the touch, as on mobile
     /// void KeyDown(KeyCode key), KeyUp(KeyCode key)   // Input.GetKeyDown/GetKeyUp
-    /// void DefineButton(string name)                  // an Input Manager button besides Unity's defaults (Fire1..3, Jump, Submit, Cancel)
-    /// void ButtonDown(string name), ButtonUp(string name)  // Input.GetButtonDown/Up (an undefined name throws there)
     /// // Device settings
     /// void SetScreen(int width, int height, float dpi)     // default 1920 x 1080, 400 dpi
     /// SystemLanguage SystemLanguage { get; set; }     // Application.systemLanguage, default English
@@ -148,21 +146,6 @@ namespace UnityEngine
         public static void KeyUp(KeyCode key)
         {
             Input.FeedKey('u', key);
-        }
-
-        public static void DefineButton(string name)
-        {
-            Input.s_Buttons.Add(name);
-        }
-
-        public static void ButtonDown(string name)
-        {
-            Input.FeedButton('d', name);
-        }
-
-        public static void ButtonUp(string name)
-        {
-            Input.FeedButton('u', name);
         }
         #endregion
 

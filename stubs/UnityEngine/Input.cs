@@ -29,18 +29,16 @@ namespace UnityEngine
 
     public static class Input
     {
-        /// <summary>Unity's default Input Manager buttons; the host can define more (EngineHost.DefineButton).</summary>
-        internal static readonly string[] s_DefaultButtons = { "Fire1", "Fire2", "Fire3", "Jump", "Submit", "Cancel" };
-        internal static readonly HashSet<string> s_Buttons = new HashSet<string>(s_DefaultButtons);
+        /// <summary>Unity's default Input Manager buttons; nothing here presses them.</summary>
+        private static readonly HashSet<string> s_Buttons = new HashSet<string> { "Fire1", "Fire2", "Fire3", "Jump", "Submit", "Cancel" };
 
-        /// <summary>A fed event: kind 'b'egin/'m'ove/'e'nd for a touch, 'd'own/'u'p for a key or button.</summary>
+        /// <summary>A fed event: kind 'b'egin/'m'ove/'e'nd for a touch, 'd'own/'u'p for a key.</summary>
         private struct Event
         {
             public char Kind;
             public Vector2 Position;
             public bool OverUi;
             public KeyCode Key;
-            public string Button;
         }
 
         private static readonly List<Event> s_Pending = new List<Event>();
@@ -48,8 +46,6 @@ namespace UnityEngine
         private static readonly HashSet<int> s_TouchesOverUi = new HashSet<int>();
         private static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> s_KeysUp = new HashSet<KeyCode>();
-        private static readonly HashSet<string> s_ButtonsDown = new HashSet<string>();
-        private static readonly HashSet<string> s_ButtonsUp = new HashSet<string>();
         private static Vector3 s_MousePosition;
 
         #region Touches and mouse
@@ -91,21 +87,22 @@ namespace UnityEngine
 
         public static bool GetButtonDown(string buttonName)
         {
-            return s_ButtonsDown.Contains(CheckButton(buttonName));
+            CheckButton(buttonName);
+            return false;
         }
 
         public static bool GetButtonUp(string buttonName)
         {
-            return s_ButtonsUp.Contains(CheckButton(buttonName));
+            CheckButton(buttonName);
+            return false;
         }
 
-        private static string CheckButton(string buttonName)
+        private static void CheckButton(string buttonName)
         {
             if (buttonName == null || !s_Buttons.Contains(buttonName))
             {
                 throw new ArgumentException("Input Button " + buttonName + " is not setup.\n To change the input settings use: Edit -> Settings -> Input");
             }
-            return buttonName;
         }
         #endregion
 
@@ -120,11 +117,6 @@ namespace UnityEngine
             s_Pending.Add(new Event { Kind = kind, Key = key });
         }
 
-        internal static void FeedButton(char kind, string button)
-        {
-            s_Pending.Add(new Event { Kind = kind, Button = button });
-        }
-
         internal static void Reset()
         {
             s_Pending.Clear();
@@ -132,16 +124,12 @@ namespace UnityEngine
             s_TouchesOverUi.Clear();
             s_KeysDown.Clear();
             s_KeysUp.Clear();
-            s_ButtonsDown.Clear();
-            s_ButtonsUp.Clear();
-            s_Buttons.Clear();
-            s_Buttons.UnionWith(s_DefaultButtons);
             s_MousePosition = Vector3.zero;
         }
 
         /// <summary>
-        /// Ends last frame's edges, then applies the fed events in order; an event for a finger, key or
-        /// button that already changed this frame waits for the next frame, so every phase is seen once.
+        /// Ends last frame's edges, then applies the fed events in order; an event for a finger or key
+        /// that already changed this frame waits for the next frame, so every phase is seen once.
         /// </summary>
         internal static void BeginFrame()
         {
@@ -156,14 +144,12 @@ namespace UnityEngine
             s_TouchesOverUi.RemoveWhere(id => !s_Touches.Exists(t => t.fingerId == id));
             s_KeysDown.Clear();
             s_KeysUp.Clear();
-            s_ButtonsDown.Clear();
-            s_ButtonsUp.Clear();
             bool touched = false;
             int applied = 0;
             foreach (Event e in s_Pending)
             {
                 bool isTouch = e.Kind == 'b' || e.Kind == 'm' || e.Kind == 'e';
-                if (isTouch ? touched : (e.Button != null ? s_ButtonsDown.Contains(e.Button) || s_ButtonsUp.Contains(e.Button) : s_KeysDown.Contains(e.Key) || s_KeysUp.Contains(e.Key)))
+                if (isTouch ? touched : s_KeysDown.Contains(e.Key) || s_KeysUp.Contains(e.Key))
                 {
                     break;
                 }
@@ -172,10 +158,6 @@ namespace UnityEngine
                 {
                     touched = true;
                     ApplyTouch(e);
-                }
-                else if (e.Button != null)
-                {
-                    (e.Kind == 'd' ? s_ButtonsDown : s_ButtonsUp).Add(e.Button);
                 }
                 else
                 {
