@@ -149,6 +149,7 @@ namespace Host
             Set(combo, "m_ComboBarAnimator", Add<Animator>(comboBar));
 
             Image reloadImage = Img("RollReload", hud, "roll_reload");
+            reloadImage.type = Image.Type.Filled;
             RollReloadProgressBar reload = Add<RollReloadProgressBar>(reloadImage.gameObject);
             Set(reload, "m_CharacterUserControl", rig.UserControl);
             Set(reload, "m_ReloadProgressImage", reloadImage);

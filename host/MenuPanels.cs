@@ -316,6 +316,7 @@ namespace Host
             transition.barContainer = (RectTransform)Ui("CastleBar", castle).transform;
             transition.barContainer.sizeDelta = new Vector2(1200f, 60f);
             transition.barFill = Img("CastleBarFill", castle);
+            transition.barFill.type = Image.Type.Filled;
             transition.walkingGolem = Img("CastleGolem", castle).rectTransform;
             transition.particlesSystem = Particles("TransitionParticles", screen).gameObject;
             for (int i = 0; i < transition.medals.Length; i++)

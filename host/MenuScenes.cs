@@ -33,6 +33,7 @@ namespace Host
         private static void BuildLoader()
         {
             Add<EventSystem>("EventSystem", null);
+            Add<StartupLanguage>("StartupLanguage", null);
             Camera camera = Add<Camera>("LoaderCamera", null);
             camera.tag = "MainCamera";
 
@@ -40,6 +41,7 @@ namespace Host
             canvas.AddComponent<Canvas>();
             MainMenuLoader loader = canvas.AddComponent<MainMenuLoader>();
             loader.loadingBar = Img("LoadingBar", canvas);
+            loader.loadingBar.type = Image.Type.Filled;
             loader.loadingBar.fillAmount = 0f;
             Label("LoadingText", canvas, "loader_loading");
 
@@ -61,7 +63,6 @@ namespace Host
 
             // Managers, in the order their Awake needs each other.
             Add<EventSystem>("EventSystem", null);
-            Add<StartupLanguage>("StartupLanguage", null);
             Add<TimeManager>("TimeManager", null);
             Add<EventManager>("EventManager", null);
             Set(Add<ShopManager>("ShopManager", null), "m_ShopConfigSO", GameData.Asset<ShopConfigSO>("ShopConfig"));

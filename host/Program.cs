@@ -22,7 +22,7 @@ namespace Host
         public static void Main(string[] args)
         {
             Start();
-            Console.WriteLine("Started. Commands: wait S, click NAME, touch X Y, move X Y, up, press NAME, release NAME, key NAME, screen, quit");
+            Console.WriteLine("Started. Commands: wait S, click NAME, touch X Y, move X Y, up, press NAME, release NAME, key NAME, slide NAME VALUE, screen, quit");
             string line;
             while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
             {
@@ -31,6 +31,7 @@ namespace Host
                     break;
                 }
             }
+            EngineHost.Quit();
             WaitForSaves();
         }
 
@@ -113,6 +114,9 @@ namespace Host
                     EngineHost.KeyUp(key);
                     EngineHost.Frame();
                     break;
+                case "slide":
+                    Slide(words[1], Number(words[2]));
+                    break;
                 case "screen":
                     Console.Write(Describe());
                     break;
@@ -146,7 +150,24 @@ namespace Host
         }
 
         /// <summary>
-        /// What the player sees: the loaded scenes, the active panels, the buttons and the visible texts.
+        /// Drags the Slider on the object of that name to the value, as a finger on it would.
+        /// </summary>
+        public static bool Slide(string name, float value)
+        {
+            Slider slider = UnityEngine.Object.FindObjectsOfType<Slider>().FirstOrDefault(s => s.name == name && s.isActiveAndEnabled && s.interactable);
+            if (slider == null)
+            {
+                Console.WriteLine("nothing to slide: " + name);
+                return false;
+            }
+            slider.value = value;
+            EngineHost.Frame();
+            return true;
+        }
+
+        /// <summary>
+        /// What the player sees: the loaded scenes, the active panels, the buttons, the visible
+        /// texts, images (sprite, and fill when filled) and sliders.
         /// </summary>
         public static string Describe()
         {
@@ -160,6 +181,22 @@ namespace Host
                 if (text.isActiveAndEnabled && !string.IsNullOrEmpty(text.text))
                 {
                     lines.Add("  " + text.name + ": " + text.text.Replace("\n", " "));
+                }
+            }
+            foreach (Image image in UnityEngine.Object.FindObjectsOfType<Image>())
+            {
+                bool filled = image.type == Image.Type.Filled;
+                if (image.isActiveAndEnabled && image.color.a > 0f && (image.sprite != null || filled))
+                {
+                    lines.Add("  " + image.name + ": image " + (image.sprite != null ? image.sprite.name : "none")
+                        + (filled ? ", fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : ""));
+                }
+            }
+            foreach (Slider slider in UnityEngine.Object.FindObjectsOfType<Slider>())
+            {
+                if (slider.isActiveAndEnabled)
+                {
+                    lines.Add("  " + slider.name + ": slider " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
                 }
             }
             return string.Join(Environment.NewLine, lines) + Environment.NewLine;

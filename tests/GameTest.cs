@@ -88,6 +88,7 @@ namespace Tests
         /// </summary>
         protected static void Restart()
         {
+            EngineHost.Quit();
             Program.WaitForSaves();
             EngineHost.Reset();
             ResetStatics(typeof(DataManager).Assembly);

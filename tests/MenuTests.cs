@@ -132,6 +132,11 @@ namespace Tests
             Assert.Equal(2, DataManager.GetActiveZone());
             Assert.InRange(map.transform.position.x, 1999f, 2001f);
             Assert.Equal("AmbientForest", map.ambientSoundPlayer.clip.name);
+            // Saved as the map closes at quit: the next launch opens on zone 2.
+            Restart();
+            Launch();
+            map = Find<MainMenuCamera>();
+            Assert.Equal(2, map.CurrentZoneId);
             // Zone 3 needs level 10: the camera stays.
             Swipe(1500, 500, 500, 500);
             Assert.Equal(2, map.CurrentZoneId);
@@ -292,7 +297,7 @@ namespace Tests
             Reached(1);
             Launch();
             Click("SettingsButton");
-            Find<Slider>("MusicSlider").value = 0.3f;
+            Program.Execute("slide MusicSlider 0.3");
             Assert.Equal(0.3f, Find<AudioSource>("MenuMusic").volume);
             Find<Slider>("FXSlider").value = 0.5f;
             AudioSource sample = Find<AudioSource>("FXSlider");

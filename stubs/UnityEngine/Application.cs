@@ -1,4 +1,4 @@
-// Stand-in for Unity's Application, SystemLanguage and Resources (UnityEngine): data folder from GAME_PERSISTENT_DATA_PATH, logged OpenURL and Quit.
+// Stand-in for Unity's Application, SystemLanguage and Resources (UnityEngine): data folder from GAME_PERSISTENT_DATA_PATH, device language from GAME_SYSTEM_LANGUAGE, logged OpenURL and Quit.
 using System;
 using System.IO;
 
@@ -17,7 +17,19 @@ namespace UnityEngine
     public static class Application
     {
         internal const string PersistentDataPathVariable = "GAME_PERSISTENT_DATA_PATH";
-        internal static SystemLanguage s_SystemLanguage = SystemLanguage.English;
+        internal const string SystemLanguageVariable = "GAME_SYSTEM_LANGUAGE";
+        internal static SystemLanguage s_SystemLanguage = DeviceLanguage();
+
+        /// <summary>The language named by GAME_SYSTEM_LANGUAGE (French, German...); English when unset or unknown.</summary>
+        internal static SystemLanguage DeviceLanguage()
+        {
+            SystemLanguage language;
+            if (!Enum.TryParse(Environment.GetEnvironmentVariable(SystemLanguageVariable), true, out language))
+            {
+                language = SystemLanguage.English;
+            }
+            return language;
+        }
 
         /// <summary>The folder named by GAME_PERSISTENT_DATA_PATH (default: the user's local data folder, "Game"); created if missing.</summary>
         public static string persistentDataPath

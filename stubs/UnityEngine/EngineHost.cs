@@ -18,6 +18,7 @@ namespace UnityEngine
     /// void Frame()                                    // one frame of FrameTime unscaled seconds
     /// void Run(float seconds)                         // frames for that long (stops early once QuitRequested)
     /// bool QuitRequested                              // set by Application.Quit
+    /// void Quit()                                     // the player's exit: OnApplicationQuit to every script, then OnDisable and OnDestroy
     /// void Reset()                                    // fresh engine (see Reset)
     /// // Input, seen from the next frame on, one change per finger/key per frame, in order
     /// void TouchBegin(Vector2 position, bool overUi = false)  // finger 0; overUi: EventSystem.IsPointerOverGameObject is true for it
@@ -26,7 +27,7 @@ namespace UnityEngine
     /// void KeyDown(KeyCode key), KeyUp(KeyCode key)   // Input.GetKeyDown/GetKeyUp
     /// // Device settings
     /// void SetScreen(int width, int height, float dpi)     // default 1920 x 1080, 400 dpi
-    /// SystemLanguage SystemLanguage { get; set; }     // Application.systemLanguage, default English
+    /// SystemLanguage SystemLanguage { get; set; }     // Application.systemLanguage, default GAME_SYSTEM_LANGUAGE or English
     /// // What the game did
     /// List&lt;string&gt; Errors       // Debug.LogError/LogException since Reset (exceptions in scripts are logged, as in Unity)
     /// List&lt;string&gt; OpenedUrls   // Application.OpenURL calls since Reset
@@ -50,6 +51,15 @@ namespace UnityEngine
         internal static event Action ResetHooks;
 
         public static bool QuitRequested { get; set; }
+
+        /// <summary>
+        /// The player exits: as in Unity, every script gets OnApplicationQuit, then every object is
+        /// destroyed (OnDisable, then OnDestroy).
+        /// </summary>
+        public static void Quit()
+        {
+            PlayerLoop.Quit();
+        }
 
         #region Scenes and prefabs
         public static void RegisterScene(string name, Action build)
@@ -107,7 +117,7 @@ namespace UnityEngine
             Input.Reset();
             EventSystem.current = null;
             SetScreen(Screen.DefaultWidth, Screen.DefaultHeight, Screen.DefaultDpi);
-            Application.s_SystemLanguage = SystemLanguage.English;
+            Application.s_SystemLanguage = Application.DeviceLanguage();
             Random.InitState(0);
             PlayerPrefs.Load();
             QuitRequested = false;

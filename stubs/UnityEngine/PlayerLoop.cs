@@ -368,6 +368,26 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>OnApplicationQuit to every awoken script, then each root destroyed at once.</summary>
+        internal static void Quit()
+        {
+            foreach (Component c in Components.ToArray())
+            {
+                MonoBehaviour script = c as MonoBehaviour;
+                if (script != null && script.m_Awoken && !script.m_Destroyed)
+                {
+                    Send(script, ScriptType.FindMessage(script.GetType(), "OnApplicationQuit", null));
+                }
+            }
+            foreach (GameObject go in Objects.ToArray())
+            {
+                if (go.m_Transform.m_Parent == null)
+                {
+                    DestroyNow(go);
+                }
+            }
+        }
+
         private static void CollectTree(GameObject go, List<GameObject> tree)
         {
             tree.Add(go);

@@ -48,7 +48,14 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
+        public enum Type
+        {
+            Simple,
+            Filled
+        }
+
         public Sprite sprite;
+        public Type type;
 
         [SerializeField] private float m_FillAmount = 1f;
 
