@@ -303,8 +303,9 @@ namespace Host
 
         #region Assets
         /// <summary>
-        /// The golem's animator controller: runs by default; the attack triggers and the punch
-        /// states of the golem config, with their clips' lengths, then back to running.
+        /// The golem's animator controller: runs by default; the attack triggers (to the hold
+        /// state while the Hold parameter is on) and the punch states of the golem config, each
+        /// clip turning its attack's impact on for a window, then back to running.
         /// </summary>
         private static RuntimeAnimatorController Controller(GolemConfigSO config)
         {
@@ -313,25 +314,36 @@ namespace Host
             controller.defaultState = "Run";
             string[,] transitions =
             {
-                { config.punchAttack.inputName, config.punchHoldStateName },
-                { config.grabAttack.inputName, config.grabStateName },
-                { config.explosionAttack.inputName, config.explosionStateName },
-                { "Roll", "Roll" },
-                { "Cancel", "Run" },
-                { "Death", "Death" }
+                { config.punchAttack.inputName, null, config.punchHoldStateName },
+                { config.grabAttack.inputName, "Hold", config.grabHoldStateName },
+                { config.grabAttack.inputName, null, config.grabStateName },
+                { config.explosionAttack.inputName, "Hold", config.explosionHoldStateName },
+                { config.explosionAttack.inputName, null, config.explosionStateName },
+                { "Roll", null, "Roll" },
+                { "Cancel", null, "Run" },
+                { "Death", null, "Death" }
             };
             for (int i = 0; i < transitions.GetLength(0); i++)
             {
-                controller.transitions.Add(new RuntimeAnimatorController.TriggerTransition { trigger = transitions[i, 0], state = transitions[i, 1] });
+                controller.transitions.Add(new RuntimeAnimatorController.TriggerTransition { trigger = transitions[i, 0], condition = transitions[i, 1], state = transitions[i, 2] });
             }
             controller.animationClips = new AnimationClip[]
             {
-                AnimClip(config.punch1StateName, 0.4f), AnimClip(config.punch2StateName, 0.4f), AnimClip(config.punch3StateName, 0.6f),
-                AnimClip(config.punchHoldStateName, 0.8f), AnimClip(config.grabStateName, 0.6f), AnimClip(config.grabHoldStateName, 1.2f),
-                AnimClip(config.explosionStateName, 0.8f), AnimClip(config.explosionHoldStateName, 2.5f), AnimClip("Roll", 0.6f),
-                AnimClip("take heavyHit", 0.8f), AnimClip("GetUp", 0.6f)
+                Swing(config.punch1StateName, 0.4f, "Punch1", 0.05f, 0.25f), Swing(config.punch2StateName, 0.4f, "Punch2", 0.05f, 0.25f),
+                Swing(config.punch3StateName, 0.6f, "Punch3", 0.15f, 0.35f), Swing(config.punchHoldStateName, 0.8f, "BigPunch", 0.3f, 0.5f),
+                Swing(config.grabStateName, 0.6f, "Grab", 0.1f, 0.5f), Swing(config.grabHoldStateName, 1.2f, "HoldGrab", 0.1f, 1.1f),
+                Swing(config.explosionStateName, 0.8f, "Explosion", 0.1f, 0.3f), Swing(config.explosionHoldStateName, 2.5f, "Fireball", 0.2f, 2.4f),
+                Swing("Roll", 0.6f, "Roll", 0f, 0.6f), AnimClip("take heavyHit", 0.8f), AnimClip("GetUp", 0.6f)
             };
             return controller;
+        }
+
+        /// <summary>
+        /// An attack state's clip: the attack under the body hits from one time to another.
+        /// </summary>
+        private static AnimationClip Swing(string state, float length, string attack, float from, float to)
+        {
+            return AnimClip(state, length).Window("Body/" + attack, typeof(Attack), "impactTrigger", from, to);
         }
         #endregion
     }

@@ -81,6 +81,37 @@ namespace Host
         }
 
         /// <summary>
+        /// The clip sends that function to the animated object at that time.
+        /// </summary>
+        public static AnimationClip Event(this AnimationClip clip, float time, string functionName)
+        {
+            clip.AddEvent(new AnimationEvent { time = time, functionName = functionName });
+            return clip;
+        }
+
+        /// <summary>
+        /// The clip turns a bool field of the component at that path on from one time to another.
+        /// </summary>
+        public static AnimationClip Window(this AnimationClip clip, string path, System.Type type, string field, float from, float to)
+        {
+            clip.SetCurve(path, type, field, new AnimationCurve(new Keyframe(from - 0.001f, 0f), new Keyframe(from, 1f), new Keyframe(to, 1f), new Keyframe(to + 0.001f, 0f)));
+            return clip;
+        }
+
+        /// <summary>
+        /// A controller whose triggers each lead to the state of that name, playing these clips.
+        /// </summary>
+        public static RuntimeAnimatorController Controller(string name, params AnimationClip[] clips)
+        {
+            RuntimeAnimatorController controller = new RuntimeAnimatorController { name = name, animationClips = clips };
+            foreach (AnimationClip clip in clips)
+            {
+                controller.transitions.Add(new RuntimeAnimatorController.TriggerTransition { trigger = clip.name, state = clip.name });
+            }
+            return controller;
+        }
+
+        /// <summary>
         /// A sound source that waits to be played.
         /// </summary>
         public static AudioSource Audio(GameObject go, AudioClip clip = null)

@@ -283,7 +283,12 @@ namespace Host
             lm.rateUsPopup = rateUs;
 
             NotificationPanel notification = Ui("Notification", overlay).AddComponent<NotificationPanel>();
-            Set(notification, "m_Animator", Anim(notification.gameObject));
+            // The clips show the counts before the new medal or trial, then the new ones.
+            Animator notificationAnimator = Anim(notification.gameObject);
+            notificationAnimator.runtimeAnimatorController = Controller("Notification",
+                AnimClip("DisplayGoldProgress", 3f).Event(1f, "DisplayCurrentGoldMedalAmount").Event(1.5f, "DisplayCurrentGlobalProgress"),
+                AnimClip("DisplayTrialProgress", 3f).Event(1f, "DisplayCurrentTrialAmount").Event(1.5f, "DisplayCurrentGlobalProgress"));
+            Set(notification, "m_Animator", notificationAnimator);
             Set(notification, "m_CurrentGoldMedalAmountText", Label("NotificationGold", notification.gameObject));
             Set(notification, "m_TotalGoldMedalAmountText", Label("NotificationGoldTotal", notification.gameObject));
             Set(notification, "m_CurrentTrialAmountText", Label("NotificationTrials", notification.gameObject));
@@ -322,7 +327,7 @@ namespace Host
             for (int i = 0; i < transition.medals.Length; i++)
             {
                 Image medal = transition.medals[i] = Img("CastleMedal" + (i + 1), castle, "MedalBronze", false);
-                Anim(medal.gameObject);
+                Anim(medal.gameObject).runtimeAnimatorController = Controller("CastleMedal", AnimClip("pop", 0.6f).Event(0.1f, "PlayAudio").Event(0.2f, "PlayParticleSystem"));
                 TransitionCastleMedal pop = medal.gameObject.AddComponent<TransitionCastleMedal>();
                 pop.audioSource = Audio(medal.gameObject, Clip("MedalPop", 0.6f));
                 pop.particlesSystem = transition.particlesSystem;

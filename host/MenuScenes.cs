@@ -120,6 +120,7 @@ namespace Host
             TrialLevelWinEffects trialWin = Go("TrialWinEffects", map).AddComponent<TrialLevelWinEffects>();
             trialWin.steles_complete = lm.stelesComplete;
             trialWin.animator = Anim(trialWin.gameObject);
+            trialWin.animator.runtimeAnimatorController = Controller("TrialWinEffects", AnimClip("start", 2f).Event(0.5f, "ShakeCamera").Event(1f, "SwitchStele").Event(2f, "Stop"));
             trialWin.effects = Go("TrialWinFX", trialWin.gameObject, false);
             trialWin.effects.AddComponent<ParticleSystem>();
             lm.trialLevelWinEffects = trialWin;
@@ -331,6 +332,7 @@ namespace Host
             teleporter.levelManager = lm;
             teleporter.levelIdForUnlock = data.GetProperty("map").GetProperty("christmasTeleporterUnlock").GetInt32();
             teleporter.animator = Anim(teleporterObject);
+            teleporter.animator.runtimeAnimatorController = Controller("ChristmasTeleporter", AnimClip("tp", 1f).Event(1f, "Teleport"));
             teleporter.button = Btn("ChristmasTeleporterButton", teleporterObject);
             teleporter.mainCamera = mapCamera;
             s_MapCamera = mapCamera;

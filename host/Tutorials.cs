@@ -179,7 +179,7 @@ namespace Host
             Label("NewAttackText", intro.newAttack, "new_attack_hold_punch");
             Animator animator = Add<Animator>(intro.newAttack);
             animator.updateMode = AnimatorUpdateMode.UnscaledTime;
-            AnimationClip clip = AnimClip("NewAttack", 2.5f);
+            AnimationClip clip = AnimClip("NewAttack", 2.5f).Event(2.5f, "OnAnimationEnd");
             animator.runtimeAnimatorController = new RuntimeAnimatorController { name = "NewAttack", defaultState = clip.name, animationClips = new[] { clip } };
             intro.endAnimationEvent = Add<EndAnimationEvent>(intro.newAttack);
             intro.endAnimationEvent.OnEnd = new UnityEvent();

@@ -48,7 +48,8 @@ public class NotificationPanel : MonoBehaviour
         int trialAmount = DataManager.GetCompletedTrialLevelCount() - 1;
         m_TotalTrialAmountText.text = "/" + MainMenu.LevelManager.Instance.trialLevels.Count.ToString();
         m_CurrentTrialAmountText.text = trialAmount.ToString();
-        m_GlobalProgressText.text = GetPercentDisplayFormat( DataManager.GetGlobalProgressWithTrialAmount(trialAmount) );
+        m_GlobalProgress = DataManager.GetGlobalProgressWithTrialAmount(trialAmount);
+        m_GlobalProgressText.text = GetPercentDisplayFormat(m_GlobalProgress);
 
         StartCoroutine(ShowTrialNotifAnimDelayed(m_TrialNotifDelay));
     }

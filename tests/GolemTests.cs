@@ -172,7 +172,6 @@ namespace Tests
             float sprint = body.velocity.x;
             Until(() => Ahead(4f) >= 3, 3f);
             DoubleTap();
-            Part<Attack>("Explosion").impactTrigger = true; // as the explosion clip's impact frame would
             Wait(0.2f);
             Assert.True(P.comboPointsSystem.ComboPerc > 0.5f);
             Assert.True(body.velocity.x > sprint * 1.05f, "combo speed bonus");
@@ -263,18 +262,17 @@ namespace Tests
             Until(() => X > 30f, 3f);
             Hud<ButtonHandler>("GrabButton").SetDownState();
             Wait(0.6f);
-            Until(() => Targets.Length == 2, 1f);
+            Assert.True(In("Hold Grab"));
             Transform grip = Part<Transform>("IdealTarget");
-            Transform[] soldiers = Targets.OrderBy(t => Vector3.Distance(t.position, grip.position)).ToArray();
-            Attack holdGrab = Part<Attack>("HoldGrab");
-            holdGrab.impactTrigger = true; // as the hold grab clip's impact frame would
-            Wait(0.1f);
+            Transform[] soldiers = null;
+            Until(() => (soldiers = Targets.OrderBy(t => Vector3.Distance(t.position, grip.position)).ToArray()).Length == 2
+                && Part<MagnetBehavior>("Magnet").AttractedTransform != null, 2f);
             Assert.Same(soldiers[0], Part<MagnetBehavior>("Magnet").AttractedTransform);
+            Wait(0.1f);
             Assert.True(Part<Transform>("GrabAimLine").gameObject.activeSelf);
 
             Hud<ButtonHandler>("GrabButton").SetUpState();
             Wait(0.3f);
-            holdGrab.impactTrigger = false;
             Assert.Null(Part<MagnetBehavior>("Magnet").AttractedTransform);
             Vector3 flight = soldiers[0].GetComponent<Rigidbody>().velocity;
             Vector3 aim = soldiers[1].position - soldiers[0].position;
@@ -304,18 +302,18 @@ namespace Tests
         [Fact]
         public void Job13_Fireball_ChargesAimsAndShootsAtTheTarget()
         {
-            // Charged 2 s before the golem reaches the formation (x 78).
+            // The hold explosion, queued as ExplosionOnTap queues it, 2 s before the golem reaches
+            // the formation (x 78): its clip charges the shot.
             Play(12);
             Until(() => X > 30f, 3f);
-            Attack fireball = Part<Attack>("Fireball");
-            fireball.impactTrigger = true; // as the fireball clip's impact frame would
-            Wait(0.1f);
+            P.attackControl.EnqueueAttack(new CharacterAttackUserControl.AttackInfo(P.GolemConfig.explosionAttack, true));
+            Wait(0.3f);
+            Assert.True(In("Fireball"));
             Transform shot = Part<Transform>("ChargePoint").Cast<Transform>().Single();
             Assert.Equal("Fireball(Clone)", shot.name);
             Assert.True(Part<Transform>("FireballAimLine").gameObject.activeSelf);
 
             Wait(1.95f);
-            fireball.impactTrigger = false;
             Assert.Null(shot.parent);
             Vector3 destination = Find<Transform>("FireballDestination").position;
             Transform[] aimed = Targets;
@@ -341,10 +339,7 @@ namespace Tests
             // Rolls through the first two soldiers: their hits fill the rage again.
             Until(() => Ahead(6f) >= 2, 4f);
             Swipe();
-            Attack roll = P.attackControl.RollAttack;
-            roll.impactTrigger = true; // as the roll clip would, for its length
             Wait(0.6f);
-            roll.impactTrigger = false;
             Assert.Equal(100f, Rage);
             Assert.True(fullRage.isPlaying);
             Assert.True(Part<ParticleSystem>("RageFX").isPlaying);
@@ -353,8 +348,7 @@ namespace Tests
             // Explodes amid the formation: 50 rage paid, the combo bar fills.
             Until(() => Ahead(4f) >= 3, 2f);
             DoubleTap();
-            Part<Attack>("Explosion").impactTrigger = true; // as the explosion clip's impact frame would
-            Wait(0.1f);
+            Wait(0.3f);
             Assert.InRange(Rage, 51f, 99f);
             Assert.Equal(Rage % 25f / 25f, Hud<Image>("RageSphere" + (int)(Rage / 25f + 1f)).rectTransform.localScale.x, 2);
             Assert.False(Hud<Image>("RageFlame4").enabled);
@@ -412,10 +406,8 @@ namespace Tests
             Until(() => X > 30f, 3f);
             Hud<ButtonHandler>("GrabButton").SetDownState();
             Wait(0.6f);
-            Until(() => Targets.Length == 2, 1f);
-            Attack holdGrab = Part<Attack>("HoldGrab");
-            holdGrab.impactTrigger = true; // as the hold grab clip's impact frame would
-            Wait(0.1f);
+            Until(() => Part<MagnetBehavior>("Magnet").AttractedTransform != null, 2f);
+            Wait(0.05f);
             Assert.Equal(0.3f, Time.timeScale, 3);
             // The golem's animator settings ask for the normal scale every frame, at a lower priority.
             Wait(0.1f);
@@ -423,7 +415,6 @@ namespace Tests
 
             Hud<ButtonHandler>("GrabButton").SetUpState();
             Wait(0.6f);
-            holdGrab.impactTrigger = false;
             Assert.InRange(Time.timeScale, 0.31f, 0.99f);
             Wait(2f);
             Assert.Equal(1f, Time.timeScale);

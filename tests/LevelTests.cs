@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using BehaviorDesigner.Runtime;
 using GameAnalyticsSDK;
@@ -33,10 +34,9 @@ namespace Tests
 
             // The soldier at x 40, punched.
             AiHealth soldier = Enemy(40f);
-            Until(() => X > 37.5f, 3f);
+            Until(() => X > 36.5f, 3f);
             Press("Punch");
             Attack punch = Part<Attack>("Punch1");
-            punch.impactTrigger = true; // as the 1st punch clip's impact frame would
             Until(() => Hp(soldier) < 30f, 0.5f);
             Assert.Equal(20f, Hp(soldier));
             Wait(0.1f);
@@ -51,22 +51,17 @@ namespace Tests
             ReactToAttack hitBox = soldier.GetComponentInChildren<ReactToAttack>();
             hitBox.SendMessage("OnTriggerEnter", punch.Collider);
             Assert.Equal(20f, Hp(soldier));
-            punch.impactTrigger = false;
-            Wait(0.1f);
-            punch.impactTrigger = true; // the clip of the next punch
-            Wait(0.1f);
-            hitBox.SendMessage("OnTriggerEnter", punch.Collider);
+            Press("Punch");
+            Attack next = Part<Attack>("Punch2");
+            Until(() => next.Collider.enabled, 0.3f);
+            hitBox.SendMessage("OnTriggerEnter", next.Collider);
             Assert.Equal(10f, Hp(soldier));
-            punch.impactTrigger = false;
 
             // The two soldiers at x 95 and 99, rolled into: the burning roll sets them alight.
             soldier = Enemy(95f);
             Until(() => X > 92f, 5f);
             Swipe();
-            Attack roll = P.attackControl.RollAttack;
-            roll.impactTrigger = true; // as the roll clip would, for its length
             Until(() => Hp(soldier) < 30f, 0.6f);
-            roll.impactTrigger = false;
             Assert.Equal(15f, Hp(soldier));
             Assert.True(soldier.GetComponent<Animator>().GetBool("IsBurning"));
             Assert.True(DataManager.GetStatsData().Burned > 0);
@@ -217,8 +212,18 @@ namespace Tests
             Assert.False(DataManager.GetLevelData(101).FirstDone);
             Assert.Equal("0", Text("NotificationTrials"));
             Assert.Equal("/14", Text("NotificationTrialsTotal"));
-            Assert.Equal(string.Format("{0:0.0}%", DataManager.GetGlobalProgressWithTrialAmount(0) * 100), Text("NotificationProgress"));
-            Assert.True(LevelManager.Instance.trialLevelWinEffects.animator.GetBool("start"));
+            string before = Text("NotificationProgress");
+            Assert.Equal(string.Format("{0:0.0}%", DataManager.GetGlobalProgressWithTrialAmount(0) * 100), before);
+            // The win effects' clip switches the trial's stele; the notification's clip then
+            // shows the new counts.
+            Wait(1f);
+            Assert.Equal("StelesComplete", Find<LevelTrialUnlock>("Trial1").steles.sprite.name);
+            Wait(4f);
+            Assert.Equal("1", Text("NotificationTrials"));
+            // The progress counts up from where it stood, to the new one.
+            Assert.True(float.Parse(Text("NotificationProgress").TrimEnd('%'), CultureInfo.InvariantCulture) >= float.Parse(before.TrimEnd('%'), CultureInfo.InvariantCulture));
+            Wait(2f);
+            Assert.Equal(string.Format("{0:0.0}%", DataManager.GetGlobalProgress() * 100), Text("NotificationProgress"));
             NoErrors();
         }
 
@@ -267,9 +272,7 @@ namespace Tests
             Tutorial(6, "TimedTutorialPrompt", null, () => Click("SkipTutorialButton"));
             Restart();
             Play(10);
-            Wait(0.5f);
-            Find<EndAnimationEvent>().OnAnimationEnd(); // as the new attack clip's end event would
-            Wait(0.1f);
+            Until(() => Shown("TapToStartButton"), 3f);
             Click("TapToStartButton");
             Prompt("HoldPunchInstruction", () => Press("Punch"), () => Press("Punch", 0.6f));
             NoErrors();
@@ -394,7 +397,8 @@ namespace Tests
             Assert.False(Shown("PauseButton") || Shown("PunchButton"));
             Wait(2.5f);
             Assert.Same(P.transform, Find<Transform>("NewAttack").parent);
-            Find<EndAnimationEvent>().OnAnimationEnd(); // as the new attack clip's end event would
+            // The new attack's clip ends with the event that ends the intro.
+            Wait(0.5f);
             Assert.False(Shown("NewAttack"));
             Assert.True(Shown("PunchButton"));
             Wait(0.5f);
@@ -568,10 +572,7 @@ namespace Tests
             Assert.Equal(80f, Hp(knight));
 
             Swipe();
-            Attack roll = P.attackControl.RollAttack;
-            roll.impactTrigger = true; // as the roll clip would, for its length
             Until(() => Hp(knight) < 80f, 0.6f);
-            roll.impactTrigger = false;
             Assert.Equal(65f, Hp(knight));
             Assert.False(knight.GetComponent<Animator>().GetBool("IsBurning"));
             Assert.Equal(0, DataManager.GetStatsData().Burned);
@@ -672,7 +673,8 @@ namespace Tests
             right();
             Wait(0.1f);
             Assert.False(Shown(prompt), prompt);
-            Assert.Equal(1f, Time.timeScale);
+            // Time is back to normal, or to an aim's slow motion (the held grab's).
+            Assert.InRange(Time.timeScale, 0.3f, 1f);
         }
 
         /// <summary>

@@ -142,14 +142,21 @@ namespace Tests
             Assert.Equal(2, map.CurrentZoneId);
             Swipe(960, 300, 960, 800);
             Assert.Equal(8, map.CurrentZoneId);
+            // The teleporter takes nobody before level 26.
+            Click("ChristmasTeleporterButton");
+            Wait(2f);
+            Assert.Equal(8, map.CurrentZoneId);
 
-            // What the teleporter's "tp" clip calls at its end.
-            Find<ChristmasTeleporter>().Teleport();
-            Wait(0.25f);
+            // From level 26 on, its "tp" clip ends with the jump, a fade to zone 10.
+            Restart();
+            Reached(26);
+            Launch();
+            Click("ChristmasTeleporterButton");
+            Wait(1.3f);
             Assert.True(Shown("TeleportFade"));
             Wait(1f);
             Assert.False(Shown("TeleportFade"));
-            Assert.Equal(10, map.CurrentZoneId);
+            Assert.Equal(10, Find<MainMenuCamera>().CurrentZoneId);
             NoErrors();
         }
 

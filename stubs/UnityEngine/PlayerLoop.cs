@@ -457,7 +457,18 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>One frame that took unscaledDelta seconds: loads, fixed steps, Update, coroutines, LateUpdate, end of frame.</summary>
+        private static void EngineUpdate(bool animators)
+        {
+            foreach (Component c in Components.ToArray())
+            {
+                if (c.m_EnableSent && !c.m_Destroyed && c is Animator == animators)
+                {
+                    c.EngineUpdate(Time.deltaTime);
+                }
+            }
+        }
+
+        /// <summary>One frame that took unscaledDelta seconds: loads, fixed steps, Update, coroutines, animators, LateUpdate, end of frame.</summary>
         internal static void RunFrame(float unscaledDelta)
         {
             Time.BeginFrame(unscaledDelta);
@@ -483,16 +494,12 @@ namespace UnityEngine
                 step = Time.fixedDeltaTime;
             }
             RunStarts();
-            foreach (Component c in Components.ToArray())
-            {
-                if (c.m_EnableSent && !c.m_Destroyed)
-                {
-                    c.EngineUpdate(Time.deltaTime);
-                }
-            }
+            EngineUpdate(false);
             Broadcast(type => type.Update);
             RunInvokes();
             Coroutines.Resume(Coroutine.Wait.Frame);
+            // As in Unity, animators update after the scripts' Update and coroutines.
+            EngineUpdate(true);
             RunStarts();
             Broadcast(type => type.LateUpdate);
             Coroutines.Resume(Coroutine.Wait.EndOfFrame);

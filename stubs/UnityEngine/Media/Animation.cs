@@ -1,12 +1,46 @@
-// Stand-in for Unity's legacy Animation and AnimationClip (UnityEngine): a clip is a name and a length; playing lasts that long.
+// Stand-in for Unity's legacy Animation, AnimationClip and AnimationEvent (UnityEngine): a clip is a name, a length, curves on component fields and events; the legacy Animation plays for the clip's length.
+using System;
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     /// <summary>
-    /// Clips are art; the host gives each one its length in seconds.
+    /// A clip is content the host gives: its length in seconds, the curves it puts on fields of
+    /// components under the animated object, and the events it sends it (see Animator).
     /// </summary>
     public class AnimationClip : Object
     {
+        internal sealed class Curve
+        {
+            public string RelativePath;
+            public Type Type;
+            public string PropertyName;
+            public AnimationCurve Values;
+        }
+
         public float length;
+
+        internal readonly List<Curve> m_Curves = new List<Curve>();
+        internal readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+
+        public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+        {
+            m_Curves.Add(new Curve { RelativePath = relativePath, Type = type, PropertyName = propertyName, Values = curve });
+        }
+
+        public void AddEvent(AnimationEvent evt)
+        {
+            m_Events.Add(evt);
+        }
+    }
+
+    /// <summary>
+    /// At time seconds into its clip, functionName is sent to the animated object.
+    /// </summary>
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName;
     }
 
     public class Animation : Behaviour
