@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime.Tasks.GolemRage.UnityCharacterController;
+using BehaviorDesigner.Runtime.Tasks.Unity.UnityGameObject;
 using UnityEngine;
 using UnityEngine.AI;
 using static Host.LevelContent;
@@ -87,8 +88,8 @@ namespace Host
             {
                 Box(At("Wall", rig.Root, new Vector3(x + 10f, 0f, side * 6f)), new Vector3(0f, 1f, 0f), new Vector3(16f, 2f, 1f), false);
             }
-            Bomber(rig, new Vector3(x + 10f, 0f, 2f));
-            Bomber(rig, new Vector3(x + 14f, 0f, -2f));
+            Bomber(rig, new Vector3(x + 10f, 0f, 1f));
+            Bomber(rig, new Vector3(x + 14f, 0f, -1f));
             return x + 20f;
         }
 
@@ -237,13 +238,15 @@ namespace Host
         }
 
         /// <summary>
-        /// Zig-zags between walls until the golem touches its fuse: then its countdown is over.
+        /// Zig-zags between walls until the golem touches its fuse: then its countdown is over,
+        /// and the fuse's tree sets off the explosion around it and takes the bomber away.
         /// </summary>
         public static Enemy Bomber(LevelRig rig, Vector3 position)
         {
             Enemy bomber = Body(rig, "Bomber", position, 20f, true, true);
             Detector(bomber, 12f);
-            bomber.Tree.variables.Add(new SharedFloat { Name = "countdownBeforeDestroy", Value = 1000f });
+            SharedFloat countdown = new SharedFloat { Name = "countdownBeforeDestroy", Value = 1000f };
+            bomber.Tree.variables.Add(countdown);
             bomber.Tree.variables.Add(new SharedBool { Name = "countdownStarted" });
             ZigZagMove zigZag = Chase(bomber);
             zigZag.moveMode = ZigZagMove.EMoveMode.PingPong;
@@ -263,6 +266,24 @@ namespace Host
             explosion.meshRenderer = Add<MeshRenderer>(bomber.Root);
             explosion.AI = bomber.Tree;
             explosion.explodeOnLayers = 1 << LevelRig.PlayerLayer;
+
+            GameObject blast = Go("Explosion", bomber.Root, false);
+            blast.layer = LevelRig.EnemyLayer;
+            Sphere(blast, 3f, true);
+            Attack attack = Add<Attack>(blast);
+            attack.attackType = Attack.AttackType.Projection;
+            attack.attackDamage = 40f;
+            attack.impactTrigger = true;
+            attack.effects = new List<StatusEffectConfig>();
+            BehaviorTree fuseTree = Add<BehaviorTree>(fuse);
+            fuseTree.variables.Add(countdown);
+            fuseTree.tasks = new List<Task>
+            {
+                new IsFloatLessOrEqualZero { floatValue = new SharedFloat { Name = "countdownBeforeDestroy" } },
+                new SetActive { targetGameObject = blast, active = true },
+                new Wait { waitTime = 0.2f },
+                new SetActive { targetGameObject = bomber.Root, active = false }
+            };
             return bomber;
         }
         #endregion

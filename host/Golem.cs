@@ -305,7 +305,8 @@ namespace Host
         /// <summary>
         /// The golem's animator controller: runs by default; the attack triggers (to the hold
         /// state while the Hold parameter is on) and the punch states of the golem config, each
-        /// clip turning its attack's impact on for a window, then back to running.
+        /// clip turning its attack's impact on for a window (the roll's also makes the golem
+        /// invulnerable), then back to running.
         /// </summary>
         private static RuntimeAnimatorController Controller(GolemConfigSO config)
         {
@@ -333,7 +334,8 @@ namespace Host
                 Swing(config.punch3StateName, 0.6f, "Punch3", 0.15f, 0.35f), Swing(config.punchHoldStateName, 0.8f, "BigPunch", 0.3f, 0.5f),
                 Swing(config.grabStateName, 0.6f, "Grab", 0.1f, 0.5f), Swing(config.grabHoldStateName, 1.2f, "HoldGrab", 0.1f, 1.1f),
                 Swing(config.explosionStateName, 0.8f, "Explosion", 0.1f, 0.3f), Swing(config.explosionHoldStateName, 2.5f, "Fireball", 0.2f, 2.4f),
-                Swing("Roll", 0.6f, "Roll", 0f, 0.6f), AnimClip("take heavyHit", 0.8f), AnimClip("GetUp", 0.6f)
+                Swing("Roll", 0.6f, "Roll", 0f, 0.6f).Window("", typeof(CharacterControlAnimatorSettings), "invulnerable", 0f, 0.6f),
+                AnimClip("take heavyHit", 0.8f), AnimClip("GetUp", 0.6f)
             };
             return controller;
         }

@@ -62,15 +62,16 @@ namespace Host
         }
 
         /// <summary>
-        /// Two waves of fireballs falling where the running golem will be; the rain starts when
-        /// the camera's activation zone reaches it. Steering aside dodges them.
+        /// Two waves of fireballs falling where the running golem will be, every other one on its
+        /// lane; the rain starts when the camera's activation zone reaches it. Steering aside
+        /// dodges them.
         /// </summary>
         public static float FireRain(LevelRig rig, float x)
         {
             GameObject go = At("FireRain", rig.Root, new Vector3(x + 14f, 0f, 0f));
             FireRain rain = Add<FireRain>(go);
             rain.fireballPrefab = Shot(EngineHost.CreatePrefab("FallingFireball"), 10f, StatusEffect.Burn);
-            rain.fireballFallSpeed = 8f;
+            rain.fireballFallSpeed = 12f;
             rain.startFallTransform = At("FallStart", go, go.transform.position + new Vector3(0f, 12f, 0f)).transform;
             rain.lookAtTargetDirection = At("LookAt", go, go.transform.position + Vector3.left).transform;
             ParticleSystemPlayer impact = Add<ParticleSystemPlayer>(Go("FireballImpact", go));
@@ -83,12 +84,14 @@ namespace Host
             for (int w = 0; w < rain.waves.Length; w++)
             {
                 rain.waves[w] = Add<FireRainWave>(Go("Wave" + (w + 1), go));
-                rain.waves[w].nextFireballDelay = 0.25f;
-                rain.waves[w].nextWaveDelay = 0.5f;
+                rain.waves[w].nextFireballDelay = 0.15f;
+                rain.waves[w].nextWaveDelay = 0.2f;
                 for (int i = 0; i < 4; i++)
                 {
+                    // A golem running 19 units a second, 28 short of the rain when it starts,
+                    // reaches each spot as its fireball (a second's fall) lands.
                     float z = i % 2 == 0 ? 0f : 3f - w * 6f;
-                    At("Target", rain.waves[w].gameObject, go.transform.position + new Vector3((w * 6 + i) * 2.5f - 19f, 0f, z));
+                    At("Target", rain.waves[w].gameObject, go.transform.position + new Vector3(i * 2.85f + w * 15.2f - 9.1f, 0f, z));
                 }
             }
             Add<CameraActivationZoneHandler>(go);

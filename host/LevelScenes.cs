@@ -20,6 +20,12 @@ namespace Host
         #region Register
         public static void Register()
         {
+            // The project's layer collision matrix: the golem's hit box, while a roll makes it
+            // invulnerable, touches nothing.
+            for (int layer = 0; layer < 32; layer++)
+            {
+                Physics.IgnoreLayerCollision(LevelRig.InvulnerableLayer, layer);
+            }
             foreach (JsonProperty list in GameData.Json("Levels.json").EnumerateObject())
             {
                 if (list.Value.ValueKind != JsonValueKind.Array)

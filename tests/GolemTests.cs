@@ -90,6 +90,24 @@ namespace Tests
             }
             Assert.True(condition(), "timed out");
         }
+
+        /// <summary>
+        /// Plays on until the condition holds, rolling past each bomber that comes near, as a
+        /// player dodges them.
+        /// </summary>
+        protected static void Dodging(Func<bool> condition, float seconds)
+        {
+            for (float t = 0f; t < seconds && !condition(); t += EngineHost.FrameTime)
+            {
+                if (P != null && !In("Roll") && UnityEngine.Object.FindObjectsOfType<TriggerAIExplosion>().Any(b =>
+                    b.transform.position.x - X > 2f && b.transform.position.x - X < 5f && Mathf.Abs(b.transform.position.z - P.transform.position.z) < 2f))
+                {
+                    Swipe();
+                }
+                EngineHost.Frame();
+            }
+            Assert.True(condition(), "timed out");
+        }
         #endregion
 
         #region Input
@@ -377,8 +395,8 @@ namespace Tests
             Wait(1f);
             Assert.True(Hp(health) > hit, "regenerates after the delay");
 
-            // No enemy of this level deals 100: the lethal hit is dealt as a hit's handler deals it.
-            health.AddAmount(-Hp(health));
+            // The golem runs on into the bombers (x 124, 128): their explosions kill it.
+            Until(() => Hp(health) <= 0f, 5f);
             float x = X;
             Wait(3f);
             Assert.Equal(x, X);
@@ -386,12 +404,14 @@ namespace Tests
             Bounds course = Find<LevelProgressionManager>().GetComponent<Collider>().bounds;
             Assert.Equal(Mathf.RoundToInt((x - course.min.x) / course.size.x * 100f) + "%", Find<Text>("GameOverProgressText").text);
 
-            // The second attempt has the health pickup (x 219), where the golem is still healing.
+            // The second attempt, rolling past the bombers, has the health pickup (x 219), where
+            // the golem is still healing.
             Click("GameOverRestartButton");
             Until(() => Player.Current != null && Player.Current.health != health, 5f);
             health = P.health;
+            Assert.Equal(100f, Hp(health));
             Transform bonus = Find<BonusPV>().transform;
-            Until(() => X > bonus.position.x - 2f, 15f);
+            Dodging(() => X > bonus.position.x - 2f, 15f);
             Assert.True(Hp(health) < 99f);
             Until(() => X > bonus.position.x + 2f, 1f);
             Assert.Equal(100f, Hp(health));

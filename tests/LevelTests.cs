@@ -103,7 +103,7 @@ namespace Tests
             Restart();
             DataManager.GetLevelData(6).Attempts = 2;
             Play(6);
-            Until(() => Shown("VictoryPanel"), 30f);
+            Dodging(() => Shown("VictoryPanel"), 30f);
             Click("VictoryContinueButton");
             Wait(1f);
             Assert.True(Shown("Menu"));
@@ -192,10 +192,9 @@ namespace Tests
             StartTrial();
             Assert.Equal(1f, P.health.MaxHealth);
 
-            // The trial's enemies deal no damage: a thrown soldier's blow, as the golem's hit box
-            // reports it when the body flies into it.
+            // A golem that neither fights nor dodges runs into the bombers: one blast ends the try.
             Player first = P;
-            P.reactToAttack.ReactTo(Find<Grabbable>().projectedAttack);
+            Until(() => Hp(first.health) <= 0f, 15f);
             Wait(1.2f);
             Assert.True(Find<Animator>("BlackFade").GetCurrentAnimatorStateInfo(0).IsName("FadeIn"));
             Until(() => Player.Current != first && Player.Current != null, 2f);
@@ -204,7 +203,8 @@ namespace Tests
             Assert.Equal(1f, P.health.MaxHealth);
             Assert.Equal(2, DataManager.GetLevelData(101).Attempts);
 
-            Until(() => Shown("TrialVictoryPanel"), 40f);
+            // Rolling past them, it wins.
+            Dodging(() => Shown("TrialVictoryPanel"), 40f);
             Assert.Equal("21.00 s", Text("TrialVictoryTime"));
             Click("TrialVictoryContinueButton");
             Wait(1.5f);
@@ -235,7 +235,7 @@ namespace Tests
             Assert.False(Shown("BonusSummer2"));
             Click("BonusSummer1Button");
             Click("BonusStartButton");
-            Until(() => Shown("BonusVictoryPanel"), 40f);
+            Dodging(() => Shown("BonusVictoryPanel"), 40f);
             Assert.Equal("MedalSummer", Find<Image>("BonusVictoryMedal").sprite.name);
             Assert.True(DataManager.GetLevelData(201).BestTime < 30f);
 
@@ -295,7 +295,8 @@ namespace Tests
             Assert.False(second.activeSelf);
             Assert.False(Shown("ReinforcementsBar"));
 
-            // Level 7: two waves of four fireballs fall on their spots, pooled fireballs reused.
+            // Level 7: two waves of four fireballs fall on their spots, pooled fireballs reused;
+            // those on the golem's lane fall on it.
             Restart();
             Play(7);
             HashSet<GameObject> fireballs = new HashSet<GameObject>();
@@ -311,6 +312,8 @@ namespace Tests
             }
             Assert.Equal(8, spots.Count);
             Assert.InRange(fireballs.Count, 2, 7);
+            Assert.Equal(4, fireballs.Sum(f => f.GetComponent<Attack>().HitCount));
+            Assert.True(Hp(P.health) < 60f);
             Assert.DoesNotContain(fireballs, f => f.activeSelf);
 
             // Level 14: one wave of six boss projectiles with gaps; the one on the golem's lane hurts.
@@ -369,12 +372,20 @@ namespace Tests
             }
             Assert.True(up > 1f && down < -1f, "zig-zags");
 
-            // The golem running into a bomber's fuse ends its countdown and hides it.
+            // The golem rolling into a bomber's fuse ends its countdown: the bomber blows up
+            // around it and is gone, the roll keeps the golem unhurt.
+            Player golem = P;
             TriggerAIExplosion[] fuses = Object.FindObjectsOfType<TriggerAIExplosion>();
-            Until(() => fuses.Any(f => !f.meshRenderer.enabled), 12f);
-            BehaviorTree bomber = fuses.Single(f => !f.meshRenderer.enabled).AI;
+            Dodging(() => fuses.Any(f => !f.meshRenderer.enabled), 12f);
+            BehaviorTree bomber = fuses.First(f => !f.meshRenderer.enabled).AI;
             Assert.Equal(0f, ((SharedFloat)bomber.GetVariable("countdownBeforeDestroy")).Value);
             Assert.True(((SharedBool)bomber.GetVariable("countdownStarted")).Value);
+            Wait(0.05f);
+            Assert.True(bomber.GetComponentsInChildren<Attack>().Any(a => a.name == "Explosion"));
+            Wait(0.3f);
+            Assert.False(bomber.gameObject.activeSelf);
+            Assert.Same(golem, P);
+            Assert.Equal(1f, Hp(P.health));
 
             // The scout's sighting reaches the two short-sighted soldiers behind it 0.3 s later.
             TargetDetector scout = Object.FindObjectsOfType<BroadcastDetectionEmitter>().Single().targetDetector;

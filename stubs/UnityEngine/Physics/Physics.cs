@@ -48,12 +48,33 @@ namespace UnityEngine
         private static List<Contact> s_Contacts = new List<Contact>();
 
         /// <summary>
-        /// Back to a fresh world: default gravity, no contacts.
+        /// The layer collision matrix (the project's physics settings): pairs of layers whose
+        /// colliders never touch, as bit masks per layer.
+        /// </summary>
+        private static readonly int[] s_IgnoredLayers = new int[32];
+
+        /// <summary>
+        /// Back to a fresh world: default gravity, no contacts, every layer touching every layer.
         /// </summary>
         internal static void Reset()
         {
             gravity = DefaultGravity;
             s_Contacts.Clear();
+            System.Array.Clear(s_IgnoredLayers, 0, s_IgnoredLayers.Length);
+        }
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore)
+            {
+                s_IgnoredLayers[layer1] |= 1 << layer2;
+                s_IgnoredLayers[layer2] |= 1 << layer1;
+            }
+            else
+            {
+                s_IgnoredLayers[layer1] &= ~(1 << layer2);
+                s_IgnoredLayers[layer2] &= ~(1 << layer1);
+            }
         }
 
         #region Step
@@ -66,7 +87,8 @@ namespace UnityEngine
         /// overlapping colliders that starts or stops touching sends OnTriggerEnter/Exit (one is a
         /// trigger) or OnCollisionEnter/Exit (both solid) to both objects and their bodies. As in
         /// Unity a pair reports only when one side has a Rigidbody (a solid pair: a non-kinematic
-        /// one), and colliders of the same object or body never report.
+        /// one), and colliders of the same object or body, or of layers the matrix keeps apart,
+        /// never report.
         /// </summary>
         public static void Simulate(float step)
         {
@@ -191,7 +213,8 @@ namespace UnityEngine
                     Collider b = live[j];
                     Rigidbody ra = bodies[i];
                     Rigidbody rb = bodies[j];
-                    if (a.gameObject == b.gameObject || (ra == null && rb == null) || (ra != null && ra == rb))
+                    if (a.gameObject == b.gameObject || (ra == null && rb == null) || (ra != null && ra == rb)
+                        || (s_IgnoredLayers[a.gameObject.layer] & (1 << b.gameObject.layer)) != 0)
                     {
                         continue;
                     }
