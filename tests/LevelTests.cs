@@ -381,7 +381,7 @@ namespace Tests
             Assert.Equal(0f, ((SharedFloat)bomber.GetVariable("countdownBeforeDestroy")).Value);
             Assert.True(((SharedBool)bomber.GetVariable("countdownStarted")).Value);
             Wait(0.05f);
-            Assert.True(bomber.GetComponentsInChildren<Attack>().Any(a => a.name == "Explosion"));
+            Assert.Contains(bomber.GetComponentsInChildren<Attack>(), a => a.name == "Explosion");
             Wait(0.3f);
             Assert.False(bomber.gameObject.activeSelf);
             Assert.Same(golem, P);
