@@ -63,18 +63,10 @@ namespace UnityEngine
             System.Array.Clear(s_IgnoredLayers, 0, s_IgnoredLayers.Length);
         }
 
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        public static void IgnoreLayerCollision(int layer1, int layer2)
         {
-            if (ignore)
-            {
-                s_IgnoredLayers[layer1] |= 1 << layer2;
-                s_IgnoredLayers[layer2] |= 1 << layer1;
-            }
-            else
-            {
-                s_IgnoredLayers[layer1] &= ~(1 << layer2);
-                s_IgnoredLayers[layer2] &= ~(1 << layer1);
-            }
+            s_IgnoredLayers[layer1] |= 1 << layer2;
+            s_IgnoredLayers[layer2] |= 1 << layer1;
         }
 
         #region Step
