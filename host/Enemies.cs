@@ -163,11 +163,11 @@ namespace Host
             damage.m_AiHealth = health;
             damage.m_DamageFxs = new List<WaterTankHealthFXConfig.DamageFXConfig>
             {
-                new WaterTankHealthFXConfig.DamageFXConfig { m_DamagePerc = 0.3f, m_DamageFx = Fx("SmallLeak", tank) },
-                new WaterTankHealthFXConfig.DamageFXConfig { m_DamagePerc = 0.6f, m_DamageFx = Fx("BigLeak", tank) }
+                new WaterTankHealthFXConfig.DamageFXConfig { m_DamagePerc = 0.3f, m_DamageFx = Golem.Fx("SmallLeak", tank) },
+                new WaterTankHealthFXConfig.DamageFXConfig { m_DamagePerc = 0.6f, m_DamageFx = Golem.Fx("BigLeak", tank) }
             };
-            damage.m_DeathFx = Fx("Burst", tank);
-            Add<WaterTankWaterFXConfig>(tank).m_Fx = Fx("Water", tank);
+            damage.m_DeathFx = Golem.Fx("Burst", tank);
+            Add<WaterTankWaterFXConfig>(tank).m_Fx = Golem.Fx("Water", tank);
             return x + 20f;
         }
         #endregion

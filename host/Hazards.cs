@@ -19,7 +19,7 @@ namespace Host
         #endregion
 
         #region Build
-        public static void Prepare(LevelRig rig)
+        public static void Prepare()
         {
             s_PooledPrefabs.Clear();
         }
@@ -75,7 +75,7 @@ namespace Host
             rain.startFallTransform = At("FallStart", go, go.transform.position + new Vector3(0f, 12f, 0f)).transform;
             rain.lookAtTargetDirection = At("LookAt", go, go.transform.position + Vector3.left).transform;
             ParticleSystemPlayer impact = Add<ParticleSystemPlayer>(Go("FireballImpact", go));
-            Set(impact, "m_ParticleSystem", Fx("FireballImpactFX", impact.gameObject));
+            Set(impact, "m_ParticleSystem", Golem.Fx("FireballImpactFX", impact.gameObject));
             rain.fireballDestroyFXPlayer = impact;
             GameObject spark = EngineHost.CreatePrefab("FireballSpark");
             Add<Effect>(spark).duration = 0.5f;

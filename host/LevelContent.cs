@@ -84,7 +84,7 @@ namespace Host
         public static void Build(LevelRig rig)
         {
             Enemies.Prepare(rig);
-            Hazards.Prepare(rig);
+            Hazards.Prepare();
             string[] pieces = Content(rig).Split(' ');
             float slot = (rig.EndX - rig.StartX - 20f) / pieces.Length;
             float x = rig.StartX;
@@ -172,11 +172,6 @@ namespace Host
             Image image = Img(name, parent, "button", active);
             Label(name + "Label", image.gameObject, key);
             return Add<Button>(image.gameObject);
-        }
-
-        public static ParticleSystem Fx(string name, GameObject parent)
-        {
-            return Golem.Fx(name, parent);
         }
         #endregion
     }

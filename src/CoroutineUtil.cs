@@ -9,10 +9,6 @@ public static class CoroutineUtil
     /// </summary>
     public static IEnumerator WaitForRealSeconds(float aSeconds)
     {
-        float endTime = Time.realtimeSinceStartup + aSeconds;
-        while (Time.realtimeSinceStartup < endTime)
-        {
-            yield return null;
-        }
+        yield return new WaitForSecondsRealtime(aSeconds);
     }
 }

@@ -9,13 +9,12 @@ public static class Pools
     private static Dictionary<GameObject, Pool> m_Pools = new Dictionary<GameObject, Pool>();
 
     /// <summary>
-    /// The pool of prefab; when it has none yet, one is made if createIfMissing, otherwise null
-    /// is returned.
+    /// The pool of prefab, made when it has none yet (every caller asks for that).
     /// </summary>
     public static Pool GetPool(GameObject aPrefab, bool aCreateIfMissing)
     {
         Pool pool;
-        if (!m_Pools.TryGetValue(aPrefab, out pool) && aCreateIfMissing)
+        if (!m_Pools.TryGetValue(aPrefab, out pool))
         {
             pool = new Pool(aPrefab);
             m_Pools.Add(aPrefab, pool);
@@ -24,8 +23,8 @@ public static class Pools
     }
 
     /// <summary>
-    /// Sends a pooled object back to its pool. An object that came from no pool is destroyed if
-    /// destroyIfNotPooled, otherwise only deactivated.
+    /// Sends a pooled object back to its pool. An object that came from no pool is destroyed
+    /// (every caller asks for that).
     /// </summary>
     public static void Send(GameObject aObject, bool aDestroyIfNotPooled)
     {
@@ -34,13 +33,9 @@ public static class Pools
         {
             pooled.SendBackToPool();
         }
-        else if (aDestroyIfNotPooled)
-        {
-            Object.Destroy(aObject);
-        }
         else
         {
-            aObject.SetActive(false);
+            Object.Destroy(aObject);
         }
     }
 }

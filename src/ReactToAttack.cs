@@ -67,12 +67,6 @@ public class ReactToAttack : MonoBehaviour
             handler.OnAttacked(attack);
         }
 
-        if (attack.impactEffectPrefab != null)
-        {
-            GameObject impactEffect = Pools.GetPool(attack.impactEffectPrefab.gameObject, true).GetObject();
-            impactEffect.transform.position = transform.position;
-        }
-
         // The golem's own hit box takes the enemies' attacks: only hits on others pay it.
         Player player = Player.Current;
         if (player.reactToAttack != this)

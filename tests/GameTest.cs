@@ -41,15 +41,25 @@ namespace Tests
         /// <summary>
         /// Starts the game as the host does and closes the privacy popup if it shows.
         /// </summary>
-        protected void Launch(bool closePrivacy = true)
+        protected void Launch()
         {
             Program.Start();
             EngineHost.Run(0.5f);
-            if (closePrivacy && Find<UnityEngine.UI.Button>("PrivacyCloseButton") != null)
+            if (Find<UnityEngine.UI.Button>("PrivacyCloseButton") != null)
             {
                 Click("PrivacyCloseButton");
             }
             EngineHost.Run(2f);
+        }
+
+        protected static string Text(string name)
+        {
+            return Find<UnityEngine.UI.Text>(name).text;
+        }
+
+        protected static bool Shown(string name)
+        {
+            return Find<Transform>(name) != null;
         }
 
         protected static void Click(string name)

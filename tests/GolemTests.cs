@@ -320,12 +320,13 @@ namespace Tests
         [Fact]
         public void Job13_Fireball_ChargesAimsAndShootsAtTheTarget()
         {
-            // The hold explosion, queued as ExplosionOnTap queues it, 2 s before the golem reaches
-            // the formation (x 78): its clip charges the shot.
-            Play(12);
-            Until(() => X > 30f, 3f);
-            P.attackControl.EnqueueAttack(new CharacterAttackUserControl.AttackInfo(P.GolemConfig.explosionAttack, true));
-            Wait(0.3f);
+            // The Explosion button held (unlocked at level 20) past the bombers, 3 s before the golem
+            // reaches the formation (x 235): its clip charges the shot.
+            Play(22);
+            Dodging(() => X > 180f, 12f);
+            Host.Program.Execute("press Explosion");
+            Wait(0.8f);
+            Host.Program.Execute("release Explosion");
             Assert.True(In("Fireball"));
             Transform shot = Part<Transform>("ChargePoint").Cast<Transform>().Single();
             Assert.Equal("Fireball(Clone)", shot.name);
@@ -334,9 +335,8 @@ namespace Tests
             Wait(1.95f);
             Assert.Null(shot.parent);
             Vector3 destination = Find<Transform>("FireballDestination").position;
-            Transform[] aimed = Targets;
-            Assert.Contains(aimed, t => Vector3.Distance(t.position, destination) < 0.1f);
-            Until(() => aimed.Any(t => !t.gameObject.activeSelf || Hp(t.GetComponent<AiHealth>()) < 30f), 2f);
+            Transform target = Targets.Single(t => Vector3.Distance(t.position, destination) < 0.1f);
+            Until(() => !target.gameObject.activeSelf || Hp(target.GetComponent<AiHealth>()) < 30f, 2f);
             NoErrors();
         }
 

@@ -39,23 +39,21 @@ namespace Tests
             Attack punch = Part<Attack>("Punch1");
             Until(() => Hp(soldier) < 30f, 0.5f);
             Assert.Equal(20f, Hp(soldier));
-            Wait(0.1f);
-            Vector3 push = soldier.GetComponent<Rigidbody>().velocity;
-            Assert.True(push.x > 3f && push.y > 0f, "pushed");
-            Assert.Equal(51f, Rage);
-            Assert.InRange(P.comboPointsSystem.NbPoints, 9f, 10f);
-            Assert.Equal(1, DataManager.GetStatsData().Punched1);
-            Assert.Equal("Ouch!", Find<BubbleItem>().GetComponentInChildren<Text>().text);
 
             // The same swing meeting the hit box again takes nothing; the next swing does.
             ReactToAttack hitBox = soldier.GetComponentInChildren<ReactToAttack>();
             hitBox.SendMessage("OnTriggerEnter", punch.Collider);
             Assert.Equal(20f, Hp(soldier));
             Press("Punch");
-            Attack next = Part<Attack>("Punch2");
-            Until(() => next.Collider.enabled, 0.3f);
-            hitBox.SendMessage("OnTriggerEnter", next.Collider);
+            Until(() => Hp(soldier) < 20f, 0.5f);
             Assert.Equal(10f, Hp(soldier));
+            Wait(0.1f);
+            Vector3 push = soldier.GetComponent<Rigidbody>().velocity;
+            Assert.True(push.x > 3f && push.y > 0f, "pushed");
+            Assert.Equal(52f, Rage);
+            Assert.InRange(P.comboPointsSystem.NbPoints, 19f, 20f);
+            Assert.Equal(1, DataManager.GetStatsData().Punched1);
+            Assert.Equal("Ouch!", Find<BubbleItem>().GetComponentInChildren<Text>().text);
 
             // The two soldiers at x 95 and 99, rolled into: the burning roll sets them alight.
             soldier = Enemy(95f);
@@ -571,17 +569,24 @@ namespace Tests
         [Fact]
         public void KnightHits_GrabsFilteredOut_BurningRollHurtsWithoutBurning()
         {
+            Play(8);
+            AiHealth knight = Object.FindObjectsOfType<AiHealth>().Single(h => h.name == "Knight");
+            Until(() => X > knight.transform.position.x - 4.5f, 6f);
+            Press("Grab");
+            Attack grab = Part<Attack>("Grab");
+            Until(() => grab.Collider.enabled, 0.5f);
+            Until(() => !grab.Collider.enabled, 1f);
+            Assert.Equal(80f, Hp(knight));
+
+            // Six summer bonus levels done: the roll burns.
+            Restart();
             for (int id = 201; id <= 206; id++)
             {
                 DataManager.UnlockLevelData(id);
             }
             Play(8);
-            AiHealth knight = Object.FindObjectsOfType<AiHealth>().Single(h => h.name == "Knight");
+            knight = Object.FindObjectsOfType<AiHealth>().Single(h => h.name == "Knight");
             Until(() => X > knight.transform.position.x - 4f, 6f);
-            // The physics reporting the grab's volume in the knight's hit box.
-            knight.GetComponentInChildren<ReactToAttack>().SendMessage("OnTriggerEnter", Part<Attack>("Grab").Collider);
-            Assert.Equal(80f, Hp(knight));
-
             Swipe();
             Until(() => Hp(knight) < 80f, 0.6f);
             Assert.Equal(65f, Hp(knight));
@@ -707,16 +712,6 @@ namespace Tests
         private static AudioSource[] OneShots()
         {
             return Object.FindObjectsOfType<AudioSource>().Where(s => s.name == "One shot audio").ToArray();
-        }
-
-        private static string Text(string name)
-        {
-            return Find<Text>(name).text;
-        }
-
-        private static bool Shown(string name)
-        {
-            return Find<Transform>(name) != null;
         }
         #endregion
     }

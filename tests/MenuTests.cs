@@ -101,7 +101,7 @@ namespace Tests
         [Fact]
         public void Job04_WorldMap_RevealsLevelsUpToOnePastBestAndShowsMedals()
         {
-            // A medal only strictly under each time; a level done past the best reached reveals nothing.
+            // A level done past the best reached reveals nothing.
             Reached(3);
             Done(1, Times(1).gold - 0.01f);
             Done(2, Times(2).gold, 2);
@@ -306,7 +306,7 @@ namespace Tests
             Click("SettingsButton");
             Program.Execute("slide MusicSlider 0.3");
             Assert.Equal(0.3f, Find<AudioSource>("MenuMusic").volume);
-            Find<Slider>("FXSlider").value = 0.5f;
+            Program.Execute("slide FXSlider 0.5");
             AudioSource sample = Find<AudioSource>("FXSlider");
             Assert.True(sample.isPlaying);
             Assert.Equal(0.5f, sample.volume);
@@ -583,16 +583,6 @@ namespace Tests
         {
             System.Text.Json.JsonElement level = GameData.Json("Levels.json").GetProperty("levels")[levelId];
             return (level.GetProperty("timeThreeStar").GetSingle(), level.GetProperty("timeTwoStar").GetSingle(), level.GetProperty("timeOneStar").GetSingle());
-        }
-
-        private static string Text(string name)
-        {
-            return Find<Text>(name).text;
-        }
-
-        private static bool Shown(string name)
-        {
-            return Find<Transform>(name) != null;
         }
 
         /// <summary>

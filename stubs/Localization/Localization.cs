@@ -61,7 +61,7 @@ public static class Localization
     }
 
     /// <summary>
-    /// Drops the listeners and the languages' fonts and formatters (a fresh start for tests).
+    /// Drops the listeners and the loaded languages (a fresh start for tests).
     /// </summary>
     public static void Reset()
     {

@@ -1,4 +1,4 @@
-// Stand-in for the Spine runtime's Skeleton, Slot and AnimationState (Spine): the skin and attachments a skeleton instance shows, and the animations set on its tracks.
+// Stand-in for the Spine runtime's Skeleton, Slot and AnimationState (Spine): the skin and attachments a skeleton instance shows, and the animations set on its tracks (checked against the data).
 using System;
 
 namespace Spine
@@ -96,7 +96,8 @@ namespace Spine
         }
 
         /// <summary>
-        /// Replaces the track's current animation (a one-shot holds its last pose until the next call).
+        /// The track's new entry, once the animation is found in the data (nothing is drawn, so no
+        /// pose is kept).
         /// </summary>
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {

@@ -38,19 +38,11 @@ namespace UnityEngine
         internal virtual bool IsEnabledSelf { get { return true; } }
 
         #region Engine hooks (for the engine's own components; no-ops by default)
-        internal virtual void EngineAwake()
-        {
-        }
-
         internal virtual void EngineOnEnable()
         {
         }
 
         internal virtual void EngineOnDisable()
-        {
-        }
-
-        internal virtual void EngineOnDestroy()
         {
         }
 

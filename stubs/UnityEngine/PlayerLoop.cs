@@ -196,10 +196,6 @@ namespace UnityEngine
                 {
                     Send(script, type.Awake);
                 }
-                else
-                {
-                    c.EngineAwake();
-                }
                 if (c.m_Destroyed)
                 {
                     return;
@@ -409,10 +405,6 @@ namespace UnityEngine
             {
                 Coroutines.Stop(script, null);
                 Send(script, ScriptType.Of(c.GetType()).OnDestroy);
-            }
-            else
-            {
-                c.EngineOnDestroy();
             }
         }
         #endregion

@@ -96,18 +96,8 @@ namespace UnityEngine
 
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
         {
-            return SmoothDamp(current, target, ref currentVelocity, smoothTime, Mathf.Infinity, Time.deltaTime);
-        }
-
-        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-        {
-            // Per axis, as Mathf.SmoothDamp; the speed limit applies to the whole vector.
-            Vector3 change = current - target;
-            float maxChange = maxSpeed * Mathf.Max(0.0001f, smoothTime);
-            if (change.sqrMagnitude > maxChange * maxChange)
-            {
-                target = current - change.normalized * maxChange;
-            }
+            // Per axis, as Mathf.SmoothDamp.
+            float deltaTime = Time.deltaTime;
             float vx = currentVelocity.x, vy = currentVelocity.y, vz = currentVelocity.z;
             Vector3 result = new Vector3(
                 Mathf.SmoothDamp(current.x, target.x, ref vx, smoothTime, Mathf.Infinity, deltaTime),

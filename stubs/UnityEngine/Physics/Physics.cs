@@ -276,11 +276,6 @@ namespace UnityEngine
         {
             SphereCollider sa = a as SphereCollider;
             SphereCollider sb = b as SphereCollider;
-            if (sa != null && sb != null)
-            {
-                float r = sa.WorldRadius + sb.WorldRadius;
-                return (sa.WorldCenter - sb.WorldCenter).sqrMagnitude <= r * r;
-            }
             if (sa != null)
             {
                 return SphereTouches(sa.WorldCenter, sa.WorldRadius, b);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI Graphic, MaskableGraphic, Text and Image (UnityEngine.UI): what a UI element shows, kept as values; nothing is drawn.
+// Stand-in for Unity's UI Graphic, Text and Image (UnityEngine.UI): what a UI element shows, kept as values; nothing is drawn.
 namespace UnityEngine.UI
 {
     public abstract class Graphic : MonoBehaviour
@@ -33,11 +33,7 @@ namespace UnityEngine.UI
         public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField] private string m_Text = string.Empty;
 
@@ -46,7 +42,7 @@ namespace UnityEngine.UI
         public string text { get { return m_Text; } set { m_Text = value ?? string.Empty; } }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public enum Type
         {
