@@ -350,6 +350,7 @@ namespace Host
                 grab.reactToAttack = reactToAttack;
                 grab.applyForce = force;
                 GameObject thrown = Go("Thrown", root, false);
+                thrown.layer = LevelRig.PlayerLayer;
                 Box(thrown, new Vector3(0f, 1f, 0f), new Vector3(1f, 2f, 1.4f), true);
                 grab.projectedAttack = Add<Attack>(thrown);
                 grab.projectedAttack.attackType = Attack.AttackType.Projection;

@@ -171,14 +171,12 @@ namespace Host
 
         /// <summary>
         /// The attacks, named by the AttackId the stats count, and the parts the grab, the throw
-        /// and the fireball share: the targets in front, the magnet point, the aim.
+        /// and the fireball share: the targets in front (the fireball's reach further), the magnet
+        /// point, the aim.
         /// </summary>
         private static void BuildAttacks(LevelRig rig, GameObject body, CharacterAttackUserControl attackControl, GolemConfigSO config)
         {
-            GameObject targetsObject = Go("Targets", body);
-            LevelContent.Box(targetsObject, new Vector3(6f, 1f, 0f), new Vector3(12f, 4f, 12f), true);
-            StoreTargetsInTrigger targets = Add<StoreTargetsInTrigger>(targetsObject);
-            Set(targets, "targetsLayerMask", (LayerMask)(1 << LevelRig.EnemyLayer));
+            StoreTargetsInTrigger targets = Targets(body, "Targets", 12f);
             MagnetBehavior magnet = Add<MagnetBehavior>("Magnet", body);
             magnet.transform.localPosition = new Vector3(1.5f, 1.5f, 0f);
             Transform shooter = Point("Shooter", body, new Vector3(0.5f, 2f, 0f));
@@ -212,7 +210,7 @@ namespace Host
             Set(holdGrab, "m_StartThrowPosition", Point("ThrowStart", body, new Vector3(1.5f, 2f, 0f)));
 
             GolemFireballAttack fireball = Hit<GolemFireballAttack>(body, "Fireball", new Vector3(1f, 2f, 0f), 1f, 0f, 0, 0, Attack.AttackType.None);
-            Aiming(fireball, shooter, targets, aim, Line("FireballAimLine", body));
+            Aiming(fireball, shooter, Targets(body, "FireballTargets", 16f), aim, Line("FireballAimLine", body));
             fireball.destinationTransform = Go("FireballDestination", rig.Root).transform;
             ProjectileShooter projectileShooter = Add<ProjectileShooter>(fireball.gameObject);
             projectileShooter.chargeTransform = Point("ChargePoint", body, new Vector3(1f, 2.5f, 0f));
@@ -251,6 +249,18 @@ namespace Host
             return attack;
         }
 
+        /// <summary>
+        /// The enemies in a zone reaching that far in front of the body.
+        /// </summary>
+        private static StoreTargetsInTrigger Targets(GameObject body, string name, float reach)
+        {
+            GameObject go = Go(name, body);
+            LevelContent.Box(go, new Vector3(reach / 2f, 1f, 0f), new Vector3(reach, 4f, 12f), true);
+            StoreTargetsInTrigger targets = Add<StoreTargetsInTrigger>(go);
+            Set(targets, "targetsLayerMask", (LayerMask)(1 << LevelRig.EnemyLayer));
+            return targets;
+        }
+
         private static void Aiming(Attack attack, Transform shooter, StoreTargetsInTrigger targets, AimControl aim, LineRenderer line)
         {
             Set(attack, "shooterTransform", shooter);
@@ -272,6 +282,7 @@ namespace Host
         private static ProjectileAttack Fireball()
         {
             GameObject prefab = EngineHost.CreatePrefab("Fireball");
+            prefab.layer = LevelRig.PlayerLayer;
             SphereCollider sphere = Add<SphereCollider>(prefab);
             sphere.isTrigger = true;
             Add<Projectile>(prefab);
@@ -306,7 +317,7 @@ namespace Host
         /// The golem's animator controller: runs by default; the attack triggers (to the hold
         /// state while the Hold parameter is on) and the punch states of the golem config, each
         /// clip turning its attack's impact on for a window (the roll's also makes the golem
-        /// invulnerable), then back to running.
+        /// invulnerable, the fireball's holds it still while it charges and aims), then back to running.
         /// </summary>
         private static RuntimeAnimatorController Controller(GolemConfigSO config)
         {
@@ -333,7 +344,9 @@ namespace Host
                 Swing(config.punch1StateName, 0.4f, "Punch1", 0.05f, 0.25f), Swing(config.punch2StateName, 0.4f, "Punch2", 0.05f, 0.25f),
                 Swing(config.punch3StateName, 0.6f, "Punch3", 0.15f, 0.35f), Swing(config.punchHoldStateName, 0.8f, "BigPunch", 0.3f, 0.5f),
                 Swing(config.grabStateName, 0.6f, "Grab", 0.1f, 0.5f), Swing(config.grabHoldStateName, 1.2f, "HoldGrab", 0.1f, 1.1f),
-                Swing(config.explosionStateName, 0.8f, "Explosion", 0.1f, 0.3f), Swing(config.explosionHoldStateName, 2.5f, "Fireball", 0.2f, 2.4f),
+                Swing(config.explosionStateName, 0.8f, "Explosion", 0.1f, 0.3f),
+                Swing(config.explosionHoldStateName, 2.5f, "Fireball", 0.2f, 2.4f)
+                    .Window("", typeof(CharacterControlAnimatorSettings), "freezeMovement", 0f, 2.4f).Window("", typeof(Rigidbody), "isKinematic", 0f, 2.4f),
                 Swing("Roll", 0.6f, "Roll", 0f, 0.6f).Window("", typeof(CharacterControlAnimatorSettings), "invulnerable", 0f, 0.6f),
                 AnimClip("take heavyHit", 0.8f), AnimClip("GetUp", 0.6f)
             };

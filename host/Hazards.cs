@@ -25,10 +25,11 @@ namespace Host
         }
 
         /// <summary>
-        /// Two zones whose soldiers join the fight once the zone's time is up (counted from the
-        /// level start, then from the previous zone) unless the golem has run through the zone's
-        /// gate first. Running at 10 units a second, the golem is two seconds late for the first
-        /// one and a second early for the second.
+        /// Two zones whose soldiers join the fight once the zone's time is up unless the golem has
+        /// run through a gate first; the manager takes them in the order of their times, each
+        /// counted from the level start or the previous zone. At the golem's 16 to 19 units a
+        /// second the second zone's 4 seconds are up before it comes near, so its soldiers come
+        /// out, and it runs through the first gate well before that zone's time, which disarms it.
         /// </summary>
         public static float Reinforcements(LevelRig rig, float x)
         {

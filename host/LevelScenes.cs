@@ -21,11 +21,12 @@ namespace Host
         public static void Register()
         {
             // The project's layer collision matrix: the golem's hit box, while a roll makes it
-            // invulnerable, touches nothing.
+            // invulnerable, touches nothing, and the golem's own attacks never touch it.
             for (int layer = 0; layer < 32; layer++)
             {
                 Physics.IgnoreLayerCollision(LevelRig.InvulnerableLayer, layer);
             }
+            Physics.IgnoreLayerCollision(LevelRig.PlayerLayer, LevelRig.PlayerHitBoxLayer);
             foreach (JsonProperty list in GameData.Json("Levels.json").EnumerateObject())
             {
                 if (list.Value.ValueKind != JsonValueKind.Array)

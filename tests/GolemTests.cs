@@ -297,6 +297,14 @@ namespace Tests
             Assert.True(Vector3.Angle(new Vector3(flight.x, 0f, flight.z), new Vector3(aim.x, 0f, aim.z)) < 15f, "thrown at the target");
             Assert.True(soldiers[0].GetComponent<Grabbable>().projectedAttack.gameObject.activeSelf);
             Until(() => Hp(soldiers[1].GetComponent<AiHealth>()) < 30f, 2f);
+
+            // A tap grab in the formation: the thrown soldier's attack never hits the golem.
+            Until(() => Ahead(3f) >= 1, 3f);
+            float combo = P.comboPointsSystem.ComboPerc;
+            Press("Grab");
+            Wait(0.6f);
+            Assert.Equal(100f, Hp(P.health));
+            Assert.True(P.comboPointsSystem.ComboPerc > combo);
             NoErrors();
         }
 
@@ -320,23 +328,40 @@ namespace Tests
         [Fact]
         public void Job13_Fireball_ChargesAimsAndShootsAtTheTarget()
         {
-            // The Explosion button held (unlocked at level 20) past the bombers, 3 s before the golem
-            // reaches the formation (x 235): its clip charges the shot.
+            // The Explosion button held (unlocked at level 20) past the bombers, so that the hold
+            // starts with the formation (x 235) about 13 units ahead: its clip holds the golem
+            // still while it charges and aims.
             Play(22);
-            Dodging(() => X > 180f, 12f);
-            Host.Program.Execute("press Explosion");
-            Wait(0.8f);
-            Host.Program.Execute("release Explosion");
+            Dodging(() => X > 212f, 14f);
+            Action hold = () =>
+            {
+                Host.Program.Execute("press Explosion");
+                Wait(0.8f);
+                Host.Program.Execute("release Explosion");
+            };
+            hold();
             Assert.True(In("Fireball"));
             Transform shot = Part<Transform>("ChargePoint").Cast<Transform>().Single();
             Assert.Equal("Fireball(Clone)", shot.name);
             Assert.True(Part<Transform>("FireballAimLine").gameObject.activeSelf);
+            float x = X;
+            float health = Hp(P.health);
 
             Wait(1.95f);
             Assert.Null(shot.parent);
+            Assert.Equal(x, X);
             Vector3 destination = Find<Transform>("FireballDestination").position;
-            Transform target = Targets.Single(t => Vector3.Distance(t.position, destination) < 0.1f);
-            Until(() => !target.gameObject.activeSelf || Hp(target.GetComponent<AiHealth>()) < 30f, 2f);
+            // The aimed soldier, or the one before it on the shot's way, takes the fireball.
+            AiHealth[] aimed = UnityEngine.Object.FindObjectsOfType<AiHealth>().Where(t => Vector3.Distance(t.transform.position, destination) < 3f).ToArray();
+            Assert.Contains(aimed, t => Vector3.Distance(t.transform.position, destination) < 0.1f);
+            Until(() => aimed.Any(t => !t.gameObject.activeSelf || Hp(t) < 30f), 2f);
+            Assert.True(Hp(P.health) >= health, "the golem's own fireball never hits it");
+
+            // A second hold within the cooldown is refused, rage or not.
+            P.rageHolder.AddRage(100f);
+            hold();
+            Assert.False(In("Fireball"));
+            Assert.Equal(100f, Rage);
             NoErrors();
         }
 

@@ -311,7 +311,7 @@ namespace Tests
             Assert.Equal(8, spots.Count);
             Assert.InRange(fireballs.Count, 2, 7);
             Assert.Equal(4, fireballs.Sum(f => f.GetComponent<Attack>().HitCount));
-            Assert.True(Hp(P.health) < 60f);
+            Assert.True(Hp(P.health) < 70f);
             Assert.DoesNotContain(fireballs, f => f.activeSelf);
 
             // Level 14: one wave of six boss projectiles with gaps; the one on the golem's lane hurts.
