@@ -346,7 +346,7 @@ namespace Host
                 Swing(config.grabStateName, 0.6f, "Grab", 0.1f, 0.5f), Swing(config.grabHoldStateName, 1.2f, "HoldGrab", 0.1f, 1.1f),
                 Swing(config.explosionStateName, 0.8f, "Explosion", 0.1f, 0.3f),
                 Swing(config.explosionHoldStateName, 2.5f, "Fireball", 0.2f, 2.4f)
-                    .Window("", typeof(CharacterControlAnimatorSettings), "freezeMovement", 0f, 2.4f).Window("", typeof(Rigidbody), "isKinematic", 0f, 2.4f),
+                    .Window("", typeof(CharacterControlAnimatorSettings), "freezeMovement", 0f, 2.4f).Window("", typeof(Rigidbody), "drag", 0f, 2.4f, 20f),
                 Swing("Roll", 0.6f, "Roll", 0f, 0.6f).Window("", typeof(CharacterControlAnimatorSettings), "invulnerable", 0f, 0.6f),
                 AnimClip("take heavyHit", 0.8f), AnimClip("GetUp", 0.6f)
             };

@@ -90,11 +90,12 @@ namespace Host
         }
 
         /// <summary>
-        /// The clip turns a bool field of the component at that path on from one time to another.
+        /// The clip turns a bool field of the component at that path on (or a float field to the
+        /// value) from one time to another.
         /// </summary>
-        public static AnimationClip Window(this AnimationClip clip, string path, System.Type type, string field, float from, float to)
+        public static AnimationClip Window(this AnimationClip clip, string path, System.Type type, string field, float from, float to, float value = 1f)
         {
-            clip.SetCurve(path, type, field, new AnimationCurve(new Keyframe(from - 0.001f, 0f), new Keyframe(from, 1f), new Keyframe(to, 1f), new Keyframe(to + 0.001f, 0f)));
+            clip.SetCurve(path, type, field, new AnimationCurve(new Keyframe(from - 0.001f, 0f), new Keyframe(from, value), new Keyframe(to, value), new Keyframe(to + 0.001f, 0f)));
             return clip;
         }
 

@@ -25,6 +25,7 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public float mass = 1f;
+        public float drag;
         public bool useGravity = true;
         public bool isKinematic;
         public RigidbodyConstraints constraints;
@@ -53,8 +54,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One physics step: gravity and the gathered forces change the velocity, and returns how
-        /// far the body moves during the step.
+        /// One physics step: gravity and the gathered forces change the velocity, drag slows it,
+        /// and returns how far the body moves during the step.
         /// </summary>
         internal Vector3 Integrate(float step)
         {
@@ -66,7 +67,7 @@ namespace UnityEngine
             {
                 return Vector3.zero;
             }
-            velocity += acceleration * step + change;
+            velocity = (velocity + acceleration * step + change) * Mathf.Clamp01(1f - drag * step);
             return velocity * step;
         }
     }
