@@ -27,9 +27,11 @@ namespace Host
         /// <summary>
         /// Two zones whose soldiers join the fight once the zone's time is up unless the golem has
         /// run through a gate first; the manager takes them in the order of their times, each
-        /// counted from the level start or the previous zone. At the golem's 16 to 19 units a
-        /// second the second zone's 4 seconds are up before it comes near, so its soldiers come
-        /// out, and it runs through the first gate well before that zone's time, which disarms it.
+        /// counted from the level start or the previous zone, and a gate disarms the next one. At
+        /// the golem's 16 to 19 units a second, zones near the start (level 12) send the first
+        /// zone's soldiers just before the golem reaches its gate, which then disarms the second;
+        /// further on (level 6) the second zone's 4 seconds come first, its soldiers come out, and
+        /// the first gate disarms the first zone.
         /// </summary>
         public static float Reinforcements(LevelRig rig, float x)
         {
