@@ -202,7 +202,7 @@ public class CharacterUserControl : MonoBehaviour
             // Only the sign of the change is kept; its size feeds the movement time instead.
             var newMoveDirection = 1.0f * Mathf.Sign(inputYDeclareInterval);
             // Si on a changé de direction
-            if (newMoveDirection != moveDirectionY && newMoveDirection - moveDirectionY > changeDirectionThreshold)
+            if (newMoveDirection != moveDirectionY && Mathf.Abs(newMoveDirection - moveDirectionY) > changeDirectionThreshold)
             {
                 // On reset le timer
                 timeToMove = 0;

@@ -151,7 +151,7 @@ public class PlayerMovementGesture : InputGesture
                     m_PressedPosition = touch.position;
                 }
             }
-            else if (touch.phase == TouchPhase.Ended)
+            else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
                 if (touch.fingerId == _fingerId)
                 {

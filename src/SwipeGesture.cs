@@ -168,7 +168,7 @@ public class SwipeGesture : InputGesture
                     UpdateTotalSwipeDelta(touch.deltaPosition);
                 }
             }
-            else if(touch.phase == TouchPhase.Ended)
+            else if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
                 if (touch.fingerId == _fingerId)
                 {

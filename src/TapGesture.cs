@@ -169,7 +169,7 @@ public class TapGesture : InputGesture
                     }
                 }
             }
-            else if (touch.phase == TouchPhase.Ended)
+            else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
                 if (touch.fingerId == _fingerId)
                 {
@@ -179,8 +179,9 @@ public class TapGesture : InputGesture
                     // back still counts as a tap.
                     m_TapPosition = touch.position;
 
-                    // OnTap fires before m_Pressed is cleared and before OnTouchEnd.
-                    if (IsTapValid())
+                    // OnTap fires before m_Pressed is cleared and before OnTouchEnd; a cancelled
+                    // touch is no tap.
+                    if (touch.phase == TouchPhase.Ended && IsTapValid())
                     {
                         if (OnTap != null)
                         {

@@ -123,6 +123,29 @@ namespace Tests
             Assert.Equal(0, rolls);
             Touch(at, at + new Vector2(130f, 0f));
             Assert.Equal(1, rolls);
+
+            // A touch the system cancels ends the gestures, and is no tap: the next swipe and taps count.
+            Wait(1f);
+            EngineHost.TouchBegin(at);
+            EngineHost.Frame();
+            EngineHost.TouchMove(at + new Vector2(130f, 0f));
+            EngineHost.Frame();
+            EngineHost.TouchMove(at + new Vector2(260f, 0f));
+            EngineHost.Frame();
+            EngineHost.TouchCancel();
+            EngineHost.Frame();
+            Wait(1f);
+            Touch(at, at + new Vector2(130f, 0f));
+            Assert.Equal(3, rolls);
+            EngineHost.TouchBegin(at);
+            EngineHost.Frame();
+            EngineHost.TouchCancel();
+            Wait(0.35f);
+            Touch(at);
+            Touch(at);
+            Assert.Equal(3, doubleTaps);
+            Touch(at);
+            Assert.Equal(3, doubleTaps);
             NoErrors();
         }
     }

@@ -193,6 +193,23 @@ namespace Tests
             Wait(0.2f);
             Assert.True(P.comboPointsSystem.ComboPerc > 0.5f);
             Assert.True(body.velocity.x > sprint * 1.05f, "combo speed bonus");
+
+            // After a touch the system cancels, a drag starts from its own touch: one upward move
+            // after steering down only turns around, as ever.
+            EngineHost.TouchBegin(new Vector2(960f, 900f));
+            EngineHost.Frame();
+            EngineHost.TouchCancel();
+            EngineHost.Frame();
+            z = P.transform.position.z;
+            Touch(new Vector2(960f, 200f), new Vector2(960f, 300f));
+            Wait(1f);
+            Assert.True(P.transform.position.z > z - 0.1f, "a drag up does not steer down");
+            // A turn within a drag only turns around, down as up: the time left goes.
+            z = P.transform.position.z;
+            Touch(new Vector2(960f, 300f), new Vector2(960f, 400f), new Vector2(960f, 500f), new Vector2(960f, 600f),
+                new Vector2(960f, 700f), new Vector2(960f, 800f), new Vector2(960f, 700f));
+            Wait(1f);
+            Assert.True(P.transform.position.z > z, "a turn down within a drag does not steer down");
             NoErrors();
         }
 

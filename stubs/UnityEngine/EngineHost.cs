@@ -24,6 +24,7 @@ namespace UnityEngine
     /// void TouchBegin(Vector2 position, bool overUi = false)  // finger 0; overUi: EventSystem.IsPointerOverGameObject is true for it
     /// void TouchMove(Vector2 position)
     /// void TouchEnd()                                 // the mouse (position, button 0) follows the touch, as on mobile
+    /// void TouchCancel()                              // the system cancels the touch (TouchPhase.Canceled)
     /// void KeyDown(KeyCode key), KeyUp(KeyCode key)   // Input.GetKeyDown/GetKeyUp
     /// // Device settings
     /// void SetScreen(int width, int height, float dpi)     // default 1920 x 1080, 400 dpi
@@ -146,6 +147,11 @@ namespace UnityEngine
         public static void TouchEnd()
         {
             Input.Feed('e', Vector2.zero, false);
+        }
+
+        public static void TouchCancel()
+        {
+            Input.Feed('c', Vector2.zero, false);
         }
 
         public static void KeyDown(KeyCode key)

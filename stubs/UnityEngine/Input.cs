@@ -32,7 +32,7 @@ namespace UnityEngine
         /// <summary>Unity's default Input Manager buttons; nothing here presses them.</summary>
         private static readonly HashSet<string> s_Buttons = new HashSet<string> { "Fire1", "Fire2", "Fire3", "Jump", "Submit", "Cancel" };
 
-        /// <summary>A fed event: kind 'b'egin/'m'ove/'e'nd for a touch, 'd'own/'u'p for a key.</summary>
+        /// <summary>A fed event: kind 'b'egin/'m'ove/'e'nd/'c'ancel for a touch, 'd'own/'u'p for a key.</summary>
         private struct Event
         {
             public char Kind;
@@ -148,7 +148,7 @@ namespace UnityEngine
             int applied = 0;
             foreach (Event e in s_Pending)
             {
-                bool isTouch = e.Kind == 'b' || e.Kind == 'm' || e.Kind == 'e';
+                bool isTouch = e.Kind == 'b' || e.Kind == 'm' || e.Kind == 'e' || e.Kind == 'c';
                 if (isTouch ? touched : s_KeysDown.Contains(e.Key) || s_KeysUp.Contains(e.Key))
                 {
                     break;
@@ -204,7 +204,7 @@ namespace UnityEngine
             }
             else
             {
-                touch.phase = TouchPhase.Ended;
+                touch.phase = e.Kind == 'c' ? TouchPhase.Canceled : TouchPhase.Ended;
             }
             s_Touches[index] = touch;
         }
