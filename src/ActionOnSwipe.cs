@@ -17,6 +17,12 @@ public class ActionOnSwipe : MonoBehaviour
         m_SwipeGesture.OnSwipeMoved += OnSwipeUpdate;
         m_SwipeGesture.OnSwipeEnd += OnSwipeUpdate;
     }
+
+    private void OnDestroy()
+    {
+        m_SwipeGesture.OnSwipeMoved -= OnSwipeUpdate;
+        m_SwipeGesture.OnSwipeEnd -= OnSwipeUpdate;
+    }
     
     private void OnSwipeUpdate(SwipeGesture.SwipeData swipeData)
     {

@@ -38,12 +38,11 @@ public class TapGesture : InputGesture
     }
 
     /// <summary>
-    /// Uses realtimeSinceStartup while the start is stored from unscaledTime, so the two clocks are
-    /// mixed.
+    /// Unscaled seconds since the press started, on the clock the start is stored from.
     /// </summary>
     public float PressDuration
     {
-        get { return Time.realtimeSinceStartup - m_StartPressTime; }
+        get { return Time.unscaledTime - m_StartPressTime; }
     }
 
     /// <summary>

@@ -49,8 +49,8 @@ public class DoubleTapHandler : MonoBehaviour
 			StartCoroutine(OnDoubleTap());
 			lastTap = 0;
 		}
-
-		lastTap = time;
+		else
+			lastTap = time;
 		
 	}
 
