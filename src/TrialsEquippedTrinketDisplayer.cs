@@ -15,14 +15,11 @@ public class TrialsEquippedTrinketDisplayer : MonoBehaviour
 
     private void Awake()
     {
+        // Hidden in Awake, before any Start of the scene (TrialSetup's) can raise the event.
+        m_TrinketPanel.SetActive(false);
         // Listens from Awake to OnDestroy so the event is caught even while this object is
         // inactive.
         EventManager.StartListening(GameEventId.HideEquippedTrinket, OnHideEquippedTrinketEvent);
-    }
-
-    private void Start()
-    {
-        m_TrinketPanel.SetActive(false);
     }
 
     private void OnHideEquippedTrinketEvent()

@@ -251,6 +251,16 @@ namespace Tests
             Restart();
             Launch();
             Assert.True(Shown("EquippedTrinketIcon"));
+            // A trial allows none: its panel shows the equipped one.
+            Click("Trial1Button");
+            Wait(3f);
+            Click("TransitionStartButton");
+            Wait(1f);
+            Assert.True(Shown("TrialTrinketPanel"));
+            Assert.Equal("TrinketHp1", Find<Image>("TrinketIcon").sprite.name);
+            Click("PauseButton");
+            Click("PauseHomeButton");
+            Wait(1.5f);
             Click("Level1Button");
             Click("LevelStartButton");
             Wait(2.5f);
