@@ -6,7 +6,8 @@ public class RateUsPopup : MonoBehaviour
     public Animator animator;
 
     /// <summary>
-    /// Saving the disabled flag keeps the popup from being shown again after a restart.
+    /// Saving the disabled flag keeps the popup from being shown again after a restart; the
+    /// victory flow it interrupted then resumes, as on closing it.
     /// </summary>
     public void OnRateButton()
     {
@@ -14,7 +15,7 @@ public class RateUsPopup : MonoBehaviour
         DataManager.SetRateUsPopupDisabled(true);
         DataManager.Save();
         gameObject.SetActive(false);
-
+        MainMenu.LevelManager.Instance.ExecuteContinueVictory();
     }
 
     /// <summary>

@@ -606,8 +606,8 @@ namespace Tests
             Click("RateUsRateButton");
             Assert.False(Shown("RateUsPopup"));
             Assert.Contains(EngineHost.OpenedUrls, u => u.StartsWith("market://"));
-            Click("VictoryContinueButton");
             Wait(1f);
+            Assert.True(Shown("Menu"));
             Win(14);
             Click("VictoryContinueButton");
             Assert.False(Shown("RateUsPopup"));
