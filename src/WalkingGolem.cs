@@ -141,7 +141,8 @@ public class WalkingGolem : MonoBehaviour
 
     private void OnLevelBetterMedal(Level levelDone)
     {
-        // Unsubscribes first, so each subscription handles at most one better-medal event.
+        // Unsubscribes first, so each subscription handles at most one better-medal event; below
+        // the requirement it subscribes again for the next one.
         levelManager.OnLevelBetterMedal -= OnLevelBetterMedal;
         var levelMax = levelManager.LevelMax;
 
@@ -152,6 +153,10 @@ public class WalkingGolem : MonoBehaviour
         if (medalCount >= unlockedLevel.requiredGoldMedalCount)
         {
             StartCoroutine(Process(levelManager.levels[levelMax], unlockedLevel, false));
+        }
+        else
+        {
+            levelManager.OnLevelBetterMedal += OnLevelBetterMedal;
         }
     }
 }

@@ -118,6 +118,23 @@ namespace Tests
             Assert.Equal("Next!", Text("Level4Next"));
             Assert.False(Shown("Level3Next"));
             Assert.Equal("1 / 5", Text("MedalCountText"));
+
+            // Level 11 wants five golds (three here): the golem walks level 10's path once a
+            // better medal brings the fifth, not at the fourth before it.
+            Restart();
+            Reached(10);
+            Done(4);
+            Launch();
+            RectTransform golem = Find<Image>("WalkingGolemImage").rectTransform;
+            Vector2 start = golem.anchoredPosition;
+            PlayLevel(2);
+            Click("VictoryContinueButton");
+            Wait(5f);
+            Assert.Equal(start, golem.anchoredPosition);
+            PlayLevel(3);
+            Click("VictoryContinueButton");
+            Wait(5f);
+            Assert.NotEqual(start, golem.anchoredPosition);
             NoErrors();
         }
 
