@@ -40,12 +40,12 @@ public class TransitionScreen : MonoBehaviour
     {
         _level = level;
         _startLevel = startLevel;
+        startButton.onClick.RemoveAllListeners();
 
         if (loadOnContinue && (level.levelId == 2 || level.levelId == 3 || level.levelId == 4 || level.levelId == 5))
         {
             loadingScreenContainerCastle.SetActive(true);
-            // Listeners are added on every Setup and never removed here, so repeated setups call
-            // the start action again.
+            // Setup clears the listeners first, so the button starts only this setup's action.
             startButton.onClick.AddListener(() => { startLevel(); });
             StartCoroutine(Castle(level.levelId));
             return;
@@ -201,8 +201,8 @@ public class TransitionScreen : MonoBehaviour
     {
         if(Input.GetKeyUp(KeyCode.T))
         {
-            // T key sets up the castle view for level index 2 with no start action.
-            Setup(MainMenu.LevelManager.Instance.levels[2],null,false,true);
+            // T key sets up the castle view for level index 2 with the current start action.
+            Setup(MainMenu.LevelManager.Instance.levels[2],_startLevel,false,true);
         }
     }
 }
