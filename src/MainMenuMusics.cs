@@ -9,15 +9,22 @@ public class MainMenuMusics : MonoBehaviour
 	/// Static, so the last track is remembered across instances and scene loads.
 	/// </summary>
 	private static int _lastIndex = -1;
+	private System.Action<float> _onMusicVolumeChanged;
 
 	public void Awake()
 	{
 		audioSource.volume = Volume.MusicVolume;
-		// The handler is never removed, so it outlives this object.
-		Volume.onMusicVolumeChanged += (float value) =>
+		// The handler is removed in OnDestroy, so it does not outlive this object.
+		_onMusicVolumeChanged = (float value) =>
 		{
 			audioSource.volume = value;
 		};
+		Volume.onMusicVolumeChanged += _onMusicVolumeChanged;
+	}
+
+	public void OnDestroy()
+	{
+		Volume.onMusicVolumeChanged -= _onMusicVolumeChanged;
 	}
     public void OnEnable()
     {

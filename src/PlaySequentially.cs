@@ -30,6 +30,7 @@ public class PlaySequentially : MonoBehaviour
 
 	private List<AudioSource> _sources;
 	private bool _playing;
+	private Action<float> _onMusicVolumeChanged;
 	public bool Playing => _playing;
 	public List<AudioSource> Sources => _sources;
 
@@ -51,8 +52,9 @@ public class PlaySequentially : MonoBehaviour
 			if (audioType == AudioType.Music)
 			{
 				source.volume = Volume.MusicVolume;
-				// Music sources follow later volume changes; effects keep the volume read here.
-				Volume.onMusicVolumeChanged += (value) => source.volume = value;
+				// Music sources follow later volume changes until OnDestroy; effects keep the
+				// volume read here.
+				_onMusicVolumeChanged += (value) => source.volume = value;
 			} else
 			{
 				source.volume = Volume.FXVolume;
@@ -63,6 +65,12 @@ public class PlaySequentially : MonoBehaviour
 			tr.localScale = Vector3.one;
 			tr.localPosition = Vector3.zero;
 		}
+		Volume.onMusicVolumeChanged += _onMusicVolumeChanged;
+	}
+
+	public void OnDestroy()
+	{
+		Volume.onMusicVolumeChanged -= _onMusicVolumeChanged;
 	}
 
 	public void Play()
