@@ -40,6 +40,8 @@ public class a321GO : MonoBehaviour
 
 	private IEnumerator OnClicked()
 	{
+		// One tap starts the fade; the button takes no more while it runs.
+		startButton.interactable = false;
 		StartCoroutine(FadeOut());
 
 		// Resumes only after the whole fade, so play restarts once the overlay is clear.

@@ -414,6 +414,7 @@ namespace Tests
             Assert.Equal(0f, Time.timeScale);
             Assert.Equal(0.12f, X, 2);
             Click("TapToStartButton");
+            Assert.False(Host.Program.Click("TapToStartButton"));
             Wait(0.6f);
             Assert.Equal(1f, Time.timeScale);
             Assert.Equal(0f, Find<Image>("TapToStart").color.a);
