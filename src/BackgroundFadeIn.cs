@@ -13,9 +13,9 @@ public class BackgroundFadeIn : MonoBehaviour
 
     public Color min = new Color(0, 0, 0, 0);
     /// <summary>
-    /// Color takes 0 to 1 components, so an alpha of 150 lies far past opaque.
+    /// Color takes 0 to 1 components, so an alpha of 150 is given out of 255.
     /// </summary>
-    public Color max = new Color(0, 0, 0, 150);
+    public Color max = new Color(0, 0, 0, 150f / 255f);
 
     private Material material;
 
