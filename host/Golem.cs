@@ -122,7 +122,7 @@ namespace Host
             rageFx.rageHolder = rage;
             rageFx.particles = Fx("RageFX", bodyObject);
             rageFx.ragePerItem = 25f;
-            Add<ParticleSystemRenderer>(rageFx.particles.gameObject);
+            Add<ParticleSystemRenderer>(rageFx.particles.gameObject).sharedMaterial = (Material)GameData.Art(typeof(Material), "Particles/Standard Unlit");
             Set(Add<ThemedFlamePS>(rageFx.particles.gameObject), "m_ParticleSystems", new List<ParticleSystem> { rageFx.particles });
             FullRageSound fullRage = Add<FullRageSound>(golem);
             fullRage.rageHolder = rage;

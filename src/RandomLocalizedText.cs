@@ -34,12 +34,15 @@ public class RandomLocalizedText : MonoBehaviour {
         
         var formatter = language.config.info.formatter;
         // Formatting is applied only when the formatter changes, so FormatText never runs twice in
-        // a row for the same one; the previous formatter's changes are undone first.
-        if (formatter != null && formatter != _currentFormatter) {
+        // a row for the same one; the previous formatter's changes are undone first, also for a
+        // language with none.
+        if (formatter != _currentFormatter) {
             if (_currentFormatter != null) {
                 _currentFormatter.ResetTextFormat(_text);
             }
-            formatter.FormatText(_text);
+            if (formatter != null) {
+                formatter.FormatText(_text);
+            }
             _currentFormatter = formatter;
         }
     }

@@ -25,7 +25,7 @@ public class ThemedFlamePS : MonoBehaviour
                     // Each particle system gets its own copy of the material, keeping the texture
                     // it already had.
                     Material material = new Material(themeData.Material);
-                    material.mainTexture = psRenderer.material.mainTexture;
+                    material.mainTexture = psRenderer.sharedMaterial.mainTexture;
                     float alpha = psMain.startColor.color.a;
                     // An alpha below 1 from the start colour is carried into the shader's _Alpha,
                     // because the start colour is replaced with the tint next.
@@ -41,8 +41,8 @@ public class ThemedFlamePS : MonoBehaviour
                 ParticleSystem.ColorOverLifetimeModule colorOverLifetime = m_ParticleSystems[i].colorOverLifetime;
                 ParticleSystem.MinMaxGradient gradient = colorOverLifetime.color;
                 gradient.color = themeData.FlamesTint;
-                // For random colour mode both gradients collapse to the tint, so no colour varies.
-                if (gradient.mode == ParticleSystemGradientMode.RandomColor)
+                // For two-gradient mode both gradients collapse to the tint, so no colour varies.
+                if (gradient.mode == ParticleSystemGradientMode.TwoGradients)
                 {
                     gradient.gradientMin.colorKeys = new GradientColorKey[] { new GradientColorKey(themeData.FlamesTint, 0.0f) };
                     gradient.gradientMax.colorKeys = new GradientColorKey[] { new GradientColorKey(themeData.FlamesTint, 0.0f) };

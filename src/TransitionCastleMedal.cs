@@ -13,9 +13,9 @@ public class TransitionCastleMedal : MonoBehaviour
 
 	public void PlayParticleSystem()
 	{
-		// The anchored UI position is copied as a world position, so the particles line up only
-		// when those two spaces coincide.
-		particlesSystem.transform.position = base.gameObject.GetComponent<RectTransform>().anchoredPosition;
+		// The medal's world position, so the particles sit on it whatever the canvas's scale or
+		// render mode.
+		particlesSystem.transform.position = base.gameObject.GetComponent<RectTransform>().position;
 		particlesSystem.SetActive(value: true);
 	}
 }

@@ -4,7 +4,7 @@ namespace UnityEngine
     public enum ParticleSystemGradientMode
     {
         Color,
-        RandomColor
+        TwoGradients
     }
 
     public class ParticleSystemRenderer : Renderer
