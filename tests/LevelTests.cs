@@ -414,6 +414,7 @@ namespace Tests
             Assert.Equal(0f, Time.timeScale);
             Assert.Equal(0.12f, X, 2);
             Click("TapToStartButton");
+            Assert.False(Host.Program.Click("TapToStartButton"));
             Wait(0.6f);
             Assert.Equal(1f, Time.timeScale);
             Assert.Equal(0f, Find<Image>("TapToStart").color.a);
@@ -606,8 +607,8 @@ namespace Tests
             Click("RateUsRateButton");
             Assert.False(Shown("RateUsPopup"));
             Assert.Contains(EngineHost.OpenedUrls, u => u.StartsWith("market://"));
-            Click("VictoryContinueButton");
             Wait(1f);
+            Assert.True(Shown("Menu"));
             Win(14);
             Click("VictoryContinueButton");
             Assert.False(Shown("RateUsPopup"));
