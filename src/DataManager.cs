@@ -96,6 +96,7 @@ public static class DataManager
     private static string _path;
     private static GlobalData _data;
     private static readonly object _saveLock = new object();
+    private static MemoryStream _saved;
     #endregion
 
     #region Getters and Setters
@@ -557,12 +558,15 @@ public static class DataManager
     #region Save
     public static void Save()
     {
+        BinaryFormatter save = new BinaryFormatter();
+        MemoryStream saved = new MemoryStream();
+        save.Serialize(saved, _data); //serializes our save here, on the thread that changes it
+        _saved = saved;
         ThreadPool.QueueUserWorkItem(_ => {
             lock (_saveLock)
             {
-                BinaryFormatter save = new BinaryFormatter();
                 FileStream file = File.Create(_path); //creates file
-                save.Serialize(file, _data); //serializes our save
+                _saved.WriteTo(file); //writes the latest save
                 file.Close();
             }
         });

@@ -84,6 +84,11 @@ namespace Tests
             Reached(1);
             // A previous try failed, so level 1 plays without its tutorial.
             DataManager.GetLevelData(1).Attempts = 2;
+            // The save holds the progress as it was when saved, not a change made while it writes.
+            DataManager.Save();
+            DataManager.GetLevelData(1).Attempts = 5;
+            Restart();
+            Assert.Equal(2, DataManager.GetLevelData(1).Attempts);
             Launch();
             PlayLevel(1);
             float best = DataManager.GetLevelData(1).BestTime;
