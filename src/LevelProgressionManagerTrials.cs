@@ -105,12 +105,6 @@ public class LevelProgressionManagerTrials : LevelProgressionManager
             LevelData.BestTime = time;
         }
 
-        // Update leaderboards
-        StatsTracker.OnLevelCompleted(Level.levelId);
-        StatsTracker.OnTrialCompleted();
-        if (SocialManager.Instance != null)
-            SocialManager.Instance.UpdateProgress();
-
         if (MainMenu.LevelManager.Instance != null)
         {
             // Captured before the attempt data is updated, so the panel sees whether the trial was

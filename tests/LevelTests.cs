@@ -201,8 +201,11 @@ namespace Tests
             Assert.Equal(1f, P.health.MaxHealth);
             Assert.Equal(2, DataManager.GetLevelData(101).Attempts);
 
-            // Rolling past them, it wins.
+            // Rolling past them, it wins; the win is reported once, with the trial counted.
+            List<int> trialsDone = new List<int>();
+            StatsTracker.OnTrialCompletedEvent += trialsDone.Add;
             Dodging(() => Shown("TrialVictoryPanel"), 40f);
+            Assert.Equal(new[] { 1 }, trialsDone);
             Assert.Equal("21.00 s", Text("TrialVictoryTime"));
             Click("TrialVictoryContinueButton");
             Wait(1.5f);
