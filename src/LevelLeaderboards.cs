@@ -9,9 +9,9 @@ public class LevelLeaderboards : MonoBehaviour
 	private SocialManager				_socialManager;
 	private Dictionary<int, string>		_leaderboards;
 
-	public LevelLeaderboards(SocialManager socialManager)
+	private void Awake()
 	{
-		_socialManager = socialManager;
+		_socialManager = GetComponent<SocialManager>();
 		_leaderboards = new Dictionary<int, string>();
 	}
 

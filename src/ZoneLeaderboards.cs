@@ -11,9 +11,9 @@ public class ZoneLeaderboards : MonoBehaviour
 	private SocialManager				_socialManager;
 	private Dictionary<int, string>		_leaderboards;
 
-	public ZoneLeaderboards(SocialManager socialManager)
+	private void Awake()
 	{
-		_socialManager = socialManager;
+		_socialManager = GetComponent<SocialManager>();
 		_leaderboards = new Dictionary<int, string>();
 	}
 
