@@ -128,7 +128,9 @@ public static class DataManager
             if (level != null)
             {
                 var levelData = DataManager.GetLevelData(level.levelId);
-                time += levelData.BestTime;
+                //A level not yet done has no time to add
+                if (!Mathf.Approximately(levelData.BestTime, float.MaxValue))
+                    time += levelData.BestTime;
             }
         }
 

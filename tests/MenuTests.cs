@@ -506,6 +506,8 @@ namespace Tests
             Launch();
             StatsTracker.OnLevelCompleted(4);
             Assert.Empty(Scores(Zone1Board));
+            // The total best time adds the times of the levels done, 11 to 14 s.
+            Assert.Equal(50f, DataManager.GetTotalBestTime());
             Done(5, 20f);
             StatsTracker.OnLevelCompleted(5);
             Assert.Equal(70000L, Scores(Zone1Board).Single().value);
