@@ -574,10 +574,11 @@ namespace MainMenu
             while(!_loadSceneAsync.isDone)
             {
                 // With activation held back, Unity stops loading at progress 0.9, so this is the
-                // "ready" signal. It fires on every frame until the scene activates.
+                // "ready" signal. It is given once; the level then starts from the screen.
                 if(_loadSceneAsync.progress == 0.9f)
                 {
                     transitionScreen.OnLevelIsReady();
+                    yield break;
                 }
                 yield return null;
             }
@@ -603,9 +604,10 @@ namespace MainMenu
             {
                 if(_loadSceneAsync.progress == 0.9f)
                 {
-                    // A new game has no confirm button to press, so it starts as soon as the level
-                    // is ready. That start repeats every frame until the load is done.
+                    // A new game has no confirm button to press, so it starts once, as soon as the
+                    // level is ready.
                     OnStartLevelLoadingButtonClicked();
+                    yield break;
                 }
                 yield return null;
             }
