@@ -210,9 +210,10 @@ namespace MainMenu
 
             var data = DataManager.GetLevelData(_lastLevel.levelId);
             LevelProgressionSceneTraveler.Set(_lastLevel, data);
-            // Load clears the restart counter again when it starts, so the increment above only
-            // lasts until that happens.
+            // Load clears the restart counter when it starts, so the count is put back after it.
+            var restarts = _NbRestart;
             StartCoroutine(Load(_lastLevel));
+            _NbRestart = restarts;
         }
 
         public void OnRestartTrial(Level level)
