@@ -189,6 +189,12 @@ namespace Tests
             Launch();
             StartTrial();
             Assert.Equal(1f, P.health.MaxHealth);
+            // Restarted from the pause panel, it is still a trial that waits for its start button.
+            Click("PauseButton");
+            Click("PauseRestartButton");
+            Wait(3f);
+            Click("TransitionStartButton");
+            Until(() => Player.Current != null, 5f);
 
             // A golem that neither fights nor dodges runs into the bombers: one blast ends the try.
             Player first = P;

@@ -212,7 +212,7 @@ namespace MainMenu
             LevelProgressionSceneTraveler.Set(_lastLevel, data);
             // Load clears the restart counter when it starts, so the count is put back after it.
             var restarts = _NbRestart;
-            StartCoroutine(Load(_lastLevel));
+            StartCoroutine(Load(_lastLevel, _IsCurrentLevelTrial));
             _NbRestart = restarts;
         }
 
