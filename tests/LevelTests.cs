@@ -189,6 +189,12 @@ namespace Tests
             Launch();
             StartTrial();
             Assert.Equal(1f, P.health.MaxHealth);
+            // Restarted from the pause panel, it is still a trial that waits for its start button.
+            Click("PauseButton");
+            Click("PauseRestartButton");
+            Wait(3f);
+            Click("TransitionStartButton");
+            Until(() => Player.Current != null, 5f);
 
             // A golem that neither fights nor dodges runs into the bombers: one blast ends the try.
             Player first = P;
@@ -201,8 +207,11 @@ namespace Tests
             Assert.Equal(1f, P.health.MaxHealth);
             Assert.Equal(2, DataManager.GetLevelData(101).Attempts);
 
-            // Rolling past them, it wins.
+            // Rolling past them, it wins; the win is reported once, with the trial counted.
+            List<int> trialsDone = new List<int>();
+            StatsTracker.OnTrialCompletedEvent += trialsDone.Add;
             Dodging(() => Shown("TrialVictoryPanel"), 40f);
+            Assert.Equal(new[] { 1 }, trialsDone);
             Assert.Equal("21.00 s", Text("TrialVictoryTime"));
             Click("TrialVictoryContinueButton");
             Wait(1.5f);

@@ -84,6 +84,11 @@ namespace Tests
             Reached(1);
             // A previous try failed, so level 1 plays without its tutorial.
             DataManager.GetLevelData(1).Attempts = 2;
+            // The save holds the progress as it was when saved, not a change made while it writes.
+            DataManager.Save();
+            DataManager.GetLevelData(1).Attempts = 5;
+            Restart();
+            Assert.Equal(2, DataManager.GetLevelData(1).Attempts);
             Launch();
             PlayLevel(1);
             float best = DataManager.GetLevelData(1).BestTime;
@@ -528,6 +533,8 @@ namespace Tests
             Launch();
             StatsTracker.OnLevelCompleted(4);
             Assert.Empty(Scores(Zone1Board));
+            // The total best time adds the times of the levels done, 11 to 14 s.
+            Assert.Equal(50f, DataManager.GetTotalBestTime());
             Done(5, 20f);
             StatsTracker.OnLevelCompleted(5);
             Assert.Equal(70000L, Scores(Zone1Board).Single().value);
