@@ -35,7 +35,7 @@ public class AdjustPositionWithXRotation : MonoBehaviour
             angleX = 55f;
         }
 
-        m_InverseSinAngleX = 1f / Mathf.Sin(angleX);
+        m_InverseSinAngleX = 1f / Mathf.Sin(angleX * Mathf.Deg2Rad);
 
         var localScale = bodyTransform.localScale;
         // The body's local z scale must be nonzero.

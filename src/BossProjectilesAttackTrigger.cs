@@ -33,7 +33,7 @@ public class BossProjectilesAttackTrigger : MonoBehaviour
 			for (int i = 0; i < Pattern.Count; i++)
 			{
 				Vector3 newPosition = m_Transform.position;
-				newPosition.z = GetZPositionForIndex(i);
+				newPosition.z += GetZPositionForIndex(i);
 
 				// True entries spawn a projectile in that slot; false leave a gap.
 				bool activeProjectileOnPosition = Pattern[i];
@@ -51,8 +51,8 @@ public class BossProjectilesAttackTrigger : MonoBehaviour
 
 	private float GetZPositionForIndex(int aIndex)
 	{
-		// Example: size 8 and 4 slots give z of 4, 2, 0, -2 for indices 0 to 3, so the last slot
-		// sits one step above the far edge.
+		// Example: size 8 and 4 slots give z offsets from the trigger of 4, 2, 0, -2 for indices 0
+		// to 3, so the last slot sits one step above the far edge.
 		return m_SizeZ / Pattern.Count * (Pattern.Count - aIndex) - m_SizeZ/2;
 	}
 }

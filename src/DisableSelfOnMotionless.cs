@@ -15,7 +15,7 @@ public class DisableSelfOnMotionless : MonoBehaviour {
 	public UnityEvent onDisabled = new UnityEvent();
 
 	void OnEnable(){
-		
+		frameCount = 0;
 	}
 
 	/// <summary>

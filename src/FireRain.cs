@@ -141,8 +141,9 @@ public class FireRain : MonoBehaviour
 			StopCoroutine(fireRainCoroutine);
 			fireRainCoroutine = null;
 			firing = false;
-			ClearFallingFireballs();
 		}
+		// Fireballs still falling after the last wave are cleared too.
+		ClearFallingFireballs();
 	}
 
 	private void ClearFallingFireballs()

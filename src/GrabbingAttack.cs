@@ -125,13 +125,14 @@ public class GrabbingAttack : Attack
 
 	protected virtual void ThrowGrabbedObject()
 	{
+        // Restored even when nothing was grabbed, so the next enable stores the real force.
+        attackImpactForce = originalForce;
 		if (grabbedObject != null)
 		{
 			// Let the object go and update the attack so it can grab an other item if needed
 			magnetHandle.Release();
 			// A new token lets the thrown object accept this attack's force as a fresh hit.
 			UpdateTokenId();
-            attackImpactForce = originalForce;
             grabbedObject.applyForce.OnAttacked(this);
 
 			// Reactivate grabbed object

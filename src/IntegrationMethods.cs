@@ -32,7 +32,7 @@ public class IntegrationMethods : MonoBehaviour
         Vector3 acceleration = Physics.gravity;
         Vector3 accelAtX = Physics.gravity;
         Vector3 velAtT = currentVelocity;
-        Vector3 xAtPartT = currentPosition + h*acceleration;
+        Vector3 xAtPartT = currentVelocity + h*acceleration;
         Vector3 newPos = currentPosition + h*0.5f*(velAtT + xAtPartT);
         Vector3 newVel = currentVelocity + h * 0.5f * (acceleration + accelAtX);
         newPosition = newPos;

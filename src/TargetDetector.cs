@@ -127,13 +127,13 @@ public class TargetDetector : MonoBehaviour
 
         if (m_DetectionMode == DetectionMode.Sphere)
         {
-            SphereCollider collider = (SphereCollider) m_Collider;
+            Collider collider = m_Collider;
 
             float distance = Vector3.Distance(collider.bounds.center, Player.Current.Transform.position);
 
-            // The radius is scaled by the largest axis of the lossy scale to match the size in the
-            // world.
-            shoudRefreshTarget = distance < collider.radius * m_ColliderTransform.lossyScale.HighestValue(); 
+            // The radius is the largest half size of the world bounds: a sphere's radius scaled by
+            // the largest axis of the lossy scale, the sphere around any other shape.
+            shoudRefreshTarget = distance < collider.bounds.extents.HighestValue(); 
         }
         else
         {

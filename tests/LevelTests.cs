@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks.GolemRage.UnityCharacterController;
 using GameAnalyticsSDK;
 using MainMenu;
 using UnityEngine;
@@ -263,6 +264,8 @@ namespace Tests
             // Level 2's grab (a punch is not it), 3's explosion (one tap is not it), 4's roll into
             // enemies then punch, 5's held grab, 6's timed prompt, 10's held punch after its intro.
             Tutorial(2, "GrabInstruction", () => Press("Punch"), () => Press("Grab"));
+            Until(() => X > Piece("GrabGate2").transform.position.x + 1f, 5f);
+            Assert.False(Shown("GrabInstruction"), "the second zone after the first grab");
             Tutorial(3, "ExplosionInstruction", () => Touch(new Vector2(1200f, 500f)), DoubleTap);
             Tutorial(4, "RollInstruction", () => Press("Punch"), Swipe);
             Prompt("PunchInstruction", null, () => Press("Punch"));
@@ -314,12 +317,23 @@ namespace Tests
             Assert.True(Hp(P.health) < 70f);
             Assert.DoesNotContain(fireballs, f => f.activeSelf);
 
+            // The rain turned off (left behind by the camera) while its last fireballs fall puts
+            // them back in their pool.
+            Restart();
+            Play(7);
+            FireRain rain = P.transform.parent.GetComponentsInChildren<FireRain>(true).Single();
+            Until(() => !rain.IsPlaying && Object.FindObjectsOfType<Attack>().Any(a => a.name == "FallingFireball(Clone)"), 10f);
+            rain.gameObject.SetActive(false);
+            Assert.DoesNotContain(Object.FindObjectsOfType<Attack>(), a => a.name == "FallingFireball(Clone)");
+
             // Level 14: one wave of six boss projectiles with gaps; the one on the golem's lane hurts.
+            // The wall is spread across the trigger, here placed 2 units up the course.
             Restart();
             Play(14);
+            Piece("BossProjectilesTrigger").transform.position += new Vector3(0f, 0f, 2f);
             Until(() => Object.FindObjectsOfType<BossProjectile>().Length > 0, 3f);
             float[] lanes = Object.FindObjectsOfType<BossProjectile>().Select(b => b.transform.position.z).OrderBy(z => z).ToArray();
-            Assert.Equal(new[] { -6f, -2f, 0f, 2f, 6f, 8f }, lanes);
+            Assert.Equal(new[] { -4f, 0f, 2f, 4f, 8f, 10f }, lanes);
             Until(() => Hp(P.health) < 100f, 3f);
             Assert.Equal(85f, Hp(P.health));
 
@@ -357,6 +371,13 @@ namespace Tests
             AiHealth soldier = Enemy(22f);
             TargetDetector sight = soldier.GetComponentInChildren<TargetDetector>();
             NavMeshAgent agent = soldier.GetComponent<NavMeshAgent>();
+            // The soldier behind it zig-zags at random (no target of its own), one step a run.
+            AiHealth second = Enemy(26f);
+            ZigZagMove random = (ZigZagMove)second.GetComponent<BehaviorTree>().tasks[2];
+            random.moveMode = ZigZagMove.EMoveMode.Random;
+            random.target = new SharedGameObject();
+            random.nbSteps = 1f;
+            Vector3 start = second.transform.position;
             Until(() => sight.CurrentTarget != null, 3f);
             Assert.Same(P.gameObject, ((SharedGameObject)soldier.GetComponent<BehaviorTree>().GetVariable("currentTarget")).Value);
             Assert.True(Vector3.Distance(P.transform.position, soldier.transform.position) < 9f);
@@ -369,6 +390,7 @@ namespace Tests
                 Assert.True(agent.velocity.x <= 0f, "towards the golem");
             }
             Assert.True(up > 1f && down < -1f, "zig-zags");
+            Assert.True(Vector3.Distance(start, second.transform.position) > 0.5f, "random steps");
 
             // The golem rolling into a bomber's fuse ends its countdown: the bomber blows up
             // around it and is gone, the roll keeps the golem unhurt.

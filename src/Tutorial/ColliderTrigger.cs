@@ -13,10 +13,10 @@ namespace Tutorial
         public void OnTriggerEnter(Collider other)
         {
             // Without a listener the trigger stays armed for a later entry.
-            if (other.CompareTag("Player") && onTriggerEnter != null)
+            if (enabled && other.CompareTag("Player") && onTriggerEnter != null)
             {
                 onTriggerEnter.Invoke();
-                // Disabling stops further callbacks.
+                // A disabled behaviour still gets trigger messages; the check above ignores them.
                 enabled = false;
             }
         }

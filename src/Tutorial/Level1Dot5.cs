@@ -74,9 +74,9 @@ namespace Tutorial
 
         private void OnTriggerGrabInstruction()
         {
-            // Several colliders share this handler; the flag keeps a second zone from restarting
-            // the lesson while one is showing.
-            if (_isInTutorial)
+            // Several colliders share this handler; the flags keep a second zone from restarting
+            // the lesson while one is showing or after the first grab.
+            if (_isInTutorial || !_firstGrab)
             {
                 return;
             }
@@ -98,6 +98,7 @@ namespace Tutorial
             {
                 filterDisplayer.Hide();
                 _isInTutorial = false;
+                _firstGrab = false;
                 grabInstruction.SetActive(false);
                 ResetTimeScale();
 

@@ -78,8 +78,7 @@ namespace Tutorial
     
         private void OnTriggerExploInstruction()
         {
-            // The flag only clears on a successful explosion, so re-entering the zone before that
-            // shows the lesson again.
+            // The flag only clears on a successful explosion; the zone's trigger fires once.
             if (!_firstExplo)
             {
                 return;

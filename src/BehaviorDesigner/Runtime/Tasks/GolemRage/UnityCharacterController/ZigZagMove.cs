@@ -69,9 +69,9 @@ namespace BehaviorDesigner.Runtime.Tasks.GolemRage.UnityCharacterController
 
         public bool IsFirstStep { get { return currentStep == 0; } }
         /// <summary>
-        /// With nbSteps at 1 or less the first step is already the last one.
+        /// True once nbSteps steps have been walked; with nbSteps at 1 the first step is the last.
         /// </summary>
-        public bool IsLastStep { get { return currentStep >= nbSteps.Value - 1; } }
+        public bool IsLastStep { get { return currentStep >= nbSteps.Value; } }
 
         public override void OnStart()
         {
@@ -94,8 +94,8 @@ namespace BehaviorDesigner.Runtime.Tasks.GolemRage.UnityCharacterController
                     : -navMeshTransform.right;
             }
 
-            // The target is dereferenced in every mode, so it must be set even for Random mode.
-            Transform t = target.Value.gameObject.transform;
+            // Only the modes that read the target's side need it set; Random mode does not.
+            Transform t = target.Value != null ? target.Value.gameObject.transform : null;
             switch (moveMode)
             {
                 case EMoveMode.Random:
