@@ -222,7 +222,7 @@ public class Attack : MonoBehaviour
 
 	protected virtual void OnAttackDisabled()
 	{
-		m_HitCount = 0;
+		HitCount = 0;
 	}
 
 	protected void UpdateTokenId()

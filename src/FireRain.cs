@@ -62,7 +62,7 @@ public class FireRain : MonoBehaviour
 			else
 			{
 				var pos = fireball.position;
-				pos.y = Mathf.Max(fireball.position.y - delta,0);
+				pos.y = Mathf.Max(fireball.position.y - delta,cacheTransform.position.y);
 				fireball.position = pos;
 			}
 		}

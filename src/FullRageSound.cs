@@ -14,8 +14,8 @@ public class FullRageSound : MonoBehaviour {
 
 	private void OnRageChanged(float newValue)
 	{
-		// Plays when rage reaches the maximum, unless the previous value was exactly 100.
-		if (rageHolder.maxRage == newValue && _lastValue != 100)
+		// Plays when rage reaches the maximum, unless the previous value was already the maximum.
+		if (rageHolder.maxRage == newValue && _lastValue != rageHolder.maxRage)
 		{
 			audioSource.Play();
 		}

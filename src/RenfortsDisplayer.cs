@@ -31,9 +31,9 @@ public class RenfortsDisplayer : MonoBehaviour
         {
             if (triggerZoneManager.NextTriggerActivationTime == -1)
             {
-                // Deactivating takes effect at end of frame, so the rest of this update still
-                // runs.
+                // Deactivating does not end this update, so it returns here.
                 gameObject.SetActive(false);
+                return;
             }
             // Elapsed time over the delay; e.g. 5 s since the last set with a 10 s delay gives
             // 0.5.

@@ -83,6 +83,7 @@ namespace BehaviorDesigner.Runtime.Tasks.GolemRage.UnityCharacterController
             oldAcceleration = navMeshAgent.acceleration;
             navMeshAgent.acceleration = acceleration.Value;
             currentStep = 0;
+            lastCollisionName = string.Empty;
 
             // Runs once per task instance, so startRight keeps the facing from the first run even
             // if facingRight changes later.
