@@ -62,7 +62,7 @@ public class FireRain : MonoBehaviour
 			else
 			{
 				var pos = fireball.position;
-				pos.y = Mathf.Max(fireball.position.y - delta,0);
+				pos.y = Mathf.Max(fireball.position.y - delta,cacheTransform.position.y);
 				fireball.position = pos;
 			}
 		}
@@ -141,8 +141,9 @@ public class FireRain : MonoBehaviour
 			StopCoroutine(fireRainCoroutine);
 			fireRainCoroutine = null;
 			firing = false;
-			ClearFallingFireballs();
 		}
+		// Fireballs still falling after the last wave are cleared too.
+		ClearFallingFireballs();
 	}
 
 	private void ClearFallingFireballs()
