@@ -69,10 +69,7 @@ namespace Host
             Add<InventoryManager>("InventoryManager", null);
             Set(Add<TemplateManager>("TemplateManager", null), "m_TemplateIndexer", GameData.Asset<TemplateIndexer>("TemplateIndexer"));
             Add<AudioController>("AudioController", null);
-            GameObject socialManager = Add<SocialManager>("SocialManager", null).gameObject;
-            // The level and zone leaderboards SocialManager registers sit on its object.
-            Add<LevelLeaderboards>(socialManager);
-            Add<ZoneLeaderboards>(socialManager);
+            Add<SocialManager>("SocialManager", null);
             s_Analytics = Add<UIAnalytics>("UIAnalytics", null);
             LevelManager lm = Add<LevelManager>("LevelManager", null);
 

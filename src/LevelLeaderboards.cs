@@ -9,9 +9,9 @@ public class LevelLeaderboards : MonoBehaviour
 	private SocialManager				_socialManager;
 	private Dictionary<int, string>		_leaderboards;
 
-	private void Awake()
+	public LevelLeaderboards(SocialManager socialManager)
 	{
-		_socialManager = GetComponent<SocialManager>();
+		_socialManager = socialManager;
 		_leaderboards = new Dictionary<int, string>();
 	}
 

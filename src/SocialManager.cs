@@ -155,7 +155,7 @@ public class SocialManager : MonoBehaviour
         oneTimeUnlock2.RegisterAchievements("grp.Trial14", 14);
 
 
-        LevelLeaderboards leaderboards = GetComponent<LevelLeaderboards>();
+        LevelLeaderboards leaderboards = new LevelLeaderboards(this);
         StatsTracker.OnLevelCompletedEvent += leaderboards.OnLevelCompleted;
         leaderboards.RegisterLeaderboard("grp.Level1a", 1);
         leaderboards.RegisterLeaderboard("grp.Level2a", 2);
@@ -213,7 +213,7 @@ public class SocialManager : MonoBehaviour
         leaderboards.RegisterLeaderboard("grp.TrialLevel13", 113);
         leaderboards.RegisterLeaderboard("grp.TrialLevel14", 114);
 
-        ZoneLeaderboards zoneLeaderboards = GetComponent<ZoneLeaderboards>();
+        ZoneLeaderboards zoneLeaderboards = new ZoneLeaderboards(this);
         StatsTracker.OnLevelCompletedEvent += zoneLeaderboards.OnLevelCompleted;
         zoneLeaderboards.RegisterLeaderboard("grp.Zone1a", 1);
         zoneLeaderboards.RegisterLeaderboard("grp.Zone2a", 2);
@@ -288,7 +288,7 @@ public class SocialManager : MonoBehaviour
         oneTimeUnlock2.RegisterAchievements("CgkI9rHonpUfEAIQHg", 14);
 
 
-        LevelLeaderboards leaderboards = GetComponent<LevelLeaderboards>();
+        LevelLeaderboards leaderboards = new LevelLeaderboards(this);
         StatsTracker.OnLevelCompletedEvent += leaderboards.OnLevelCompleted;
         leaderboards.RegisterLeaderboard("CgkI9rHonpUfEAIQHw", 1);
         leaderboards.RegisterLeaderboard("CgkI9rHonpUfEAIQIA", 2);
@@ -346,7 +346,7 @@ public class SocialManager : MonoBehaviour
         leaderboards.RegisterLeaderboard("CgkI9rHonpUfEAIQUw", 113);
         leaderboards.RegisterLeaderboard("CgkI9rHonpUfEAIQVA", 114);
 
-        ZoneLeaderboards zoneLeaderboards = GetComponent<ZoneLeaderboards>();
+        ZoneLeaderboards zoneLeaderboards = new ZoneLeaderboards(this);
         StatsTracker.OnLevelCompletedEvent += zoneLeaderboards.OnLevelCompleted;
         zoneLeaderboards.RegisterLeaderboard("CgkI9rHonpUfEAIQVQ", 1);
         zoneLeaderboards.RegisterLeaderboard("CgkI9rHonpUfEAIQVg", 2);

@@ -11,9 +11,9 @@ public class ZoneLeaderboards : MonoBehaviour
 	private SocialManager				_socialManager;
 	private Dictionary<int, string>		_leaderboards;
 
-	private void Awake()
+	public ZoneLeaderboards(SocialManager socialManager)
 	{
-		_socialManager = GetComponent<SocialManager>();
+		_socialManager = socialManager;
 		_leaderboards = new Dictionary<int, string>();
 	}
 
