@@ -126,20 +126,11 @@ namespace Tests
 
             // A touch the system cancels ends the gestures, and is no tap: the next swipe and taps count.
             Wait(1f);
-            EngineHost.TouchBegin(at);
-            EngineHost.Frame();
-            EngineHost.TouchMove(at + new Vector2(130f, 0f));
-            EngineHost.Frame();
-            EngineHost.TouchMove(at + new Vector2(260f, 0f));
-            EngineHost.Frame();
-            EngineHost.TouchCancel();
-            EngineHost.Frame();
+            Cancelled(at, at + new Vector2(130f, 0f), at + new Vector2(260f, 0f));
             Wait(1f);
             Touch(at, at + new Vector2(130f, 0f));
             Assert.Equal(3, rolls);
-            EngineHost.TouchBegin(at);
-            EngineHost.Frame();
-            EngineHost.TouchCancel();
+            Cancelled(at);
             Wait(0.35f);
             Touch(at);
             Touch(at);

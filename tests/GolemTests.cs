@@ -126,6 +126,19 @@ namespace Tests
 
         protected static void Touch(params Vector2[] path)
         {
+            Trace(path, true);
+        }
+
+        /// <summary>
+        /// The same touch, which the system cancels instead of the finger lifting.
+        /// </summary>
+        protected static void Cancelled(params Vector2[] path)
+        {
+            Trace(path, false);
+        }
+
+        private static void Trace(Vector2[] path, bool lifted)
+        {
             EngineHost.TouchBegin(path[0]);
             EngineHost.Frame();
             for (int i = 1; i < path.Length; i++)
@@ -133,7 +146,14 @@ namespace Tests
                 EngineHost.TouchMove(path[i]);
                 EngineHost.Frame();
             }
-            EngineHost.TouchEnd();
+            if (lifted)
+            {
+                EngineHost.TouchEnd();
+            }
+            else
+            {
+                EngineHost.TouchCancel();
+            }
             EngineHost.Frame();
         }
 
@@ -196,10 +216,7 @@ namespace Tests
 
             // After a touch the system cancels, a drag starts from its own touch: one upward move
             // after steering down only turns around, as ever.
-            EngineHost.TouchBegin(new Vector2(960f, 900f));
-            EngineHost.Frame();
-            EngineHost.TouchCancel();
-            EngineHost.Frame();
+            Cancelled(new Vector2(960f, 900f));
             z = P.transform.position.z;
             Touch(new Vector2(960f, 200f), new Vector2(960f, 300f));
             Wait(1f);
