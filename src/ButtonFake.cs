@@ -20,7 +20,7 @@ public class ButtonFake : MonoBehaviour
 		catch (Exception)
 		{
 			this.enabled = false;
-			Debug.LogWarning((object) ("ButtonName '" + this.buttonName + "' should exist in input Settings"));
+			Debug.LogWarning("ButtonName '" + this.buttonName + "' should exist in input Settings");
 		}
 		this.buttonHandler = this.GetComponent<ButtonHandler>();
 	}
