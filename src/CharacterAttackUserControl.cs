@@ -62,7 +62,7 @@ public class CharacterAttackUserControl : MonoBehaviour
 
     private List<GolemConfigSO.AttackData> attacks;
 
-    private Queue attackStack;
+    private Queue attackQueue;
 
     private float downTiming;
 
@@ -123,7 +123,7 @@ public class CharacterAttackUserControl : MonoBehaviour
 
     private void Awake()
     {
-        attackStack = new Queue();
+        attackQueue = new Queue();
 
         _rageHolder = Player.Current.rageHolder;
     }
@@ -175,7 +175,7 @@ public class CharacterAttackUserControl : MonoBehaviour
 
     public void EnqueueAttack(AttackInfo attackInfo)
     {
-        attackStack.Enqueue(attackInfo);
+        attackQueue.Enqueue(attackInfo);
     }
 
     public void TryEnqueueAttack(GolemConfigSO.AttackData aAttackData)
@@ -191,7 +191,7 @@ public class CharacterAttackUserControl : MonoBehaviour
         // rage may change in between.
         if (elapsed > aAttackData.minDelayNormalAttack && HasEnoughRage(aAttackData.attackCost))
         {
-            attackStack.Enqueue(new AttackInfo(aAttackData, false));
+            attackQueue.Enqueue(new AttackInfo(aAttackData, false));
             aAttackData.lastNormalAttackTime = Time.realtimeSinceStartup;
 
             lastAttackStateHash = currentState.fullPathHash;
@@ -209,7 +209,7 @@ public class CharacterAttackUserControl : MonoBehaviour
 
         if (elapsed > aAttackData.minDelayHoldAttack && HasEnoughRage(aAttackData.attackCostHold))
         {
-            attackStack.Enqueue(new AttackInfo(aAttackData, true));
+            attackQueue.Enqueue(new AttackInfo(aAttackData, true));
             aAttackData.lastHoldAttackTime = Time.realtimeSinceStartup;
 
             lastAttackStateHash = currentState.fullPathHash;
@@ -306,10 +306,10 @@ public class CharacterAttackUserControl : MonoBehaviour
 
     bool PrepareNextAttack()
     {
-        if(attackStack != null && attackStack.Count > 0)
+        if(attackQueue != null && attackQueue.Count > 0)
         {
             // Dequeued even when refused, so a rejected attack is discarded rather than retried.
-            AttackInfo attackInfo = (AttackInfo)attackStack.Dequeue();
+            AttackInfo attackInfo = (AttackInfo)attackQueue.Dequeue();
             if (CanProcessAttack(attackInfo))
             {
                 // Rage is spent only here, after the checks pass, at the hold or normal cost.
