@@ -21,9 +21,9 @@ public class DoubleTapHandler : MonoBehaviour
 		if (Input.touchCount == 0)
 			return;
 
-		for (int i = Input.touchCount, j = 0; j < i; j++)
+		for (int count = Input.touchCount, index = 0; index < count; index++)
 		{
-			Touch touch = Input.GetTouch(j);
+			Touch touch = Input.GetTouch(index);
 
 			
 			if (touch.phase == TouchPhase.Began)
