@@ -86,12 +86,12 @@ public class GrabbingAttack : Attack
 			}
 
 			// This is a plain distance, not a squared one; only the comparison matters.
-			float sqrDistance = Vector3.Distance(m_IdealTargetPosition.position, possibleTarget.position);
+			float distance = Vector3.Distance(m_IdealTargetPosition.position, possibleTarget.position);
 			
-			if (nearestGrabbable == null || sqrDistance < minDistance)
+			if (nearestGrabbable == null || distance < minDistance)
 			{
 				nearestGrabbable = grabbable;
-				minDistance = sqrDistance;
+				minDistance = distance;
 			}
 		}
 		return nearestGrabbable;
