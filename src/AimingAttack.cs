@@ -247,7 +247,7 @@ public class AimingAttack : GrabbingAttack
 	public Transform GetMinimumAngleFromForwardTarget()
 	{
 		Transform currentTarget;
-		Transform vTarget = null;
+		Transform nearestTarget = null;
 		float currentAngle;
 		// Starts at 180, the largest value Vector3.Angle returns, so any target beats it; the
 		// result is kept only if it is under maxAngle.
@@ -269,7 +269,7 @@ public class AimingAttack : GrabbingAttack
 
 			if (currentAngle < minAngle)
 			{
-				vTarget = currentTarget;
+				nearestTarget = currentTarget;
 				minAngle = currentAngle;
 			}
 		}
@@ -277,9 +277,9 @@ public class AimingAttack : GrabbingAttack
 		// most 180.
 		if (minAngle < maxAngle)
 		{
-			Debug.DrawRay(vTarget.position, Vector3.up * 50, Color.green);
-			Debug.DrawRay(shooterTransform.position, vTarget.position - shooterTransform.position, Color.green);
-			return vTarget;
+			Debug.DrawRay(nearestTarget.position, Vector3.up * 50, Color.green);
+			Debug.DrawRay(shooterTransform.position, nearestTarget.position - shooterTransform.position, Color.green);
+			return nearestTarget;
 		}
 
 		return null;

@@ -128,7 +128,7 @@ public class GolemFireballAttack : Attack
 	public Transform GetMinimumAngleFromForwardTarget()
 	{
 		Transform currentTarget;
-		Transform vTarget = null;
+		Transform nearestTarget = null;
 		float currentAngle;
 		// Starts at 180, the largest angle possible, so any target beats it.
 		float minAngle = 180;
@@ -144,16 +144,16 @@ public class GolemFireballAttack : Attack
 
 			if (currentAngle < minAngle)
 			{
-				vTarget = currentTarget;
+				nearestTarget = currentTarget;
 				minAngle = currentAngle;
 			}
 		}
 		// Targets outside maxAngle are ignored and the shot goes along the aim direction.
 		if (minAngle < maxAngle)
 		{
-			Debug.DrawRay(vTarget.position, Vector3.up * 50, Color.green);
-			Debug.DrawRay(shooterTransform.position, vTarget.position - shooterTransform.position, Color.green);
-			return vTarget;
+			Debug.DrawRay(nearestTarget.position, Vector3.up * 50, Color.green);
+			Debug.DrawRay(shooterTransform.position, nearestTarget.position - shooterTransform.position, Color.green);
+			return nearestTarget;
 		}
 
 		return null;
