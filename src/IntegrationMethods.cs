@@ -22,8 +22,7 @@ public class IntegrationMethods : MonoBehaviour
     public static void EulerForward(float h, Vector3 currentPosition, Vector3 currentVelocity, out Vector3 newPosition, out Vector3 newVelocity)
     {
         Vector3 acceleration = Physics.gravity;
-        Vector3 velocity = currentVelocity;
-        newPosition = currentPosition + h * velocity;
+        newPosition = currentPosition + h * currentVelocity;
         newVelocity = currentVelocity + h * acceleration;
     }
 
@@ -32,10 +31,8 @@ public class IntegrationMethods : MonoBehaviour
         Vector3 acceleration = Physics.gravity;
         Vector3 accelAtX = Physics.gravity;
         Vector3 velAtT = currentVelocity;
-        Vector3 xAtPartT = currentVelocity + h*acceleration;
-        Vector3 newPos = currentPosition + h*0.5f*(velAtT + xAtPartT);
-        Vector3 newVel = currentVelocity + h * 0.5f * (acceleration + accelAtX);
-        newPosition = newPos;
-        newVelocity = newVel;
+        Vector3 velAtNextT = currentVelocity + h*acceleration;
+        newPosition = currentPosition + h*0.5f*(velAtT + velAtNextT);
+        newVelocity = currentVelocity + h * 0.5f * (acceleration + accelAtX);
     }
 }
