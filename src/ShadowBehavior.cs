@@ -74,14 +74,14 @@ public class ShadowBehavior : MonoBehaviour
 			}
 		}
 
-		float newPosY = shadowEmitterTransform.position.y;
+		float emitterPosY = shadowEmitterTransform.position.y;
 		float scale = 1f;
 
 		// Example: at an emitter height of 2.8, with a start of 0.8 and 0.1 per unit, the scale is
 		// 1.2. At or below the start height the scale stays at 1.
-		if (newPosY > startScaleAtEmitterY)
+		if (emitterPosY > startScaleAtEmitterY)
 		{
-			scale += (newPosY - startScaleAtEmitterY) * scaleAmountByYUnit;
+			scale += (emitterPosY - startScaleAtEmitterY) * scaleAmountByYUnit;
 		}
 
 		shadowTransform.localScale = scale * originLocalScale;
