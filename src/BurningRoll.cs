@@ -24,7 +24,7 @@ public class BurningRoll : MonoBehaviour
     {
         // Subscribes in Awake, so the sound plays on every roll even while this component is
         // disabled; only the effects check isActiveAndEnabled.
-        m_CharacterUserControl.onRoll += this.OnRoll;
+        m_CharacterUserControl.onRoll += OnRoll;
         m_RollImpactCollider.size = m_RollImpactSize;
     }
 

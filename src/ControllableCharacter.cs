@@ -68,7 +68,7 @@ public class ControllableCharacter : MonoBehaviour
 		m_Anim.logWarnings = m_AnimatorLogWarnings;
 
 		// Starts grounded so the first Move can stick and jump before any ground check has run.
-		this.m_Grounded = true;
+		m_Grounded = true;
 		// The Z speed cap always starts at the mobile value; the editor value is only exposed
 		// through MaxSpeedZEditor.
 		m_MaxSpeedZ = m_MaxSpeedZMobile;
