@@ -30,10 +30,10 @@ public class AdaptativePositioning : MonoBehaviour
 		float maxRatio = endApplyRatio.x / endApplyRatio.y;
 
 		//=== Ratio is out of offset range ===
-		bool outOfRange = screenRatio >= minRatio && screenRatio <= maxRatio || screenRatio <= minRatio && screenRatio >= maxRatio;
+		bool inRange = screenRatio >= minRatio && screenRatio <= maxRatio || screenRatio <= minRatio && screenRatio >= maxRatio;
 		// Continues only when the screen ratio lies between the two ratios, in either order;
 		// outside that range no offset is applied.
-		if (!outOfRange)
+		if (!inRange)
 		{
 			return;
 		}
