@@ -57,12 +57,12 @@ public class StatsPanel : MonoBehaviour
 	public void ShowStatsPanel()
 	{
 		UpdateStats();
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 	}
 
 	public void OnBackButtonClicked()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void UpdateStats()
@@ -108,9 +108,9 @@ public class StatsPanel : MonoBehaviour
 	public void Update()
 	{
 		// Escape (the Android back key) closes the panel only while it is visible.
-		if (UnityEngine.Input.GetKeyDown(KeyCode.Escape) && base.gameObject.activeInHierarchy)
+		if (Input.GetKeyDown(KeyCode.Escape) && gameObject.activeInHierarchy)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 }

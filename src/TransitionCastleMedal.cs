@@ -15,7 +15,7 @@ public class TransitionCastleMedal : MonoBehaviour
 	{
 		// The medal's world position, so the particles sit on it whatever the canvas's scale or
 		// render mode.
-		particlesSystem.transform.position = base.gameObject.GetComponent<RectTransform>().position;
-		particlesSystem.SetActive(value: true);
+		particlesSystem.transform.position = GetComponent<RectTransform>().position;
+		particlesSystem.SetActive(true);
 	}
 }

@@ -17,13 +17,13 @@ public class TrialLevelWinEffects : MonoBehaviour
 	public void Launch(Level level)
 	{
 		_level = level;
-		base.transform.position = level.transform.position;
+		transform.position = level.transform.position;
 		animator.SetTrigger("start");
 	}
 
 	public void Stop()
 	{
-		effects.SetActive(value: false);
+		effects.SetActive(false);
 	}
 
 	public void SwitchStele()
