@@ -65,7 +65,7 @@ public class SkinsDisplayer : MonoBehaviour
 	{
 		if (m_InventoryDisplayer == null)
 		{
-			m_InventoryDisplayer = UnityEngine.Object.FindObjectOfType<InventoryDisplayer>();
+			m_InventoryDisplayer = FindObjectOfType<InventoryDisplayer>();
 		}
 		SetupUnlockedSkins();
 	}
@@ -117,7 +117,7 @@ public class SkinsDisplayer : MonoBehaviour
 
 	private void RefreshTextColor()
 	{
-		bool isEquipped = m_DisplayedSkin.Name == Singleton<InventoryManager>.instance.EquippedSkinName;
+		bool isEquipped = m_DisplayedSkin.Name == InventoryManager.instance.EquippedSkinName;
 		m_SkinName.Text.color = (isEquipped ? m_EquippedTextColor : Color.white);
 	}
 
@@ -160,7 +160,7 @@ public class SkinsDisplayer : MonoBehaviour
 	private void OnSelectClicked()
 	{
 		Skin skin = m_UnlockedSkins[m_CurrentSkinIndex];
-		Singleton<InventoryManager>.instance.EquipSkin(skin.Name);
+		InventoryManager.instance.EquipSkin(skin.Name);
 		RefreshTextColor();
 		// Goes back by method name after 0.2 seconds, so the equipped colour is visible first;
 		// renaming the method silently breaks this call.
@@ -191,7 +191,7 @@ public class SkinsDisplayer : MonoBehaviour
 	private void SelectEquippedSkin()
 	{
 		m_CurrentSkinIndex = 0;
-		string equippedSkinName = Singleton<InventoryManager>.instance.EquippedSkinName;
+		string equippedSkinName = InventoryManager.instance.EquippedSkinName;
 		for (int i = 0; i < m_UnlockedSkins.Count; i++)
 		{
 			if (m_UnlockedSkins[i].Name == equippedSkinName)

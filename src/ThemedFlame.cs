@@ -11,9 +11,9 @@ public class ThemedFlame : MonoBehaviour
         LevelTheme currentLevelTheme = LevelProgressionManager.Instance.LevelTheme;
 
         // With no template manager the sprite keeps its authored colour and material.
-        if (Singleton<TemplateManager>.instance != null)
+        if (TemplateManager.instance != null)
         {
-            ThemesConfigSO themesConfig = Singleton<TemplateManager>.instance.ThemesConfig;
+            ThemesConfigSO themesConfig = TemplateManager.instance.ThemesConfig;
             ThemesConfigSO.ThemeData themeData = themesConfig.GetThemeDataByType(currentLevelTheme);
             m_SpriteRenderer.color = themeData.FlamesTint;
             if (themeData.Material != null)

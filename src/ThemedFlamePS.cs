@@ -10,9 +10,9 @@ public class ThemedFlamePS : MonoBehaviour
     {
         LevelTheme currentLevelTheme = LevelProgressionManager.Instance.LevelTheme;
 
-        if (Singleton<TemplateManager>.instance != null)
+        if (TemplateManager.instance != null)
         {
-            ThemesConfigSO themesConfig = Singleton<TemplateManager>.instance.ThemesConfig;
+            ThemesConfigSO themesConfig = TemplateManager.instance.ThemesConfig;
             ThemesConfigSO.ThemeData themeData = themesConfig.GetThemeDataByType(currentLevelTheme);
 
             for (int i = 0; i < m_ParticleSystems.Count; ++i)
