@@ -26,11 +26,11 @@ public class StatsText : MonoBehaviour
 		int maxLevelReached = DataManager.GetMaxLevelReached();
 		for (int i = 0; i < keys.Count; i++)
 		{
-			StatsTextInternal statsTextInternal = keys[i];
+			StatsTextInternal entry = keys[i];
 			// If no entry matches, the text keeps whatever it was authored with.
-			if (maxLevelReached >= statsTextInternal.minLevel)
+			if (maxLevelReached >= entry.minLevel)
 			{
-				_text.text = Localization.Get(statsTextInternal.textKey);
+				_text.text = Localization.Get(entry.textKey);
 				break;
 			}
 		}
