@@ -6,26 +6,26 @@ public class GolemRageFX : MonoBehaviour {
 	public ParticleSystem particles;
 	public float ragePerItem;
 
-	private int _last;
+	private int _lastItemCount;
 	
 	public void Awake()
 	{
 		rageHolder.onRageChanged.AddListener(OnRageChanged);
 		// Starts from the item count at 100 rage, so no particles play until rage passes that
 		// count.
-		_last = Mathf.FloorToInt(100/ragePerItem);
+		_lastItemCount = Mathf.FloorToInt(100/ragePerItem);
 	}
 
 	private void OnRageChanged(float rage)
 	{
 		// With ragePerItem 25 and rage 60 the count is 2; particles play only when the count
 		// rises.
-		int current = Mathf.FloorToInt(rage/ragePerItem);
-		if (current > _last)
+		int itemCount = Mathf.FloorToInt(rage/ragePerItem);
+		if (itemCount > _lastItemCount)
 		{
 			particles.Play();
 		}
 
-		_last = current;
+		_lastItemCount = itemCount;
 	}
 }
