@@ -111,8 +111,8 @@ public class TransitionScreen : MonoBehaviour
             if ((i + 3) <= levelId)
             {
                 medals[i].gameObject.SetActive(true);
-                DataManager.LevelData level = DataManager.GetLevelData(i + 1);
-                switch(level.Medal)
+                DataManager.LevelData levelData = DataManager.GetLevelData(i + 1);
+                switch(levelData.Medal)
                 {
                     case 1:
                         medals[i].sprite = bronze;
