@@ -94,8 +94,7 @@ namespace MainMenu
             // Lerp clamps, so aspects below 4:3 use fourThree and above 2.1653 use sixteenNine.
             // For example aspect 1.7493 gives fraction about 0.5.
             float aspectFraction = (_camera.aspect - fourThree) / (sixteenNine - fourThree);
-            Vector3 res = Vector3.Lerp(zone.fourThree, zone.sixteenNine, aspectFraction);
-            return res;
+            return Vector3.Lerp(zone.fourThree, zone.sixteenNine, aspectFraction);
         }
 
         public void Update()
