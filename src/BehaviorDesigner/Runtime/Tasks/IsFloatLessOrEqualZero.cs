@@ -15,9 +15,9 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         public override TaskStatus OnUpdate()
         {
-            bool greater = floatValue.Value <= 0;
+            bool lessOrEqual = floatValue.Value <= 0;
 
-            return greater ? TaskStatus.Success : TaskStatus.Failure;
+            return lessOrEqual ? TaskStatus.Success : TaskStatus.Failure;
         }
 
         public override void OnReset()

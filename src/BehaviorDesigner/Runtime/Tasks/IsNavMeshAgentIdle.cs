@@ -16,9 +16,9 @@ namespace BehaviorDesigner.Runtime.Tasks
 
 		public override TaskStatus OnUpdate()
 		{
-			bool greater = navMeshAgent.velocity == Vector3.zero;
+			bool idle = navMeshAgent.velocity == Vector3.zero;
 
-			return greater ? TaskStatus.Success : TaskStatus.Failure;
+			return idle ? TaskStatus.Success : TaskStatus.Failure;
 		}
 
 		public override void OnReset()
