@@ -36,13 +36,13 @@ namespace Tutorial
             if (DataManager.IsTutorialsEnabled() || data == null || (data.FirstDone && data.Attempts == 1))
             {
                 attackUserControl.onNewAttack.AddListener(OnAttack);
-                colliderHoldPunchInstruction.onTriggerEnter += OnTriggerHoldGrabInstruction;
+                colliderHoldPunchInstruction.onTriggerEnter += OnTriggerHoldPunchInstruction;
             }
 			// The punch button is always shown in this level, tutorial or not.
 			punchButton.SetActive(true);
         }
 
-        private void OnTriggerHoldGrabInstruction()
+        private void OnTriggerHoldPunchInstruction()
         {
             // After the first held punch the prompt is never shown again, even if the trigger
             // fires.
