@@ -102,12 +102,12 @@ public class Ballistics : MonoBehaviour
         // With no solution the gun keeps its current rotation.
         if (angle != null)
         {
-            float val = angle.Value;
+            float launchAngle = angle.Value;
             gunObj.LookAt(deltaPosition);
             originEuler = gunObj.rotation.eulerAngles;
             // Subtracting from 360 pitches the gun upward, since a positive x rotation tilts
             // forward downward.
-            gunObj.eulerAngles = new Vector3(360-val, originEuler.y, originEuler.z);
+            gunObj.eulerAngles = new Vector3(360-launchAngle, originEuler.y, originEuler.z);
         }
     }
 
@@ -177,7 +177,6 @@ public class Ballistics : MonoBehaviour
         Vector3 newPos = Vector3.zero;
         Vector3 newVel = Vector3.zero;
         float time = 0f;
-        time = 0;
         while (time < 30f)
         {
             CurrentIntegrationMethod(h, position, velocity, out newPos, out newVel);
