@@ -47,12 +47,12 @@ public class BroadcastDetectionEmitter : MonoBehaviour
         int nbResults = Physics.OverlapSphereNonAlloc(broadcastSphere.bounds.center, radius, results, broadcastLayerMask);
         for (int i = 0; i < nbResults; i++)
         {
-            var result = results[i].gameObject.GetComponent<BroadcastDetectionListener>();
-            if (result)
+            var listener = results[i].gameObject.GetComponent<BroadcastDetectionListener>();
+            if (listener)
             {
                 // Every listener in range is told, including one on this same object if its layer
                 // is in the mask.
-                result.TargetDetector.SetNewTarget(target);
+                listener.TargetDetector.SetNewTarget(target);
             }
         }
     }
