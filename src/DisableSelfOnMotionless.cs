@@ -24,22 +24,22 @@ public class DisableSelfOnMotionless : MonoBehaviour {
 	/// </summary>
 	void Update(){
 
-		bool condition = false;
+		bool shouldDisable = false;
 		
 		if (body.velocity == Vector3.zero){
 			frameCount++;
 			
 			if (frameCount >= nbFramesToReach){
-				condition = true;
+				shouldDisable = true;
 
 				if (testIsOnGround){
 					groundTest.TestNow();
 					if (!groundTest.IsOnGround){
-						condition = false;
+						shouldDisable = false;
 					}
 				}
 				
-				if (condition){
+				if (shouldDisable){
 					onDisabled.Invoke();
 					gameObject.SetActive(false);
 				}
