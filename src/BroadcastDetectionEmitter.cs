@@ -24,8 +24,8 @@ public class BroadcastDetectionEmitter : MonoBehaviour
     private void Awake()
     {
         // Built once from relayDelay; changing relayDelay after Awake does not change the wait.
-        this.waitDelay = new WaitForSeconds(this.relayDelay);
-        this.cacheTransform = this.transform;
+        waitDelay = new WaitForSeconds(relayDelay);
+        cacheTransform = transform;
         targetDetector.onTargetDetected.AddListener(OnTargetDetected);
     }
 

@@ -35,7 +35,7 @@ public class WaterTankHealthFXConfig : MonoBehaviour
 	/// </summary>
 	private void OnHealthChanged(float aHealthPerc)
 	{
-		foreach (DamageFXConfig damageFxConfig in this.m_DamageFxs)
+		foreach (DamageFXConfig damageFxConfig in m_DamageFxs)
 		{
 			if (1f - aHealthPerc > damageFxConfig.m_DamagePerc)
 			{
@@ -50,6 +50,6 @@ public class WaterTankHealthFXConfig : MonoBehaviour
 
 	private void OnDeath()
 	{
-		this.m_DeathFx.gameObject.SetActive(true);
+		m_DeathFx.gameObject.SetActive(true);
 	}
 }
