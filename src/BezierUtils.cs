@@ -28,8 +28,8 @@ public static class BezierUtils {
         var originPosition = objTransform.position;
         var targetPosition = bezierConfig.targetPosition;
 
-        var distance3 = targetPosition - originPosition;
-        var distance = distance3.magnitude;
+        var distanceVector = targetPosition - originPosition;
+        var distance = distanceVector.magnitude;
         float speed = (bezierConfig.speed != 0f) ? bezierConfig.speed : 1;
         var duration = distance / speed;
         // Zero distance makes this infinite, so the move ends after the first frame.
