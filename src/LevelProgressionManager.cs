@@ -139,7 +139,6 @@ public class LevelProgressionManager : MonoBehaviour
             OnPlayerDied();
         }
         _endTime = Time.time;
-        float time = _endTime - _startTime;
         StatsTracker.OnPlayerDied();
         if (SocialManager.Instance != null)
         {

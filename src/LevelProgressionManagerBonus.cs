@@ -16,7 +16,6 @@ public class LevelProgressionManagerBonus : LevelProgressionManager
 
         RaiseOnPlayerDiedEvent();
         EndTime = Time.time;
-        float time = EndTime - StartTime;
 
         // Update leaderboards
         StatsTracker.OnPlayerDied();

@@ -19,7 +19,6 @@ public class LevelProgressionManagerTrials : LevelProgressionManager
         // Guards against a second death or a level end in the same run.
         EndLevelTriggered = true;
         EndTime = Time.time;
-        float time = EndTime - StartTime;
 
         // Update leaderboards
         StatsTracker.OnPlayerDied();
@@ -56,7 +55,7 @@ public class LevelProgressionManagerTrials : LevelProgressionManager
         }
         else
         {
-            var loadAsync = SceneManager.LoadSceneAsync(mainMenuLevel.sceneName);
+            SceneManager.LoadSceneAsync(mainMenuLevel.sceneName);
         }
     }
 
