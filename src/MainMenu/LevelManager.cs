@@ -197,7 +197,6 @@ namespace MainMenu
             GameEvents.onGameResumed.Invoke();
 
             Time.timeScale = 1f;
-            var levelSceneName = _currentLevel.name;
             UnloadCurrentLevel();
 
             // The level scene is being unloaded, so the menu scene has to become active again
