@@ -468,10 +468,10 @@ namespace MainMenu
 
         public void ShowLevelPanel(Level level)
         {
-            var count = _medals[2];
-            if(count < level.requiredGoldMedalCount)
+            var goldMedalCount = _medals[2];
+            if(goldMedalCount < level.requiredGoldMedalCount)
             {
-                notEnoughMedalsPanel.Show(level.requiredGoldMedalCount - count);
+                notEnoughMedalsPanel.Show(level.requiredGoldMedalCount - goldMedalCount);
                 return;
             }
             levelPanel.UpdateData(level);
