@@ -499,7 +499,7 @@ public static class DataManager
     {
         var stats = GetStatsData();
         int maxLocationUnlocked = DataManager.GetMaxLevelReached();
-        int goldMedals = DataManager.GetMedalsCount()[2];
+        int goldMedals = DataManager.GetGoldMedalsCount();
         int trialsCount = GetCompletedTrialLevelCount();
         return GetGlobalProgress(maxLocationUnlocked, goldMedals, trialsCount);
     }
@@ -516,13 +516,12 @@ public static class DataManager
     {
         var stats = GetStatsData();
         int maxLocationUnlocked = DataManager.GetMaxLevelReached();
-        int goldMedals = DataManager.GetMedalsCount()[2];
+        int goldMedals = DataManager.GetGoldMedalsCount();
         return GetGlobalProgress(maxLocationUnlocked, goldMedals, aTrialAmount);
     }
     
     public static float GetGlobalProgress(int aLevelsUnlocked, int aGoldMedalsAmount, int aTrialsCompleted)
     {
-        float unlockNum = aLevelsUnlocked;
         float maxUnlock = LevelManager.Instance.levels.Count - 1;
         maxUnlock += LevelManager.Instance.bonusLevelsSummer.Count;
         maxUnlock += LevelManager.Instance.bonusLevelsHalloween.Count;
