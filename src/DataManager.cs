@@ -543,14 +543,14 @@ public static class DataManager
                                                 float aGoldMedalPerc, 
                                                 float aTrialsCompletedPerc)
     {
-        float aLevelPercentageWeight = 2;
-        float aMedalsPercentageWeight = 5;
-        float aTrialMissionsPercentageWeight = 3;
-        float totalWeight = aLevelPercentageWeight + aMedalsPercentageWeight + aTrialMissionsPercentageWeight;
+        float levelPercentageWeight = 2;
+        float medalsPercentageWeight = 5;
+        float trialMissionsPercentageWeight = 3;
+        float totalWeight = levelPercentageWeight + medalsPercentageWeight + trialMissionsPercentageWeight;
         
-        float percentUnlocked = ((aLevelUnlockPerc * aLevelPercentageWeight)
-                                + (aGoldMedalPerc * aMedalsPercentageWeight)
-                                + (aTrialsCompletedPerc * aTrialMissionsPercentageWeight))
+        float percentUnlocked = ((aLevelUnlockPerc * levelPercentageWeight)
+                                + (aGoldMedalPerc * medalsPercentageWeight)
+                                + (aTrialsCompletedPerc * trialMissionsPercentageWeight))
                                 / totalWeight;
         return percentUnlocked;
     }
