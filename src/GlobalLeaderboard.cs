@@ -14,12 +14,12 @@ public class GlobalLeaderboard : MonoBehaviour
 		_leaderboard = leaderboard;
 	}
 
-	public void OnLevelCompleted(int value)
+	public void OnLevelCompleted(int levelId)
 	{
-		int count = DataManager.GetMaxLevelReached();
+		int maxLevelReached = DataManager.GetMaxLevelReached();
 
-		// The value passed in is ignored; only the stored max level decides.
-		if (count == 40)
+		// The level id passed in is ignored; only the stored max level decides.
+		if (maxLevelReached == 40)
 		{
 			float bestTime = DataManager.GetTotalBestTime();
 			// Seconds become whole milliseconds, e.g. 83.4567 s gives 83456.

@@ -21,13 +21,13 @@ public class LevelLeaderboards : MonoBehaviour
 		_leaderboards.Add(value, id);
 	}
 
-	public void OnLevelCompleted(int value)
+	public void OnLevelCompleted(int levelId)
 	{
 		string id;
 
-		if (_leaderboards.TryGetValue(value, out id))
+		if (_leaderboards.TryGetValue(levelId, out id))
 		{
-			var levelData = DataManager.GetLevelData(value);
+			var levelData = DataManager.GetLevelData(levelId);
 			// Best time in seconds is sent as whole milliseconds.
 			_socialManager.UpdateLeaderboard(id, (long)(levelData.BestTime * 1000));
 		}

@@ -22,14 +22,14 @@ public class ZoneLeaderboards : MonoBehaviour
 		_leaderboards.Add(value, id);
 	}
 
-	public void OnLevelCompleted(int value)
+	public void OnLevelCompleted(int levelId)
 	{
 		// Ids up to 40 index the main levels list directly; larger ids are looked up in the trial
 		// list.
-		Level level = (value <= 40) ? LevelManager.Instance.levels[value] : LevelManager.Instance.trialLevels.Find(x => x.levelId == value);
+		Level level = (levelId <= 40) ? LevelManager.Instance.levels[levelId] : LevelManager.Instance.trialLevels.Find(x => x.levelId == levelId);
 		if (level == null)
 		{
-			Debug.LogError("[ZoneLeaderboards] OnLevelCompleted: Cannot find level of ID: " + value);
+			Debug.LogError("[ZoneLeaderboards] OnLevelCompleted: Cannot find level of ID: " + levelId);
 			return;
 		}
 		string id;
