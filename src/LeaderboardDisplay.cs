@@ -40,11 +40,11 @@ public class LeaderboardDisplay:MonoBehaviour
         leaderboard.id = leaderboardID;
         leaderboard.timeScope = TimeScope.AllTime;
         leaderboard.SetUserFilter(new string[] { Social.localUser.id });
-        leaderboard.LoadScores((bool usuccess) =>
+        leaderboard.LoadScores((bool success) =>
         {
             // With the filter set to the local user, an empty result means the player has no score
             // yet.
-            if (usuccess && leaderboard.scores.Length > 0)
+            if (success && leaderboard.scores.Length > 0)
             {
                 var userScore = leaderboard.localUserScore;
                 userRank.text = userScore.rank+"th";
@@ -92,9 +92,9 @@ public class LeaderboardDisplay:MonoBehaviour
         leaderboard.id = leaderboardID;
         leaderboard.userScope = UserScope.Global;
         leaderboard.timeScope = TimeScope.AllTime;
-        leaderboard.LoadScores((bool usuccess) =>
+        leaderboard.LoadScores((bool success) =>
         {
-            if (usuccess && leaderboard.scores.Length > 0)
+            if (success && leaderboard.scores.Length > 0)
             {
                 string[] userIDs = leaderboard.scores.Select(score => score.userID).Take(3).ToArray();
                 Social.LoadUsers(userIDs, (users) =>
