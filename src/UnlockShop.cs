@@ -35,7 +35,7 @@ public class UnlockShop : MonoBehaviour
 
 	private void OnOpenShopButtonClicked()
 	{
-		unlockShopGO.SetActive(value: false);
+		unlockShopGO.SetActive(false);
 	}
 
 	private void OnOpenTrinketButtonClicked()
@@ -54,8 +54,8 @@ public class UnlockShop : MonoBehaviour
 				if (m_UnlockTutorialDisplayed)
 				{
 					m_UnlockTutorialDisplayed = false;
-					unlockGO.SetActive(value: false);
-					unlockShopGO.SetActive(value: true);
+					unlockGO.SetActive(false);
+					unlockShopGO.SetActive(true);
 				}
 			}
 			else
@@ -71,12 +71,12 @@ public class UnlockShop : MonoBehaviour
 		// target level unlocks.
 		if (unlockedLevel.levelId != levelIdForUnlock)
 		{
-			unlockGO.SetActive(value: false);
-			unlockShopGO.SetActive(value: false);
+			unlockGO.SetActive(false);
+			unlockShopGO.SetActive(false);
 			return;
 		}
 		m_UnlockTutorialDisplayed = true;
-		unlockGO.SetActive(value: true);
+		unlockGO.SetActive(true);
 		_unlockEquippedStartTime = Time.time;
 	}
 }
