@@ -197,7 +197,6 @@ namespace MainMenu
             GameEvents.onGameResumed.Invoke();
 
             Time.timeScale = 1f;
-            var levelSceneName = _currentLevel.name;
             UnloadCurrentLevel();
 
             // The level scene is being unloaded, so the menu scene has to become active again
@@ -469,10 +468,10 @@ namespace MainMenu
 
         public void ShowLevelPanel(Level level)
         {
-            var count = _medals[2];
-            if(count < level.requiredGoldMedalCount)
+            var goldMedalCount = _medals[2];
+            if(goldMedalCount < level.requiredGoldMedalCount)
             {
-                notEnoughMedalsPanel.Show(level.requiredGoldMedalCount - count);
+                notEnoughMedalsPanel.Show(level.requiredGoldMedalCount - goldMedalCount);
                 return;
             }
             levelPanel.UpdateData(level);
