@@ -55,7 +55,7 @@ public class LeaderboardDisplay:MonoBehaviour
                     previousLeaderboard.id = leaderboardID;
                     previousLeaderboard.timeScope = TimeScope.AllTime;
                     // Asks for one entry starting at the rank just above the player. Rank 1 has no
-                    // one above, which is why line 48 checks for it.
+                    // one above, which is why the rank is checked above.
                     previousLeaderboard.range = new Range(userScore.rank - 1, 1);
                     previousLeaderboard.LoadScores((bool previousSuccess) =>
                     {
